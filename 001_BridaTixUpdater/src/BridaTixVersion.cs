@@ -1,0 +1,33 @@
+using System;
+
+namespace BridaTix.Updater
+{
+    public class BridaTixVersion : IComparable
+    {
+        #region Properties
+        public string SOName { get; set; }
+
+        public string Version { get; set; }
+
+        public string InstallUrl { get; set; }
+       
+        #endregion
+
+        #region IComparable implementation
+        public int CompareTo(object obj)
+        {
+            BridaTixVersion that = obj as BridaTixVersion;
+            if (that == null)
+            {
+                throw new System.ComponentModel.InvalidEnumArgumentException();
+            }
+
+            Version a = new Version(Version);
+            Version b = new Version(that.Version);
+
+            return a.CompareTo(b);
+        }
+        #endregion
+    }
+
+}

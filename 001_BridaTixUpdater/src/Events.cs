@@ -1,0 +1,23 @@
+namespace BridaTix.Updater
+{
+    using System.Net.NetworkInformation;
+    using System.Windows.Threading;
+    using BridaTix.Updater;
+
+    public class ProgressEventArgs
+    {
+        #region Properties
+
+        public int Percentage { get; set; }
+
+        public string Message { get; set; }
+
+        #endregion
+    }
+
+    public class FileDownloadedEventArgs
+    {
+        public string InstallUrl { get; set; }
+    }
+
+}

@@ -1,0 +1,6 @@
+namespace BridaTix.Common
+{
+    public class ConnectionInfo
+    {
+    }
+}

@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace BridaTix.Common.Encryption
+{
+    public class AESEncryption
+    {
+        private static string IV = "IV_PLACEHOLDER__";
+
+        public String AES_encrypt(String Input, string key)
+        {
+            var aes = new RijndaelManaged();
+            aes.KeySize = 0x100;
+            aes.BlockSize = 0x80;
+            aes.Mode = CipherMode.CBC;
+            aes.Padding = PaddingMode.PKCS7;
+            aes.Key = Encoding.UTF8.GetBytes(key);
+            aes.IV = Encoding.UTF8.GetBytes(IV);
+            var encrypt = aes.CreateEncryptor(aes.Key, aes.IV);
+            byte[] xBuff = null;
+            using (var ms = new MemoryStream())
+            {
+                using (var cs = new CryptoStream(ms, encrypt, CryptoStreamMode.Write))
+                {
+                    var xXml = Encoding.UTF8.GetBytes(Input);
+                    cs.Write(xXml, 0, xXml.Length);
+                }
+                xBuff = ms.ToArray();
+            }
+            var Output = Convert.ToBase64String(xBuff);
+            return Output;
+        }
+
+        public String AES_decrypt(String Input, string key)
+        {
+            var aes = new RijndaelManaged();
+            aes.KeySize = 0x100;
+            aes.BlockSize = 0x80;
+            aes.Mode = CipherMode.CBC;
+            aes.Padding = PaddingMode.PKCS7;
+            aes.Key = Encoding.UTF8.GetBytes(key);
+            aes.IV = Encoding.UTF8.GetBytes(IV);
+            var decrypt = aes.CreateDecryptor();
+            byte[] xBuff = null;
+            using (var ms = new MemoryStream())
+            {
+                using (var cs = new CryptoStream(ms, decrypt, CryptoStreamMode.Write))
+                {
+                    var xXml = Convert.FromBase64String(Input);
+                    cs.Write(xXml, 0, xXml.Length);
+                }
+
+                xBuff = ms.ToArray();
+            }
+            var Output = Encoding.UTF8.GetString(xBuff);
+            return Output;
+        }
+
+        public Byte[] AES_encrypt(Byte[] Input, string key)
+        {
+            var aes = new RijndaelManaged();
+            aes.KeySize = 0x100;
+            aes.BlockSize = 0x80;
+            aes.Mode = CipherMode.CBC;
+            aes.Padding = PaddingMode.PKCS7;
+            aes.Key = Encoding.UTF8.GetBytes(key);
+            aes.IV = Encoding.UTF8.GetBytes(IV);
+            var encrypt = aes.CreateEncryptor(aes.Key, aes.IV);
+            byte[] xBuff = null;
+            using (var ms = new MemoryStream())
+            {
+                using (var cs = new CryptoStream(ms, encrypt, CryptoStreamMode.Write))
+                {
+                    var xXml = Input;
+                    cs.Write(xXml, 0, xXml.Length);
+                }
+                xBuff = ms.ToArray();
+            }
+            return xBuff;
+        }
+
+        public Byte[] AES_decrypt(Byte[] Input, string key)
+        {
+            var aes = new RijndaelManaged();
+            aes.KeySize = 0x100;
+            aes.BlockSize = 0x80;
+            aes.Mode = CipherMode.CBC;
+            aes.Padding = PaddingMode.PKCS7;
+            aes.Key = Encoding.UTF8.GetBytes(key);
+            aes.IV = Encoding.UTF8.GetBytes(IV);
+            var decrypt = aes.CreateDecryptor();
+            byte[] xBuff = null;
+            using (var ms = new MemoryStream())
+            {
+                using (var cs = new CryptoStream(ms, decrypt, CryptoStreamMode.Write))
+                {
+                    var xXml = Input;
+                    cs.Write(xXml, 0, xXml.Length);
+                }
+
+                xBuff = ms.ToArray();
+            }
+            return xBuff;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BridaTix.Common
+{
+    /// <summary>
+    /// Signature of ErrorThrown on both connection interfaces.
+    /// </summary>
+    public delegate void ExceptionHandler(ExceptionEventArgs e);
+}

@@ -1,0 +1,9 @@
+namespace BridaTix.Common.JSON
+{
+    public class JSONAPIGetListForCfRequest : JSONAPIRequest<JSONAPINumberList>
+    {
+        public JSONAPIGetListForCfRequest() : base(APIRequestType.NumbersGetListForCf)
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace BridaTix.Common.JSON
+{
+    public class JSONAPIPbxGetPbxExtGetDataResponse : JSONAPIRequest<JSONAPIPbxExtGetData>
+     {
+        public JSONAPIPbxGetPbxExtGetDataResponse()
+            : base(APIRequestType.PbxExtGetData)
+        {
+        }      
+    }
+}

@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+
+namespace BridaTix.Common.JSON
+{
+    public class JSONAllPreferencesValuesRequest : JSONEmptyRequest
+    {
+        public JSONAllPreferencesValuesRequest()
+            : base(RequestType.Preferences_request)
+        {
+
+        }
+    }
+}

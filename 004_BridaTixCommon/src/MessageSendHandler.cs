@@ -1,0 +1,7 @@
+namespace BridaTix.Common
+{
+    /// <summary>
+    /// Callback carrying MessageExchangeEventArgs.
+    /// </summary>
+    public delegate void MessageSendHandler(MessageExchangeEventArgs e);
+}

@@ -1,0 +1,391 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Linq;
+using System.IO;
+using System.Data;
+using System.Data.Entity.Core.EntityClient;
+using BridaTix.LocalStore.Models;
+using System.Data.Objects;
+using BridaTix.Common;
+using BridaTix.Common.Models;
+using BridaTix.Common.ViewModels;
+using System.Configuration;
+
+namespace BridaTix.LocalStore
+{
+    /// <summary>
+    /// Handles all CRUD operations
+    /// </summary>
+    public partial class Repository : IDisposable
+    {
+        public void RegisterTerminatedCall(string osUser, CallHistoryItemViewModel callInfo, bool forceInsert)
+        {
+            EnsureDBConnected();
+
+            try
+            {
+                // A CdrID lookup runs first, so a call already stored under this CdrID is left
+                // untouched and the same call is never recorded twice.
+                TerminatedCall call = GetTerminatedCallEntry(osUser, callInfo.CdrID);
+
+                // With forceInsert set, the best-match step is skipped, so a call with no CdrID
+                // match always becomes a new row.
+                if (call == null && !forceInsert)
+                {
+                    // Sometimes a inserted call is not written
+                    call = GetTerminatedCallUnfetchedBestMatch(osUser, callInfo);
+
+                    if (call != null)
+                    {
+                        // Only these fields are overwritten on a matched row; IsBusy, IsForwarded,
+                        // IsShown, Notes and the owner keep their stored values.
+                        call.CdrID = callInfo.CdrID;
+                        call.CallDate = callInfo.CallDate;
+                        call.IsInternal = callInfo.IsInternal;
+                        // Null or empty caller, called and duration values are stored as "", so
+                        // those columns never hold null.
+                        call.CalledID = string.IsNullOrEmpty(callInfo.CalledID) ? "" : callInfo.CalledID;
+                        call.CallerID = string.IsNullOrEmpty(callInfo.CallerID) ? "" : callInfo.CallerID;
+                        call.Duration = string.IsNullOrEmpty(callInfo.CallDuration) ? "" : callInfo.CallDuration;
+                        call.CallType = callInfo.CallType;
+
+                        SaveChanges();
+                    }
+                }
+
+                // Register only unregistered newly seen terminated call
+                if (call == null)
+                {
+                    ChatUser user = GetCurrentChatUser(osUser);
+                    call = new TerminatedCall();
+
+                    call.Owner = user;
+                    call.CdrID = callInfo.CdrID;
+                    call.CTIUserID = user.CTIUserID;
+                    call.CallDate = callInfo.CallDate;
+                    // New rows are always marked external here, whatever callInfo.IsInternal says;
+                    // only the matched-row branch copies that flag.
+                    call.IsInternal = false;
+                    call.CalledID = string.IsNullOrEmpty(callInfo.CalledID) ? "" : callInfo.CalledID;
+                    call.CallerID = string.IsNullOrEmpty(callInfo.CallerID) ? "" : callInfo.CallerID;
+                    call.Duration = string.IsNullOrEmpty(callInfo.CallDuration) ? "" : callInfo.CallDuration;
+                    call.IsBusy = callInfo.IsBusy;
+                    call.IsForwarded = callInfo.IsForwarded;
+                    call.CallType = callInfo.CallType;
+                    // New calls start as not shown and with empty notes.
+                    call.IsShown = false;
+                    call.Notes = "";
+
+                    SaveChanges();
+                }
+            }
+            catch 
+            {
+            }
+        }
+
+        /// <summary>
+        /// Gets calls by CallType
+        /// </summary>
+        public List<CallHistoryItemViewModel> GetCalls(string osUser, CallListRequestFields p)
+        {
+            // Empty paging fields fall back to 200 results per page and page 1; a non-numeric
+            // value makes Convert.ToInt32 throw.
+            var pg = string.IsNullOrEmpty(p.ResultsPerPage) ? 200 : Convert.ToInt32(p.ResultsPerPage);
+            var page = string.IsNullOrEmpty(p.StartFromPage) ? 1 : Convert.ToInt32(p.StartFromPage);
+            
+            DateTime? dateFrom = string.IsNullOrEmpty(p.DateFrom) ? new DateTime?() : DateUtility.DateFormatNumbersOnlyDate(p.DateFrom);
+            DateTime? dateTo = string.IsNullOrEmpty(p.DateTo) ? new DateTime?() : DateUtility.DateFormatNumbersOnlyDate(p.DateTo);
+
+            var list = new List<CallHistoryItemViewModel>();
+
+            // Unknown call types give an empty list. The date range is applied only to "in" and
+            // "out"; missed calls ignore it.
+            switch (p.CallType)
+            {
+                case "missed":
+                    // Missed calls are fetched with false for the second argument, the same value
+                    // GetCallsCount passes, so list and count select the same set.
+                    var misscalls = GetMissedCallsEntries(osUser, false, pg, page);
+                    foreach (MissedCall item in misscalls)
+                    {
+                        CallHistoryItemViewModel callhistory = new CallHistoryItemViewModel(item);
+                        list.Add(callhistory);
+                    }
+
+                    break;
+                case "in":
+                case "out":
+                    var terminatedCalls = GetTerminatedCallsEntries(osUser, p.CallType, pg, page, dateFrom, dateTo);
+                    foreach (TerminatedCall item in terminatedCalls)
+                    {
+                        CallHistoryItemViewModel callhistory = new CallHistoryItemViewModel(item);
+                        list.Add(callhistory);
+                    }
+
+                    break;
+            }
+
+            return list;
+        }
+
+        public int GetCallsCount(string osUser, string callType)
+        {
+            EnsureDBConnected();
+            int count = 0;
+            switch (callType)
+            {
+                case "missed":
+                    var misscalls = GetMissedCallsQueryable(osUser, false);
+                    count = misscalls.Count();
+
+                    break;
+                case "in":
+                case "out":
+                    // The count ignores any date range, so it can be larger than the filtered list
+                    // GetCalls returns.
+                    var terminatedCalls = GetTerminatedCallsQueryable(osUser, callType, null, null);
+                    count = terminatedCalls.Count();
+
+                    break;
+            }
+
+            return count;
+        }
+
+        public BridaTixContainer OpenDatabase(string location)
+        {
+
+            // An existing file is opened as it is; only a missing file is copied from the
+            // template.
+            if (!File.Exists(location))
+            {
+                // The template path comes from replacing every "Data" in the path, so any other
+                // "Data" in the directory names is replaced too.
+                var templatefile = location.Replace("Data", "Template");
+
+                // Create data directory if not exist
+                if (!Directory.Exists(Path.GetDirectoryName(location)))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(location));
+                }
+                File.Copy(templatefile, location);
+            }
+
+            string connString = ConfigurationManager.ConnectionStrings["BridaTixContainer"].ConnectionString;
+
+            // Init the sqlbuilder with the full EF connectionstring as input
+            EntityConnectionStringBuilder sqlbuilder = new EntityConnectionStringBuilder(connString);
+
+            // Only the provider part changes; the entity metadata from the configured string is
+            // kept.
+            sqlbuilder.ProviderConnectionString = String.Format("data source={0}", location);
+
+            string connectionstr = sqlbuilder.ConnectionString;
+
+            _db = new BridaTixContainer(connectionstr);
+
+            return _db;
+
+        }
+
+        public void CloseDatabase()
+        {
+
+            _db.Connection.Close();
+        }
+
+        private void EnsureDBConnected()
+        {
+            if (_db.Connection.State != ConnectionState.Open)
+            {
+                _db.Connection.Open();
+            }
+        }
+
+        /// <summary>
+        /// Returns the number of saved entries, or 0 when saving throws, so callers see a failure
+        /// only as zero.
+        /// </summary>
+        private int SaveChanges()
+        {
+            try
+            {
+                EnsureDBConnected();
+
+                int ret = _db.SaveChanges();
+                return ret;
+
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+
+
+        #region "Admin Configuration"
+
+        public Dictionary<string, string> GetOptions(string adminGroup)
+        {
+            EnsureDBConnected();
+
+            var cm = from o in _db.AdminOptions
+                     where o.Grp == adminGroup
+                     select new { Code = o.Name, Value = o.Value };
+
+            var list = cm.ToList();
+
+            Dictionary<string, string> v = new Dictionary<string, string>();
+            foreach (var item in list)
+            {
+                // Dictionary.Add throws if the group holds two options with the same name.
+                v.Add(item.Code, item.Value);
+            }
+
+            return v;
+        }
+
+        public void SaveOptions(string adminGroup, Dictionary<string, string> options)
+        {
+            EnsureDBConnected();
+            // Only options already stored for the group are updated; keys with no row are never
+            // inserted.
+            var cm = _db.AdminOptions
+            .Where(o => o.Grp == adminGroup && options.Keys.Contains(o.Name));
+
+            var selectedOptions = cm.ToList<AdminOption>();
+
+            foreach (AdminOption dbopt in selectedOptions)
+            {
+                dbopt.Value = options[dbopt.Name];
+            }
+
+            SaveChanges();
+        }
+
+        public void UpdateClientToken(string token)
+        {
+            Dictionary<string, string> list = GetOptions("Connection");
+
+            // The whole Connection group is written back, but only the Token value has changed.
+            list["Token"] = token;
+
+            SaveOptions("Connection", list);
+        }
+
+        public string GetClientToken()
+        {
+            Dictionary<string, string> list = GetOptions("Connection");
+
+            // Throws KeyNotFoundException when the Connection group holds no Token option.
+            return list["Token"];
+        }
+
+        public bool SaveFollowMeNumber(string osUser, string followMe)
+        {
+            EnsureDBConnected();
+
+            ChatUser user = GetUserFromOSUser(osUser) as ChatUser;
+            // An unknown user saves nothing and returns false, as does a user whose number is
+            // unchanged.
+            if (user != null)
+                user.FollowMe = followMe;
+
+            int saved = SaveChanges();
+            return saved > 0;
+
+        }
+
+
+        #endregion
+
+        #region "Local Preferences "
+
+
+        public LocalPreference GetLocalPreference(string osUser, string code, string defaultValue = "")
+        {
+            EnsureDBConnected();
+            LocalPreference pref = FindLocalPreference(osUser, code);
+
+            if (pref == null)
+            {
+                // Default return the default value
+                pref = SaveLocalPreference(osUser, code, defaultValue);
+            }
+
+            return pref;
+        }
+
+        private LocalPreference FindLocalPreference(string osUser, string code)
+        {
+            var cm = from c in _db.LocalPreferences
+                     join u in _db.ChatUsers on c.UserId equals u.Id
+                     where u.SOUser == osUser && c.PrefCode == code
+                     select c;
+
+            LocalPreference pref = cm.FirstOrDefault();
+
+
+            return pref;
+        }
+
+
+        public LocalPreference SaveLocalPreference(string osUser, string key, string value)
+        {
+            var cm = from u in _db.ChatUsers
+                     where u.SOUser == osUser
+                     select u;
+
+            // When no chat user matches, the new preference is added with a null owner.
+            ChatUser user = cm.FirstOrDefault();
+
+            LocalPreference pref = FindLocalPreference(osUser, key);
+
+            if (pref == null)
+            {
+                pref = new LocalPreference();
+                pref.Owner = user;
+                pref.PrefCode = key;
+
+                _db.AddToLocalPreferences(pref);
+            }
+
+            pref.PrefValue = value;
+
+
+            SaveChanges();
+
+            return pref;
+        }
+        #endregion
+
+        #region "Global Preferences"
+
+        public GlobalPreferenceViewModel GetGlobalPreference(string prefKey, bool isChild, bool onlyNotChecked, string prefValue = "")
+        {
+            var cm = from p in _db.GlobalPreferences
+                     where p.PrefKey == prefKey && (isChild && p.IsGroup == 0 || !isChild && p.IsGroup == 1) && (!onlyNotChecked || p.IsChecked == 0)
+                     && (string.IsNullOrEmpty(prefValue) || p.PrefValue == prefValue)
+                     select p;
+
+            GlobalPreferenceViewModel item = null;
+            var list = cm.FirstOrDefault();
+            // Returns null when no row matches; with several matches, only the first row the query
+            // returns is used.
+            if (list != null)
+            {
+                item = new GlobalPreferenceViewModel();
+                item.PrefKey = list.PrefKey;
+                item.HashKey = list.HashKey;
+                item.PrefValue = list.PrefValue;
+                item.IsChecked = list.IsChecked == 1;
+            }
+
+            return item;
+        }
+
+        #endregion
+    }
+}
