@@ -47,6 +47,7 @@ namespace BridaTix.Client
                 // fatte un sacco di ricerche, è il caso di avere sotto mano un dizionario con chiave Family
                 // che contenga le collezioni di emoticon per famiglia.
 
+                _families = new Dictionary<string, List<EmoticonItem>>();
                 string family = ""; 
                 foreach (string code in value.Keys)
                 {

@@ -437,6 +437,12 @@ namespace BridaTix.Client.UserControls
             }
         }
 
+        /// <summary>A click on a file message opens it once downloaded.</summary>
+        private void BtnFile_Click(object sender, RoutedEventArgs e)
+        {
+            RaiseEvent(new FileClickedEventArgs(FileClickedEvent) { FileMessage = (FileMessageViewModel)((FrameworkElement)sender).DataContext, ActionType = FileActionType.View });
+        }
+
         private void FileMessageView_OnFileClicked(object sender, FileClickedEventArgs e)
         {
             if (DataContext != null)

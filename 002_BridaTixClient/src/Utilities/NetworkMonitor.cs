@@ -15,7 +15,7 @@ namespace BridaTix.Client.Utilities
     /// </summary>
     public static class NetworkMonitor
     {
-        private const string IP_PROVIDER_URL = "https://api.ipservice.example/......api/myipaddress.php";
+        private static readonly string IP_PROVIDER_URL = System.Configuration.ConfigurationManager.AppSettings["IPProviderUrl"] ?? "https://api.ipservice.example/......api/myipaddress.php";
         private static TimeSpan PINGER_TIMER_INTERVAL = new TimeSpan(0, 0, 5);
         private static TimeSpan NETWORKSEARCH_TIMER_INTERVAL = new TimeSpan(0, 0, 2);
 
