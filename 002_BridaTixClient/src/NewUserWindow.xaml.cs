@@ -67,7 +67,7 @@ namespace BridaTix.Client
             {
                 var dialog = new InvitationNotificationWindow() { Owner = this };
                 dialog.AssigneCore(Core);
-                dialog.SetData(e.OwnerInfo);
+                dialog.SetData(e.ContactInfo);
                 dialog.ShowDialog();
             });
             coreMgr.ChatRoomOpened += e => OnUI(() =>

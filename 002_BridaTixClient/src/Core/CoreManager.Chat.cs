@@ -85,6 +85,15 @@ namespace BridaTix.Core
                     _conferences.Add(new ConferenceViewModel() { Id = info.Id, Topic = info.Topic, ConferenceDate = ParseTime(info.RoomDate) });
                 SectionLoaded(DataLoader.CONFERENCES_KEY);
             });
+            On(RequestType.Msg_rooms_pending_list, m =>
+            {
+                foreach (JSONRoomInfo info in ((JSONRoomsWithPendingResponse)m).Body ?? new List<JSONRoomInfo>())
+                {
+                    GetOrCreateRoom(info, info.RoomType == ((int)ChatType.Conference).ToString());
+                    foreach (JSONMessage message in info.Messages ?? new List<JSONMessage>())
+                        OnMessage(message, true);
+                }
+            });
             On(RequestType.Msg_binary_ack, m =>
             {
                 JSONFileData data = ((JSONFileSentResponse)m).Body;

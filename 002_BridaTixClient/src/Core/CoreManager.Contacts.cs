@@ -48,7 +48,8 @@ namespace BridaTix.Core
                 _contacts.Clear();
                 foreach (JSONContact contact in ((JSONContactsListResponse)m).Body ?? new List<JSONContact>())
                     _contacts.Add(new UserViewModel(contact));
-                _connection.SendStartMonitoringRequest();
+                if (_pendingSection == DataLoader.CONTACTS_KEY)
+                    _connection.SendStartMonitoringRequest();
                 if (ContactsLoaded != null)
                     ContactsLoaded(new ContactsListEventArgs());
                 SectionLoaded(DataLoader.CONTACTS_KEY);
@@ -74,6 +75,7 @@ namespace BridaTix.Core
                 if (InvitationReceived != null)
                     InvitationReceived(new InvitationEventArgs(owner, contact));
             });
+            On(RequestType.Invite_reply, m => _connection.SendContactListRequest());
             On(RequestType.Invite_status, m => _connection.SendContactListRequest());
             On(RequestType.Contact_blacklisted, m => OnBlacklistChanged(((JSONContactBlacklistedResponse)m).Body, true));
             On(RequestType.Contact_unblacklisted, m => OnBlacklistChanged(((JSONContactUnblacklistedResponse)m).Body, false));
@@ -83,7 +85,9 @@ namespace BridaTix.Core
                 _preferences.AvailableExtensions.Clear();
                 foreach (JSONExtension extension in extensions)
                     _preferences.AvailableExtensions.Add(extension);
-                if (extensions.Count > 0 && ExtensionSelectionRequested != null)
+                // The user chooses when it has several extensions and none was chosen on this machine.
+                IBridaTixUser stored = _store.GetUserFromOSUser(OSUser);
+                if (extensions.Count > 1 && (stored == null || string.IsNullOrEmpty(stored.ExtNum)) && ExtensionSelectionRequested != null)
                     ExtensionSelectionRequested(this, new ExtensionSelectionEventArgs() { AvailableExtensions = extensions });
                 SectionLoaded(DataLoader.PBX_KEY);
             });
@@ -139,7 +143,7 @@ namespace BridaTix.Core
 
         public void SendContactInvitationAgreement(string contactCTI, InvitationStatus status)
         {
-            _connection.SendContactInvitationAgreement(contactCTI, _session.ConnectedUser.CTIUserID, status);
+            _connection.SendContactInvitationAgreement(_session.ConnectedUser.CTIUserID, contactCTI, status);
         }
 
         public void SendContactBlacklistRequest(string contactCTI)

@@ -143,6 +143,7 @@ namespace BridaTix.Core
             ImagesHolder.ContactImages = _store.GetContactImagesData(DataLoader.CONTACTS_IMAGES_KEY);
             ImagesHolder.Loaded = true;
             _preferences.Loaded = true;
+            _connection.SendRoomsWithPendingMessagesRequest();
             if (DataLoaded != null)
                 DataLoaded(this, EventArgs.Empty);
         }
