@@ -116,7 +116,9 @@ namespace BridaTix.Core
         {
             _pwd = pwd;
             _pbxID = pbxID;
-            _store.InsertUser(OSUser, ctiUserID, rememberMe ? pwd : "", rememberMe);
+            IBridaTixUser stored = _store.InsertUser(OSUser, ctiUserID, rememberMe ? pwd : "", rememberMe) ?? _store.GetUserFromOSUser(OSUser);
+            // The session reports this user back when the login succeeds.
+            _connection.SetConnectedUser(new UserViewModel(stored) { CTIUserID = ctiUserID, PbxID = pbxID });
             if (!_connection.Open(_session.Address, _session.Port))
             {
                 RaiseLoginFailed(ctiUserID, "Server non raggiungibile");
