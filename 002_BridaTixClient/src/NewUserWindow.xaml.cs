@@ -5,6 +5,7 @@ using BridaTix.Client.UserControls;
 using BridaTix.Client.Utilities;
 using BridaTix.Client.ViewModels;
 using BridaTix.Common;
+using BridaTix.Common.JSON;
 using BridaTix.Common.ViewModels;
 using BridaTix.Core;
 using BridaTix.Notifier;
@@ -77,7 +78,8 @@ namespace BridaTix.Client
             });
             coreMgr.MessageReceived += e => OnUI(() => MessageNotifier.Notify(new NotificationInfo(IsActive, NotificationType.NewMessage)
             {
-                Message = new NotificationMessage() { MessageText = e.SentMessage.MessageText },
+                // The notifier shortens the text it is given: it gets a copy.
+                Message = new JSONMessage() { MessageText = e.SentMessage.MessageText, SenderName = e.SentMessage.SenderName },
                 TotalUnreadMessages = Core.Chats.ActiveChats.Sum(c => c.UnReadMessages),
             }));
             coreMgr.IncomingCall += (s, ringing) => OnUI(() =>

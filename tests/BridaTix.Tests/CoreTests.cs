@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.CompilerServices;
+using System.Reflection;
 using System.Threading;
 using BridaTix.API;
 using BridaTix.Client;
@@ -19,11 +20,41 @@ using Xunit;
 
 namespace BridaTix.Tests
 {
+    /// <summary>The web-API stand-in the cores log in to, pointed at by the ApiUrl setting.</summary>
+    public class WebApiFixture : IDisposable
+    {
+        public readonly string Users = Path.GetTempFileName();
+        public readonly WebApiServer Server;
+
+        public WebApiFixture()
+        {
+            File.WriteAllText(Users, "[{\"username\":\"anna\",\"password\":\"anna1\",\"name\":\"Anna Rossi\",\"extension\":\"201\"},"
+                + "{\"username\":\"bruno\",\"password\":\"bruno1\",\"name\":\"Bruno Bianchi\",\"extension\":\"202\"},"
+                + "{\"username\":\"carla\",\"password\":\"carla1\",\"name\":\"Carla Verdi\",\"extension\":\"203\",\"contacts\":[]}]");
+            Server = new WebApiServer(CoreTests.FreePort(), Users);
+            Server.Start();
+            // Under Mono, System.Web swaps in its own configuration system the first time the API
+            // URL-encodes a value, which hides this test's config file (the store's connection
+            // string): let that happen now, then put the client configuration system back.
+            FieldInfo system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+            object own = system?.GetValue(null);
+            System.Web.HttpUtility.UrlEncode("a b");
+            if (own != null && own.GetType().Name == "ClientConfigurationSystem")
+                system.SetValue(null, own);
+            ApiTests.SetAppSetting("ApiUrl", "http://127.0.0.1:" + Server.Port + "/api.php");
+        }
+
+        public void Dispose()
+        {
+            Server.Stop();
+        }
+    }
+
     /// <summary>
     /// Drives CoreManager as the main window does, against the CTI and web-API stand-ins, each core
     /// with its own store in a temp folder.
     /// </summary>
-    public class CoreTests : IDisposable
+    public class CoreTests : IClassFixture<WebApiFixture>, IDisposable
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(20);
 
@@ -31,30 +62,23 @@ namespace BridaTix.Tests
         private readonly string _users;
         private readonly int _port = FreePort();
         private CtiServer _cti;
-        private readonly WebApiServer _web;
 
-        public CoreTests()
+        public CoreTests(WebApiFixture web)
         {
-            RuntimeHelpers.RunClassConstructor(typeof(LocalStoreHost).TypeHandle);
+            LocalStoreHost.LoadEdmSchemas();
             Directory.CreateDirectory(_folder);
             _users = Path.Combine(_folder, "users.json");
-            File.WriteAllText(_users, "[{\"username\":\"anna\",\"password\":\"anna1\",\"name\":\"Anna Rossi\",\"extension\":\"201\"},"
-                + "{\"username\":\"bruno\",\"password\":\"bruno1\",\"name\":\"Bruno Bianchi\",\"extension\":\"202\"},"
-                + "{\"username\":\"carla\",\"password\":\"carla1\",\"name\":\"Carla Verdi\",\"extension\":\"203\",\"contacts\":[]}]");
+            File.Copy(web.Users, _users);
             _cti = new CtiServer(_users);
             _cti.Start(_port);
-            _web = new WebApiServer(FreePort(), _users);
-            _web.Start();
-            ApiTests.SetAppSetting("ApiUrl", "http://127.0.0.1:" + _web.Port + "/api.php");
         }
 
         public void Dispose()
         {
             _cti.Stop();
-            _web.Stop();
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
