@@ -87,7 +87,7 @@ namespace BridaTix.API
             request.Body.IDPbx = idPbx;
             string rawJSON = SendRequest(request);
             IJSONAPIRequest msgReceived = ManageReceivedJSON(rawJSON);
-            JSONAPIPbxExtGetCfResponse response = msgReceived as JSONAPIPbxExtGetCfResponse;
+            JSONAPIPbxExtGetCfFollowMeResponse response = msgReceived as JSONAPIPbxExtGetCfFollowMeResponse;
             CallPbxForwardingFields result = ManagePbxExtCfGetResponse(response);
             result.IdPbx = System.Convert.ToInt32(idPbx);
             result.ExtNum = System.Convert.ToInt32(extNum);
@@ -352,7 +352,7 @@ namespace BridaTix.API
 
         #region Private Methods
 
-        private CallPbxForwardingFields ManagePbxExtCfGetResponse(JSONAPIPbxExtGetCfResponse response)
+        private CallPbxForwardingFields ManagePbxExtCfGetResponse(JSONAPIRequest<JSONAPIPbxCf> response)
         {
             CallPbxForwardingFields result = new CallPbxForwardingFields();
 

@@ -102,7 +102,7 @@ namespace BridaTix.API
                         result = null;
                         switch (element.Reply)
                         {
-                            case APIRequestType.Logon:
+                            case APIRequestType.AuthRequest:
                                 result = ManageLogonResponse(element);
                                 break;
                             case APIRequestType.NumbersGetList:
@@ -111,10 +111,10 @@ namespace BridaTix.API
                             case APIRequestType.CdrDetailsGetList:
                                 result = ManageGetCdrDetailsListResponse(element);
                                 break;
-                            case APIRequestType.NumbersGetListCdrIDFrom:
+                            case APIRequestType.CdrDetailsGetListFromId:
                                 result = ManageNumbersGetListCdrIDFromResponse(element);
                                 break;
-                            case APIRequestType.NumbersGetListForCallForwarding:
+                            case APIRequestType.NumbersGetListForCf:
                                 result = ManageGetListForCfResponse(element);
                                 break;
                             case APIRequestType.NumberGetCf:
@@ -123,43 +123,43 @@ namespace BridaTix.API
                             case APIRequestType.NumberSetCf:
                                 result = ManageSetCfForNumberResponse(element);
                                 break;
-                            case APIRequestType.PbxExtensionGetList:
+                            case APIRequestType.PbxExtGetList:
                                 result = ManageGetPbxExtListResponse(element);
                                 break;
-                            case APIRequestType.PbxExtensionGetCf:
+                            case APIRequestType.PbxExtGetCf:
                                 result = ManageGetPbxExtCfResponse(element);
                                 break;
-                            case APIRequestType.PbxExtensionGetCfFollowMe:
+                            case APIRequestType.PbxExtGetCfFollowMe:
                                 result = ManageGetPbxExtCfFollowMeResponse(element);
                                 break;
-                            case APIRequestType.PbxExtensionGetCfUnconditional:
+                            case APIRequestType.PbxExtGetCfUnconditional:
                                 result = ManageGetPbxExtCfUnconditionalResponse(element);
                                 break;
-                            case APIRequestType.PbxExtensionGetCfBusy:
+                            case APIRequestType.PbxExtGetCfBusy:
                                 result = ManageGetPbxExtCfBusyResponse(element);
                                 break;
-                            case APIRequestType.PbxExtensionGetCfNoAnswer:
+                            case APIRequestType.PbxExtGetCfNoAnswer:
                                 result = ManageGetPbxExtCfNoAnswerResponse(element);
                                 break;
-                            case APIRequestType.PbxExtensionGetCfBackup:
+                            case APIRequestType.PbxExtGetCfBackup:
                                 result = ManageGetPbxExtCfBackupResponse(element);
                                 break;
-                            case APIRequestType.PbxExtensionVoicemailGetData:
+                            case APIRequestType.PbxExtVoicemailGetData:
                                 result = ManageGetVoiceMailDataResponse(element);
                                 break;
-                            case APIRequestType.PbxExtensionSetCf:
-                            case APIRequestType.PbxExtensionSetCfFollowMe:
-                            case APIRequestType.PbxExtensionSetCfUnconditional:
-                            case APIRequestType.PbxExtensionSetCfNoAnswer:
-                            case APIRequestType.PbxExtensionSetCfBusy:
-                            case APIRequestType.PbxExtensionSetCfBackup:
-                            case APIRequestType.PbxExtensionVoicemailSetData:
+                            case APIRequestType.PbxExtSetCf:
+                            case APIRequestType.PbxExtSetCfFollowMe:
+                            case APIRequestType.PbxExtSetCfUnconditional:
+                            case APIRequestType.PbxExtSetCfNoAnswer:
+                            case APIRequestType.PbxExtSetCfBusy:
+                            case APIRequestType.PbxExtSetCfBackup:
+                            case APIRequestType.PbxExtVoicemailSetData:
                                 result = ManageSetCfForPbxResponse(element);
                                 break;
                             case APIRequestType.PbxExtensionsGetData:
                                 result = ManageGetPbxExtensionsDataResponse(element);
                                 break;
-                            case APIRequestType.PbxExtensionGetData:
+                            case APIRequestType.PbxExtGetData:
                                 result = ManageGetPbxExtDataResponse(element);
                                 break;
                             
@@ -208,11 +208,11 @@ namespace BridaTix.API
                             case APIRequestType.AbGetEntryList:
                                 result = ManageAbGetEntryListResponse(element);
                                 break;
-                            case APIRequestType.AttachmentDownload:
+                            case APIRequestType.IMMsgDownloadBinary:
                                 result = ManageChatAttachmentDownloadResponse(element);
                                 break;
                         }
-                        if (element.Reply != APIRequestType.Unlogged)
+                        if (element.Reply != APIRequestType.Null)
                         {                    
                             // Send event (unless it was an Unlogged request)
                             APIMessageReceivedEventArgs args = new APIMessageReceivedEventArgs();
@@ -259,7 +259,7 @@ namespace BridaTix.API
                 }
                 catch (Exception)
                 {
-                    res = new JSONAPIData() { Reply = APIRequestType.Unlogged };
+                    res = new JSONAPIData() { Reply = APIRequestType.Null };
                 }
                 lst.Add(res);
                 break;
@@ -408,7 +408,9 @@ namespace BridaTix.API
 
         private string GetAPIUrl()
         {
-            string url = "";
+            string url = System.Configuration.ConfigurationManager.AppSettings["ApiUrl"];
+            if (!string.IsNullOrEmpty(url))
+                return url;
             switch (PortSocket)
             {
                 case 8080:
