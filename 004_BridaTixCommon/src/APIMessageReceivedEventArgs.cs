@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BridaTix.Common.JSON;
 
 namespace BridaTix.Common
 {

@@ -95,6 +95,11 @@ namespace BridaTix.Common
         /// <summary>
         /// Null has no explicit value and takes 44, so any member added before it shifts Null.
         /// </summary>
-        Null
+        Null,
+        /// <summary>
+        /// Reply given to a message that cannot be read.
+        /// </summary>
+        Unlogged,
+        IMGetLatestVersion
     }
 }

@@ -20,6 +20,8 @@ namespace BridaTix.Common
 
         Twin = 6, //Twin
 
-        NotApplicable = -1
+        NotApplicable = -1,
+        Default = Home,
+        SMS = Sms
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Windows.Threading;
-using BridaTix.Common.Defines;
 using BridaTix.Common.Encryption;
 using BridaTix.Common.Enums;
 using BridaTix.Common.Helpers;

@@ -13,5 +13,6 @@ namespace BridaTix.Common
         NotApplicable = -0x01,
 
         Connecting = 99,
+        Undefined = NotApplicable,
     }
 }

@@ -14,6 +14,14 @@ namespace BridaTix.Common.Enums
         Ongoing = 1 << 4,
         Cancelled = 1 << 5, // 32
         Transferred = 1 << 6, //64
-        Parked = 1<<8
+        Parked = 1<<8,
+        // PBX channel states of a call
+        Ringing = 1 << 9,
+        Dialing = 1 << 10,
+        Dailing = Dialing,
+        Up = 1 << 11,
+        Hold = 1 << 12,
+        Down = 1 << 13,
+        Initiated = 1 << 14
     }
 }

@@ -17,6 +17,9 @@ namespace BridaTix.Common.Enums
         [StringValue("Y")]
         InternalCallback,
         [StringValue("D")]
-        TwoExternalCallback
+        TwoExternalCallback,
+        [StringValue("O")]
+        Outgoing = Outcoming,
+        InternalIncoming
     }
 }

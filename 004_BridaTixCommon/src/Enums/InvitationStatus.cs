@@ -18,7 +18,13 @@ namespace BridaTix.Common.Enums
         SelfDenied,
         SelfBlackListed,
         Deleted,
-        SelfDeleted
+        SelfDeleted,
+        // Names the client uses; numbers, not names, go on the wire
+        Accepted = Confirmed,
+        Declined = Denied,
+        Blocked = BlackListed,
+        AddedIgnored = BlackListed,
+        Ignored = SelfBlackListed
         
     }
 }

@@ -5,7 +5,7 @@ namespace BridaTix.Common.ViewModels
     public class MultipleValuePreferenceViewModel : PreferenceValueViewModel, IMultipleValuePreference
     {
         public MultipleValuePreferenceViewModel(string key)
-            : base(multipleValue: false, key: key)
+            : base(multipleValue: true, key: key)
         {
         }
 

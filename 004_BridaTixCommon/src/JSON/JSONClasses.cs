@@ -1,4 +1,4 @@
-namespace BridaTix.Updater
+namespace BridaTix.Common.JSON
 {
     using System.ComponentModel;
 
@@ -69,9 +69,8 @@ namespace BridaTix.Updater
         [DefaultValue("")]
         public string Reply { get; set; }
 
-        [JsonProperty(Order = 6, PropertyName = "ReturnCode", NullValueHandling = NullValueHandling.Ignore)]
-        [DefaultValue("")]
-        public string ReturnCode { get; set; }
+        [JsonProperty(Order = 6, PropertyName = "returnCode", NullValueHandling = NullValueHandling.Ignore, DefaultValueHandling = DefaultValueHandling.Ignore)]
+        public int ReturnCode { get; set; }
 
         [JsonProperty(Order = 7, PropertyName = "ReturnDesc", NullValueHandling = NullValueHandling.Ignore)]
         [DefaultValue("")]

@@ -1,7 +1,6 @@
-using BridaTix.Updater;
 using System;
 
-namespace BridaTix.Updater
+namespace BridaTix.Common.JSON
 {
     using Newtonsoft.Json;
     using System.ComponentModel;
@@ -31,10 +30,6 @@ namespace BridaTix.Updater
                 _body = value;
             }
         }
-
-        
-        [JsonProperty(Order = 5, PropertyName = "returnCode", NullValueHandling = NullValueHandling.Ignore, DefaultValueHandling = DefaultValueHandling.Ignore)]
-        public int returnCode { get; set; }
 
         [JsonProperty(Order = 6, PropertyName = "returnDesc", NullValueHandling = NullValueHandling.Ignore, DefaultValueHandling = DefaultValueHandling.Ignore)]
         [DefaultValue("")]
