@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
-using Hardcodet.Wpf.TaskbarNotification;
+using H.NotifyIcon;
 using BridaTix.Notifier.UserControls;
 using System.Media;
 
@@ -55,7 +55,7 @@ namespace BridaTix.Notifier
 
             // Each call adds another handler, so calling this twice raises
             // ApplicationFocusRequested twice per click.
-            _icon.MouseLeftButtonDown += IconOnMouseLeftButtonDown;                       
+            _icon.TrayLeftMouseDown += IconOnMouseLeftButtonDown;                       
         }
                 
 
@@ -228,7 +228,7 @@ namespace BridaTix.Notifier
             }
         }
 
-        private static void IconOnMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private static void IconOnMouseLeftButtonDown(object sender, RoutedEventArgs e)
         {
             if (ApplicationFocusRequested != null)
             {
