@@ -127,7 +127,7 @@ namespace BridaTix.Common
 
         public static DateTime DateFormatDateTime(string date)
         {
-            var dateWithFormat = DateTime.ParseExact(date, _formatViewDate, CultureInfo.InvariantCulture);
+            var dateWithFormat = DateTime.ParseExact(date, _formatViewDatetime, CultureInfo.InvariantCulture);
             return dateWithFormat;
         }
 

@@ -8,7 +8,8 @@ namespace BridaTix.Common.Encryption
     /// </summary>
     public static class Encryptor
     {
-        private static string KEY = "ENCRYPTION_KEY_PLACEHOLDER";
+        // The appSettings entry "EncryptionKey" (16, 24 or 32 bytes) supplies the shared key.
+        private static string KEY = System.Configuration.ConfigurationManager.AppSettings["EncryptionKey"] ?? "ENCRYPTION_KEY_PLACEHOLDER";
         private static AESEncryption _aes = new AESEncryption();
 
         public static bool IsEnabled { get; set; }

@@ -70,11 +70,7 @@ namespace BridaTix.Common.Types
                                 // may no longer match the list.
                                 if ( dispatcher != null && !dispatcher.CheckAccess() )
                                 {
-                                    // The lambda is built once and captures the first handler that
-                                    // needs marshalling, so later cross-thread handlers queue a
-                                    // call to that same first handler.
-                                    if ( lambda == null )
-                                        lambda = () => nh( this, new NotifyCollectionChangedEventArgs( NotifyCollectionChangedAction.Reset ) );
+                                    lambda = () => nh( this, new NotifyCollectionChangedEventArgs( NotifyCollectionChangedAction.Reset ) );
 
                                     // BeginInvoke does not wait, so a cross-thread handler sees
                                     // the change after this method returns.

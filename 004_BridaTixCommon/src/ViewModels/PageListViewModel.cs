@@ -41,7 +41,7 @@ namespace BridaTix.Common.ViewModels
         public PageListViewModel(IEnumerable list, PagingInfoViewModel pagination)
         {
             _list = new MTObservableCollection<T>();
-            _list.Convert(list);
+            foreach (T item in list) _list.Add(item);
             _pagination = pagination;
         }
 
