@@ -1,3 +1,5 @@
+using BridaTix.Common.JSON;
+
 namespace BridaTix.Notifier
 {
     /// <summary>
@@ -23,14 +25,6 @@ namespace BridaTix.Notifier
 
         public int TotalUnreadMessages { get; set; }
 
-        public NotificationMessage Message { get; set; }
-    }
-
-    /// <summary>
-    /// The new message's text as shown in the balloon.
-    /// </summary>
-    public class NotificationMessage
-    {
-        public string MessageText { get; set; }
+        public JSONMessage Message { get; set; }
     }
 }
