@@ -327,6 +327,7 @@ namespace BridaTix.API
                 Stream stream = res.GetResponseStream();
                 StreamReader reader = new StreamReader(stream);
                 string result = reader.ReadToEnd();
+                res.Close();
                 currLog.Received = DateTime.Now;
                 currLog.ReceivedData = result;
                 
@@ -408,8 +409,8 @@ namespace BridaTix.API
 
         private string GetAPIUrl()
         {
-            string url = System.Configuration.ConfigurationManager.AppSettings["ApiUrl"];
-            if (!string.IsNullOrEmpty(url))
+            string url = System.Configuration.ConfigurationManager.AppSettings["ApiUrl"] ?? "";
+            if (url != "")
                 return url;
             switch (PortSocket)
             {
@@ -429,13 +430,15 @@ namespace BridaTix.API
             return url;
         }
 
+        // WebUtility gives the same form encoding as System.Web's HttpUtility, which under Mono takes over
+        // the process's configuration (appSettings, such as ApiUrl) once it is first used.
         private string UrlEncode(string str)
         {
-            return HttpUtility.UrlEncode(str);
+            return WebUtility.UrlEncode(str);
         }
         private string UrlDecode(string str)
         {
-            return HttpUtility.UrlDecode(str);
+            return WebUtility.UrlDecode(str);
         }
         #endregion
     }

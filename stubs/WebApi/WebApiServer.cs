@@ -15,7 +15,6 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
-using System.Web;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -107,8 +106,10 @@ namespace BridaTix.Stubs.WebApi
                 Write(ctx, File.ReadAllBytes(InstallerPath));
                 return;
             }
-            string form = new StreamReader(ctx.Request.InputStream).ReadToEnd();
-            string json = HttpUtility.ParseQueryString(form)["json"];
+            // The body is form-encoded (json=...), decoded as a PHP server would; System.Web is left out
+            // because under Mono it replaces the process's configuration (appSettings) when first used.
+            string json = new StreamReader(ctx.Request.InputStream).ReadToEnd().Split('&').Where(p => p.StartsWith("json="))
+                .Select(p => WebUtility.UrlDecode(p.Substring(5))).FirstOrDefault();
             if (json == null)
             {
                 ctx.Response.StatusCode = 400;
