@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using BridaTix.API;
+using BridaTix.Common;
+using BridaTix.Common.JSON;
+using BridaTix.Stubs.WebApi;
+using Xunit;
+
+namespace BridaTix.Tests
+{
+    /// <summary>The web-API stand-in, started once on the port of the test config's ApiUrl setting.</summary>
+    public class WebApiFixture : IDisposable
+    {
+        public WebApiFixture()
+        {
+            string users = Path.GetTempFileName();
+            File.WriteAllText(users, "[{\"username\":\"alice\",\"password\":\"al&ce+1 %\",\"name\":\"Alice Martin\",\"extension\":\"201\"},"
+                + "{\"username\":\"bob\",\"password\":\"bob1\",\"name\":\"Bob Keller\",\"extension\":\"202\"}]");
+            Server = new WebApiServer(new Uri(ConfigurationManager.AppSettings["ApiUrl"]).Port, users);
+            Server.Start();
+        }
+
+        public WebApiServer Server { get; private set; }
+
+        public void Dispose()
+        {
+            Server.Stop();
+        }
+    }
+
+    /// <summary>Runs ConnectionApiManager against the web-API stand-in, pointed at it by the ApiUrl setting.</summary>
+    public class ApiTests : IClassFixture<WebApiFixture>
+    {
+        private readonly WebApiServer _server;
+        private readonly ConnectionApiManager _api = new ConnectionApiManager();
+        private readonly List<APIMessageReceivedEventArgs> _received = new List<APIMessageReceivedEventArgs>();
+
+        public ApiTests(WebApiFixture fixture)
+        {
+            _server = fixture.Server;
+            _api.ReceivedMessage += e => { lock (_received) _received.Add(e); };
+        }
+
+        private T Last<T>() where T : class
+        {
+            lock (_received)
+                return _received.Select(e => e.Content).OfType<T>().LastOrDefault();
+        }
+
+        [Fact]
+        public void LogsInAndRefusesAWrongPassword()
+        {
+            Assert.False(_api.SendAuthenticationRequest(APIUserType.CTI, "alice", "wrong"));
+            Assert.Equal("", _api.ConnectedCTI);
+            Assert.True(_api.SendAuthenticationRequest(APIUserType.CTI, "alice", "al&ce+1 %"));
+            Assert.False(string.IsNullOrEmpty(_api.SessionID));
+        }
+
+        [Fact]
+        public void RequestsWithoutASessionRaiseNothing()
+        {
+            Assert.Null(_api.GetLastCallsHistory(new CallListRequestFields()));
+            Assert.Empty(_received);
+        }
+
+        [Fact]
+        public void SetsThenGetsCallForwardingAndFollowMe()
+        {
+            _api.SendAuthenticationRequest(APIUserType.CTI, "alice", "al&ce+1 %");
+            Assert.Equal(1, _api.SetCallForwarding4Pbx(new CallPbxForwardingFields { IdPbx = 7, ExtNum = 201, Busy = 1, BusyNum = "333" }));
+            CallPbxForwardingFields cf = _api.GetPbxExtCallForwarding("7", "201");
+            Assert.Equal(1, cf.Busy);
+            Assert.Equal("333", cf.BusyNum);
+
+            Assert.Equal(1, _api.SetPbxExtCfFollowMe(new CallPbxForwardingFields { IdPbx = 7, ExtNum = 201, FollowMe = 1, FollowMeNum = "0612" }));
+            CallPbxForwardingFields followMe = _api.GetPbxExtCfFollowMe("7", "201");
+            Assert.Equal(1, followMe.FollowMe);
+            Assert.Equal("0612", followMe.FollowMeNum);
+            Assert.Equal("333", followMe.BusyNum);
+        }
+
+        [Fact]
+        public void ListsAddressBookEntries()
+        {
+            _api.SendAuthenticationRequest(APIUserType.CTI, "alice", "al&ce+1 %");
+            _api.AbGetEntryList(new AbRequestFields { EntryDataToSearch = "bob" });
+            JSONAPIAbEntryList entry = Assert.Single(Last<JSONAPIAbGetListEntryResponse>().Body.EntryList);
+            Assert.Equal("Bob", entry.Name);
+            Assert.Equal("202", entry.EntryData[0].Data);
+        }
+
+        [Fact]
+        public void ListsOpensAndDeletesAFax()
+        {
+            _server.AddFax("201", "0611", "fax1.pdf", new byte[] { 1, 2, 3 });
+            _api.SendAuthenticationRequest(APIUserType.CTI, "alice", "al&ce+1 %");
+            FaxToMailRequestFields search = new FaxToMailRequestFields { Number = "201" };
+            _api.GetFaxesList(search);
+            JSONAPIFaxFields fax = Assert.Single(Last<JSONAPIFaxToMailGetFaxesListResponse>().Body.FaxesList);
+
+            _api.GetFaxDocument(Convert.ToInt32(fax.FaxId), "open");
+            Assert.Equal(new byte[] { 1, 2, 3 }, Last<JSONAPIGetFaxDocumentResponse>().Body.FaxFileData);
+            Assert.Equal("open", _received.Last().AdditionalOptions["ActionType"]);
+
+            _api.DeleteFaxDocument(Convert.ToInt32(fax.FaxId));
+            Assert.Equal(200, Last<JSONAPIDeleteFaxDocumentResponse>().ReturnCode);
+            _api.GetFaxesList(search);
+            Assert.Empty(Last<JSONAPIFaxToMailGetFaxesListResponse>().Body.FaxesList);
+        }
+
+        [Fact]
+        public void InsertsAndDeletesAMailToFaxSender()
+        {
+            _api.SendAuthenticationRequest(APIUserType.CTI, "alice", "al&ce+1 %");
+            _api.MailToFaxInsertSender("201", "alice@example.com");
+            _api.MailToFaxGetSenders();
+            Assert.Equal("alice@example.com", Assert.Single(Last<JSONAPIMailToFaxGetSendersListResponse>().Body.SendersList).Email);
+
+            _api.MailToFaxDeleteSender("201", "alice@example.com");
+            _api.MailToFaxGetSenders();
+            Assert.Empty(Last<JSONAPIMailToFaxGetSendersListResponse>().Body.SendersList);
+        }
+
+        [Fact]
+        public void GetsCallHistory()
+        {
+            _server.AddCall("202", "201", DateTime.Now, 42);
+            _server.AddCall("201", "203", DateTime.Now, 7);
+            _api.SendAuthenticationRequest(APIUserType.CTI, "alice", "al&ce+1 %");
+            JSONAPIGetCdrDetailsListResponse history = _api.GetLastCallsHistory(new CallListRequestFields { Number = "201", CallType = "I", LastCdrID = "0" });
+            JSONAPICdrCallList call = Assert.Single(history.Body.CallList);
+            Assert.Equal("202", call.CallerID);
+            Assert.Equal("42", call.Duration);
+
+            ManualResetEvent arrived = new ManualResetEvent(false);
+            _api.ReceivedMessage += e => { if (e.Command == APIRequestType.CdrDetailsGetList) arrived.Set(); };
+            _api.GetCallListAsync(new CallListRequestFields { Number = "201" });
+            Assert.True(arrived.WaitOne(5000));
+            Assert.Equal(2, Last<JSONAPIGetCdrDetailsListResponse>().Body.CallList.Count);
+        }
+
+        [Fact]
+        public void DownloadsAChatAttachment()
+        {
+            _server.AddAttachment("room1", "msg1", "a.txt", "hash1", "QUJD");
+            _api.SendAuthenticationRequest(APIUserType.CTI, "alice", "al&ce+1 %");
+            Assert.Equal("QUJD", _api.GetChatAttachmentDownload("room1", "msg1", "a.txt", "hash1", "3", "4").FileData);
+        }
+    }
+}
