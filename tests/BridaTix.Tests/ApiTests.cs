@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using BridaTix.API;
 using BridaTix.Common;
@@ -12,7 +15,7 @@ using Xunit;
 
 namespace BridaTix.Tests
 {
-    /// <summary>The web-API stand-in, started once on the port of the test config's ApiUrl setting.</summary>
+    /// <summary>The web-API stand-in, started once on a free loopback port that the ApiUrl setting names.</summary>
     public class WebApiFixture : IDisposable
     {
         public WebApiFixture()
@@ -20,8 +23,27 @@ namespace BridaTix.Tests
             string users = Path.GetTempFileName();
             File.WriteAllText(users, "[{\"username\":\"alice\",\"password\":\"al&ce+1 %\",\"name\":\"Alice Martin\",\"extension\":\"201\"},"
                 + "{\"username\":\"bob\",\"password\":\"bob1\",\"name\":\"Bob Keller\",\"extension\":\"202\"}]");
-            Server = new WebApiServer(new Uri(ConfigurationManager.AppSettings["ApiUrl"]).Port, users);
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Server = new WebApiServer(port, users);
             Server.Start();
+            SetAppSetting("ApiUrl", "http://127.0.0.1:" + port + "/api.php");
+        }
+
+        /// <summary>Sets an appSettings value of this process's config file, as a program's config would hold it.</summary>
+        public static void SetAppSetting(string key, string value)
+        {
+            ExeConfigurationFileMap map = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
+            Configuration config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+            config.AppSettings.Settings.Remove(key);
+            config.AppSettings.Settings.Add(key, value);
+            config.Save(ConfigurationSaveMode.Modified);
+            ConfigurationManager.RefreshSection("appSettings");
+            // Mono's RefreshSection keeps the configuration it loaded: drop it so that the file is read again.
+            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
+            system?.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(system, null);
         }
 
         public WebApiServer Server { get; private set; }
