@@ -3,8 +3,6 @@ using System.Linq;
 using BridaTix.Common;
 using BridaTix.Common.JSON;
 using BridaTix.Common.ViewModels;
-using BridaTix.LocalStore.BL;
-using BridaTix.LocalStore.DAO;
 using BridaTix.LocalStore.Models;
 
 namespace BridaTix.LocalStore

@@ -489,15 +489,18 @@ namespace BridaTix.LocalStore
                 db_cmd.CommandType = CommandType.Text;
                 db_cmd.CommandText = String.Format("PRAGMA table_info('{0}');", (tableName ?? "").Replace("'", "''"));
 
-                var reader = db_cmd.ExecuteReader();
-                var ordinal = reader.GetOrdinal("Name");
-                while (reader.Read())
+                // Disposed on return: a reader left open keeps the tables locked against a later DROP.
+                using (var reader = db_cmd.ExecuteReader())
                 {
-                    // Column names are compared case-sensitively, although SQLite column names are
-                    // case-insensitive. A differently cased column reads as missing.
-                    if (reader.GetString(ordinal).Equals(columnName))
+                    var ordinal = reader.GetOrdinal("Name");
+                    while (reader.Read())
                     {
-                        return true;
+                        // Column names are compared case-sensitively, although SQLite column names are
+                        // case-insensitive. A differently cased column reads as missing.
+                        if (reader.GetString(ordinal).Equals(columnName))
+                        {
+                            return true;
+                        }
                     }
                 }
             }

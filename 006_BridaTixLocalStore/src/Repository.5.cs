@@ -4,15 +4,11 @@ using System.Data.Objects;
 using System.Data.Objects.DataClasses;
 using System.Data.SqlClient;
 using BridaTix.LocalStore.Models;
-using BridaTix.Common.ModelEnums;
 using BridaTix.Common.ViewModels;
-using BridaTix.LocalStore.Helper;
 using BridaTix.Common;
 using BridaTix.Common.Models;
 namespace BridaTix.LocalStore {
     public partial class Repository : IDisposable {
-
-        private BridaTixContainer _db;
 
         /// <summary>
         /// Returns null when cdrID is 0, because a CdrID of 0 marks a call that has no switchboard

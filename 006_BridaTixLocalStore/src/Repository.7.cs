@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using BridaTix.Common.Models;
-using BridaTix.Common.Utilities;
 using BridaTix.LocalStore.Models;
 using System.Data.EntityClient;
 using System.Data.Objects;

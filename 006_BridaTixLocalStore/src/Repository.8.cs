@@ -4,7 +4,7 @@ using System.Data.SQLite;
 using System.Linq;
 using System.IO;
 using System.Data;
-using System.Data.Entity.Core.EntityClient;
+using System.Data.EntityClient;
 using BridaTix.LocalStore.Models;
 using System.Data.Objects;
 using BridaTix.Common;
@@ -154,6 +154,24 @@ namespace BridaTix.LocalStore
             return count;
         }
 
+        /// <summary>
+        /// Deletes the stored call, missed or terminated, that has this CDR id (the id the call list
+        /// shows; 0 marks calls not yet fetched and matches none). True when a row was deleted.
+        /// </summary>
+        public bool DeleteCallById(long cdrID)
+        {
+            EnsureDBConnected();
+            foreach (var call in _db.MissedCalls.Where(c => c.CdrID == cdrID && c.CdrID != 0).ToList())
+            {
+                _db.DeleteObject(call);
+            }
+            foreach (var call in _db.TerminatedCalls.Where(c => c.CdrID == cdrID && c.CdrID != 0).ToList())
+            {
+                _db.DeleteObject(call);
+            }
+            return SaveChanges() > 0;
+        }
+
         public BridaTixContainer OpenDatabase(string location)
         {
 
@@ -161,9 +179,14 @@ namespace BridaTix.LocalStore
             // template.
             if (!File.Exists(location))
             {
-                // The template path comes from replacing every "Data" in the path, so any other
-                // "Data" in the directory names is replaced too.
-                var templatefile = location.Replace("Data", "Template");
+                // The template sits in the sibling folder whose name has "Template" for "Data",
+                // e.g. ...\Data\local.db -> ...\Template\local.db; it is built from the schema when missing.
+                var dataFolder = Path.GetDirectoryName(location);
+                var templatefile = Path.Combine(Path.GetDirectoryName(dataFolder), Path.GetFileName(dataFolder).Replace("Data", "Template"), Path.GetFileName(location));
+                if (!File.Exists(templatefile))
+                {
+                    CreateTemplate(templatefile);
+                }
 
                 // Create data directory if not exist
                 if (!Directory.Exists(Path.GetDirectoryName(location)))
@@ -188,6 +211,22 @@ namespace BridaTix.LocalStore
 
             return _db;
 
+        }
+
+        /// <summary>
+        /// Writes a new database file holding the schema and seed rows of the embedded Schema.sql.
+        /// </summary>
+        private static void CreateTemplate(string templatefile)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(templatefile)));
+            using (var schema = new StreamReader(typeof(Repository).Assembly.GetManifestResourceStream("Schema.sql")))
+            using (var conn = new SQLiteConnection(String.Format("data source={0}", templatefile)))
+            {
+                conn.Open();
+                var cmd = conn.CreateCommand();
+                cmd.CommandText = schema.ReadToEnd();
+                cmd.ExecuteNonQuery();
+            }
         }
 
         public void CloseDatabase()

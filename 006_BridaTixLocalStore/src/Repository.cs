@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
-using BridaTix.LocalStore.Common;
-using BridaTix.LocalStore.Helpers;
 using BridaTix.Common.Helpers;
 using BridaTix.LocalStore.Models;
 
