@@ -19,15 +19,21 @@ namespace BridaTix.Tests
     /// </summary>
     public static class LocalStoreHost
     {
-        static LocalStoreHost()
+        static Assembly _schemaDonor;
+
+        /// <summary>Needed once before the first store is opened in a test (Open calls it).</summary>
+        public static void LoadEdmSchemas()
         {
-            var ef = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EntityFramework.dll"));
-            AppDomain.CurrentDomain.ResourceResolve += (s, e) => e.Name.StartsWith("System.Data.Resources.") ? ef : null;
+            if (_schemaDonor != null)
+                return;
+            _schemaDonor = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EntityFramework.dll"));
+            AppDomain.CurrentDomain.ResourceResolve += (s, e) => e.Name.StartsWith("System.Data.Resources.") ? _schemaDonor : null;
         }
 
         /// <summary>The data file is &lt;folder&gt;/Data/local.db; its template goes to &lt;folder&gt;/Template/local.db.</summary>
         public static Repository Open(string folder)
         {
+            LoadEdmSchemas();
             var store = new Repository();
             store.OpenDatabase(Path.Combine(folder, "Data", "local.db"));
             store.CheckDatabaseVersion();
@@ -48,7 +54,8 @@ namespace BridaTix.Tests
     public class LocalStoreTests : IDisposable
     {
         const string OsUser = @"OFFICE\anna";
-        readonly string _folder = Path.Combine(Path.GetTempPath(), "BridaTixStore" + Guid.NewGuid().ToString("N"));
+        // "Data" in the folder name too: only the data file's own folder is swapped for Template.
+        readonly string _folder = Path.Combine(Path.GetTempPath(), "BridaTixData" + Guid.NewGuid().ToString("N"));
         Repository _store;
 
         Repository Store => _store ?? (_store = LocalStoreHost.Open(_folder));
