@@ -3,10 +3,11 @@
 // `json=` bodies with `reply`, `returnCode` and `body` computed from its own in-memory state: login
 // against the users data file (stubs/users.json), call forwarding, follow-me, voicemail and extension
 // data that a Set changes and a Get returns, address book built from the listed users, fax numbers,
-// faxes and documents, mail-to-fax senders, number lists, call history (CDR), chat attachments and
-// the updater's latest version. It also answers the public-IP lookup (YOURIP=127.0.0.1) and serves
-// the installer file named by --installer. Calls, faxes and attachments enter through AddCall,
-// AddFax and AddAttachment (called by a host such as the CTI stand-in, or by tests).
+// faxes and documents, mail-to-fax senders, number lists, call history (CDR), chat attachments that
+// the CTI stand-in received (it keeps them in the "attachments" folder beside the users file, named
+// by hash) and the updater's latest version. It also answers the public-IP lookup (YOURIP=127.0.0.1)
+// and serves the installer file named by --installer. Calls and faxes enter through AddCall and
+// AddFax (called by a host such as the CTI stand-in, or by tests).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -25,18 +26,19 @@ namespace BridaTix.Stubs.WebApi
         private readonly object _gate = new object();
         private readonly HttpListener _listener = new HttpListener();
         private readonly List<JObject> _users;
+        private readonly string _folder;
         private readonly Dictionary<string, JObject> _sessions = new Dictionary<string, JObject>();
         private readonly Dictionary<string, JObject> _state = new Dictionary<string, JObject>();
         private readonly List<JObject> _faxes = new List<JObject>();
         private readonly List<JObject> _senders = new List<JObject>();
         private readonly List<JObject> _calls = new List<JObject>();
-        private readonly List<JObject> _attachments = new List<JObject>();
         private int _nextId = 1;
 
         public WebApiServer(int port, string usersFile)
         {
             Port = port;
             _users = JArray.Parse(File.ReadAllText(usersFile)).Cast<JObject>().ToList();
+            _folder = Path.GetDirectoryName(Path.GetFullPath(usersFile));
             _listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         }
 
@@ -71,13 +73,6 @@ namespace BridaTix.Stubs.WebApi
             lock (_gate)
                 _faxes.Add(new JObject { ["faxId"] = (_nextId++).ToString(), ["faxDate"] = DateTime.Now.ToString("yyyyMMddHHmmss"), ["callerId"] = callerId,
                     ["number"] = number, ["faxFileName"] = fileName, ["faxFileData"] = data });
-        }
-
-        /// <summary>Keeps a chat attachment as the CTI server received it (fileData as sent, e.g. base64).</summary>
-        public void AddAttachment(string roomId, string messageId, string fileName, string fileHash, string fileData)
-        {
-            lock (_gate)
-                _attachments.Add(new JObject { ["id_msg"] = messageId, ["id_room"] = roomId, ["file_name"] = fileName, ["file_hash"] = fileHash, ["file_data"] = fileData });
         }
 
         private void Listen()
@@ -219,11 +214,11 @@ namespace BridaTix.Stubs.WebApi
                 case "CdrDetailsGetListFromId":
                     return CallsList(action, b);
                 case "IMMsgDownloadBinary":
-                    JObject file = _attachments.FirstOrDefault(a => (string)a["id_room"] == (string)b["id_room"] && (string)a["id_msg"] == (string)b["id_msg"]);
-                    if (file == null)
+                    string file = Path.Combine(_folder, "attachments", Path.GetFileName((string)b["file_hash"] ?? ""));
+                    if (!File.Exists(file))
                         return Reply(action, 404);
                     JObject data = (JObject)b.DeepClone();
-                    data["file_data"] = file["file_data"];
+                    data["file_data"] = File.ReadAllText(file);
                     return Reply(action, 200, data);
             }
             return Reply(action, 400);

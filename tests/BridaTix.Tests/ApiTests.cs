@@ -20,7 +20,9 @@ namespace BridaTix.Tests
     {
         public WebApiFixture()
         {
-            string users = Path.GetTempFileName();
+            Folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(Folder, "attachments"));
+            string users = Path.Combine(Folder, "users.json");
             File.WriteAllText(users, "[{\"username\":\"alice\",\"password\":\"al&ce+1 %\",\"name\":\"Alice Martin\",\"extension\":\"201\"},"
                 + "{\"username\":\"bob\",\"password\":\"bob1\",\"name\":\"Bob Keller\",\"extension\":\"202\"}]");
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -48,9 +50,13 @@ namespace BridaTix.Tests
 
         public WebApiServer Server { get; private set; }
 
+        /// <summary>Holds the users file and the "attachments" folder that the CTI stand-in fills.</summary>
+        public string Folder { get; private set; }
+
         public void Dispose()
         {
             Server.Stop();
+            Directory.Delete(Folder, true);
         }
     }
 
@@ -58,12 +64,14 @@ namespace BridaTix.Tests
     public class ApiTests : IClassFixture<WebApiFixture>
     {
         private readonly WebApiServer _server;
+        private readonly string _folder;
         private readonly ConnectionApiManager _api = new ConnectionApiManager();
         private readonly List<APIMessageReceivedEventArgs> _received = new List<APIMessageReceivedEventArgs>();
 
         public ApiTests(WebApiFixture fixture)
         {
             _server = fixture.Server;
+            _folder = fixture.Folder;
             _api.ReceivedMessage += e => { lock (_received) _received.Add(e); };
         }
 
@@ -168,7 +176,7 @@ namespace BridaTix.Tests
         [Fact]
         public void DownloadsAChatAttachment()
         {
-            _server.AddAttachment("room1", "msg1", "a.txt", "hash1", "QUJD");
+            File.WriteAllText(Path.Combine(_folder, "attachments", "hash1"), "QUJD");
             _api.SendAuthenticationRequest(APIUserType.CTI, "alice", "al&ce+1 %");
             Assert.Equal("QUJD", _api.GetChatAttachmentDownload("room1", "msg1", "a.txt", "hash1", "3", "4").FileData);
         }
