@@ -190,7 +190,7 @@ namespace BridaTix.Core
                 SenderCTI = message.SenderCTI,
                 SentDate = ParseTime(message.MessageTime),
                 IsMine = isMine,
-                IsRead = isMine || !live,
+                IsRead = !live,
             };
             room.AddMessage(item);
             if (!live || isMine)
@@ -308,7 +308,7 @@ namespace BridaTix.Core
                 SenderCTI = metadata.SenderCTI,
                 SentDate = ParseTime(metadata.MessageTime),
                 IsMine = isMine,
-                IsRead = isMine,
+                IsRead = false,
                 FileInfo = new FileData() { FileName = metadata.FileName, HashData = metadata.FileHash, RealFileSize = ParseSize(metadata.FileRealSize), EncryptedFileSize = ParseSize(metadata.FileEncryptedSize) },
             };
             room.AddMessage(file);
