@@ -39,7 +39,7 @@ namespace BridaTix.Client
             window.AssigneCore(core);
 
             var icon = new TaskbarIcon() { ToolTipText = "BridaTix", LeftClickCommand = new ActivateMainWindow() };
-            icon.ForceCreate();
+            icon.ForceCreate(false);
             MessageNotifier.SetNotifyIcon(icon);
 
             window.Show();

@@ -64,6 +64,20 @@ namespace BridaTix.Client
                 dialog.SetData(e.AvailableExtensions);
                 dialog.ShowDialog();
             });
+            coreMgr.FaxNumbersListed += (s, e) => OnUI(() =>
+            {
+                var dialog = new FaxNumberSelectionWindow() { Owner = this };
+                dialog.AssigneCore(Core);
+                dialog.SetData(e.FaxNumbers);
+                dialog.ShowDialog();
+            });
+            coreMgr.ManagedNumbersListed += (s, e) => OnUI(() =>
+            {
+                var dialog = new ManagedNumberSelectionWindow() { Owner = this };
+                dialog.AssigneCore(Core);
+                dialog.SetData(e.Numbers);
+                dialog.ShowDialog();
+            });
             coreMgr.InvitationReceived += e => OnUI(() =>
             {
                 var dialog = new InvitationNotificationWindow() { Owner = this };

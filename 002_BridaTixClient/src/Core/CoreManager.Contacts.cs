@@ -29,6 +29,13 @@ namespace BridaTix.Core
         public event InvitationReceivedHandler InvitationReceived;
         public event EventHandler<ExtensionSelectionEventArgs> ExtensionSelectionRequested;
 
+        /// <summary>
+        /// The numbers the user can choose a preferred fax number or managed number from; raised
+        /// by the part that reads them from the web API (GetFaxNumbersList, GetNumbersList).
+        /// </summary>
+        public event EventHandler<FaxNumbersListEventArgs> FaxNumbersListed;
+        public event EventHandler<ManagedNumbersListEventArgs> ManagedNumbersListed;
+
         /// <summary>The connected user's phone started (true) or stopped (false) ringing.</summary>
         public event EventHandler<bool> IncomingCall;
 
