@@ -20,14 +20,18 @@ namespace BridaTix.Connector
         private static readonly ILog Log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
-        /// These events are static, so every SocketManager instance shares them; a Set from one
-        /// instance releases waiters in all of them.
+        /// One set of events per instance, so a Set in one SocketManager releases no other.
         /// </summary>
-        private static ManualResetEvent _connectDone = new ManualResetEvent(false);
+        private ManualResetEvent _connectDone = new ManualResetEvent(false);
 
-        private static ManualResetEvent _sendDone = new ManualResetEvent(false);
+        private ManualResetEvent _sendDone = new ManualResetEvent(false);
 
-        private static ManualResetEvent _receiveDone = new ManualResetEvent(false);
+        private ManualResetEvent _receiveDone = new ManualResetEvent(false);
+
+        /// <summary>
+        /// Keeps the bytes of a UTF-8 character cut by the end of a read for the next one.
+        /// </summary>
+        private readonly Decoder _decoder = Encoding.UTF8.GetDecoder();
 
         #endregion
 
@@ -187,13 +191,13 @@ namespace BridaTix.Connector
 
                 Socket socket = stateObject.WorkSocket;
 
-                // EndConnect and _connectDone.Set run only if the socket reports connected;
-                // otherwise nothing signals and Reconnect keeps waiting.
+                // EndConnect runs only if the socket reports connected; a refused connect still
+                // signals, so Reconnect stops waiting and Open returns false.
                 if (socket.Connected)
                 {
                     socket.EndConnect(ar);
-                    _connectDone.Set();
                 }
+                _connectDone.Set();
             }
             catch (Exception e)
             {
@@ -216,13 +220,14 @@ namespace BridaTix.Connector
                 Socket socket = stateObject.WorkSocket;
 
                 // Reconnect swaps in a new socket, but the local socket still points to the old
-                // one for the rest of this callback.
-                if (!socket.Connected)
+                // one for the rest of this callback. A socket closed by Close is not reopened.
+                if (!socket.Connected && _online)
                 {
                     Reconnect();
                 }
 
-                Log.DebugFormat("<== SOCKET: {0} -> Curr: {1}, Local: {2}", "Test AsyncResult", _readCurrentAsyncResult.AsyncWaitHandle.Handle, ar.AsyncWaitHandle.Handle);
+                // A read that completes at once runs here before BeginReceive has stored its result.
+                Log.DebugFormat("<== SOCKET: {0} -> Curr: {1}, Local: {2}", "Test AsyncResult", _readCurrentAsyncResult?.AsyncWaitHandle.Handle, ar.AsyncWaitHandle.Handle);
 
                 int bytesRead;
                 
@@ -249,8 +254,9 @@ namespace BridaTix.Connector
                     
                 if (bytesRead > 0)
                 {
-                    stateObject.Builder.Append(Encoding.UTF8.GetString(stateObject.Buffer, 0, bytesRead));
-                    // Each read is raised as its own message; a JSON message split over two reads
+                    var chars = new char[bytesRead];
+                    stateObject.Builder.Append(chars, 0, _decoder.GetChars(stateObject.Buffer, 0, bytesRead, chars, 0));
+                    // Each read is raised as its own chunk; a JSON message split over two reads
                     // arrives as two fragments, and one read may hold several messages.
                     var rawJson = stateObject.Builder.ToString().Trim(NULL_CHAR);
                     stateObject.Builder.Clear();
@@ -277,6 +283,12 @@ namespace BridaTix.Connector
                     }
 
                     _receiveDone.Set();
+
+                    // A link the peer closed is reported, so the owner can reconnect.
+                    if (_online)
+                    {
+                        RaiseError(new SocketException((int)SocketError.ConnectionReset));
+                    }
                 }
                 
             }
@@ -310,6 +322,8 @@ namespace BridaTix.Connector
                 // Create socket
                 _clientSocket = NetworkHelper.CreateSocket();
 
+                _decoder.Reset();
+                _connectDone.Reset();
                 TryConnect();
 
                 // Blocks the caller until OnConnect signals; when called from OnReceive this holds
