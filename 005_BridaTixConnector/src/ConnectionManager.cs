@@ -97,7 +97,10 @@ namespace BridaTix.Connector
 
         #region Fields
 
-        private readonly SocketManager _socket = new SocketManager();
+        /// <summary>
+        /// A new one for each Open, so the last reads of a closed link reach nothing.
+        /// </summary>
+        private SocketManager _socket = new SocketManager();
 
         /// <summary>
         /// Text read but not yet ended by a trailer: a frame may come in several reads.
@@ -107,12 +110,6 @@ namespace BridaTix.Connector
         private IBridaTixUser _connectedUser;
 
         #endregion
-
-        public ConnectionManager()
-        {
-            _socket.ReceivedJSON += OnReceivedJSON;
-            _socket.ErrorThrown += RaiseError;
-        }
 
         #region Properties
 
@@ -128,6 +125,12 @@ namespace BridaTix.Connector
         {
             lock (_received)
             {
+                _socket.ReceivedJSON -= OnReceivedJSON;
+                _socket.ErrorThrown -= RaiseError;
+                _socket.Close();
+                _socket = new SocketManager();
+                _socket.ReceivedJSON += OnReceivedJSON;
+                _socket.ErrorThrown += RaiseError;
                 _received.Clear();
             }
             return _socket.Open(address, port);

@@ -239,6 +239,12 @@ namespace BridaTix.Connector
                 {
                     Log.Error(e.Message, e);   
 
+                    // A read ended by Close is not a lost link.
+                    if (!_online)
+                    {
+                        return;
+                    }
+
                     Reconnect();
 
                     // Calls EndReceive again on the same result after reconnecting; if that

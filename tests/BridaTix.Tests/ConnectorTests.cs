@@ -117,11 +117,20 @@ namespace BridaTix.Tests
         }
 
         [Fact]
-        public void KeepAliveIsAnswered()
+        public void KeepAliveIsAnsweredAndLinkReopens()
         {
             Client anna = LogIn("anna");
             anna.Connection.SendKeepAliveRequest("20240101120000123");
             Assert.Equal("20240101120000123", anna.Wait<JSONPongResponse>(RequestType.Keepalive_pong).Body.TimeStamp);
+
+            anna.Connection.Close(true);
+            Assert.True(anna.Connection.Open("127.0.0.1", _server.Port));
+            anna.Connection.BeginReceive();
+            anna.Connection.SendAuthenticationRequest("anna", "anna1", "1", "token");
+            Assert.True(anna.Login.TryTake(out string result, 5000));
+            Assert.Equal("on", result);
+            anna.Connection.SendKeepAliveRequest("20240101120500000");
+            anna.Wait<JSONPongResponse>(RequestType.Keepalive_pong, p => p.Body.TimeStamp == "20240101120500000");
         }
 
         [Fact]
@@ -143,6 +152,17 @@ namespace BridaTix.Tests
             bruno.Wait<JSONCallHangedUpResponse>(RequestType.Vpbx_call_hangedup);
             anna.Wait<JSONVPbxMonitorUpdateResponse>(RequestType.Vpbx_monitor_update,
                 u => u.Body.ContactCTI == "bruno" && u.Body.Status == ((int)UserPhoneStatus.Idle).ToString());
+        }
+
+        [Fact]
+        public void DroppedLinkIsReported()
+        {
+            Client anna = LogIn("anna");
+            var dropped = new ManualResetEventSlim();
+            anna.Connection.ErrorThrown += e => dropped.Set();
+            _server.Stop();
+            anna.Wait<JSONServerClosingResponse>(RequestType.Server_closing);
+            Assert.True(dropped.Wait(5000));
         }
 
         [Fact]
