@@ -1,6 +1,7 @@
 using System.Reflection;
 using System.Windows;
 using BridaTix.Common;
+using BridaTix.Core;
 
 using log4net;
 

@@ -1,4 +1,5 @@
 using System;
+using BridaTix.Common;
 
 namespace BridaTix.Client
 {
@@ -111,7 +112,6 @@ namespace BridaTix.Client.UserControls
         FollowMe,
         Other,
     }
-    public delegate void FaxOpenedHandler(object sender, FaxOpenedEventArgs e);
     public enum FileSelectorMode
     {
         Open,

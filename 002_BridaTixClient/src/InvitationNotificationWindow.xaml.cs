@@ -57,21 +57,21 @@ namespace BridaTix.Client
 
         private void BtnAgree_click(object sender, RoutedEventArgs e)
         {
-            Core.SendContactInvitationAgreement(_owner.CTIUserID, InvitationStatus.Accepted);
+            Core.SendContactInvitationAgreement(_owner.CTIUserID, InvitationStatus.Confirmed);
             this.DialogResult = true;
             Close();
         }
 
         private void BtnDeny_click(object sender, RoutedEventArgs e)
         {
-            Core.SendContactInvitationAgreement(_owner.CTIUserID, InvitationStatus.Declined);
+            Core.SendContactInvitationAgreement(_owner.CTIUserID, InvitationStatus.Denied);
             this.DialogResult = true;
             Close();
         }
 
         private void BtnBlackList_click(object sender, RoutedEventArgs e)
         {
-            Core.SendContactInvitationAgreement(_owner.CTIUserID, InvitationStatus.Blocked);
+            Core.SendContactInvitationAgreement(_owner.CTIUserID, InvitationStatus.BlackListed);
             this.DialogResult = true;
             Close();
         }

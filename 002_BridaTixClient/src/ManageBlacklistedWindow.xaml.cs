@@ -1,15 +1,12 @@
 namespace BridaTix.Client
 {
-    using BridaTix.Client.Resources.Strings;
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
     using BridaTix.Common.ViewModels;
-    using BridaTix.Common.Events;
     using BridaTix.Common.Enums;
-    using BridaTix.Common.Extensions;
     using BridaTix.Common.Types;
 
     public partial class ManageBlacklistedWindow : BridaTixWindow
@@ -49,8 +46,8 @@ namespace BridaTix.Client
             {
                 if (!string.IsNullOrEmpty(user.CTIUserID) && user.CTIUserID != Core.ConnectedUser.CTIUserID)
                 {
-                    if (user.InvitationStatus == BridaTix.Common.Enums.InvitationStatus.AddedIgnored || 
-                        user.InvitationStatus == InvitationStatus.Ignored)
+                    if (user.InvitationStatus == BridaTix.Common.Enums.InvitationStatus.BlackListed || 
+                        user.InvitationStatus == InvitationStatus.SelfBlackListed)
                     {
                         // A contact already listed by CTI user ID is skipped, so duplicates in
                         // Contacts appear once.

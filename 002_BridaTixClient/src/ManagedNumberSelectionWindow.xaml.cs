@@ -1,6 +1,5 @@
 namespace BridaTix.Client
 {
-    using BridaTix.Client.Helpers;
     using System.Collections.Generic;
     using System.Windows;
     using System.Windows.Input;

@@ -1,7 +1,6 @@
 using BridaTix.Client.RoutedEvents;
 using BridaTix.Client.ViewModels;
 using BridaTix.Common.Enums;
-using BridaTix.Common.StructHelpers;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -15,6 +15,11 @@ namespace BridaTix.Client.UserControls
         /// </summary>
         public delegate void OnCallListRefreshRequestedHandler(object sender, CallListSearchEventArgs e);
         public event OnCallListRefreshRequestedHandler OnCallListRefreshRequested;
+
+        /// <summary>
+        /// The core whose local store the delete goes to; set by the window that hosts the list.
+        /// </summary>
+        public BridaTix.Core.CoreManager core;
      
         public CallList()
         {

@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using BridaTix.Client.Forms;
 using log4net;
 using BridaTix.Client.RoutedEvents;
-using BridaTix.Client.Utility;
+using BridaTix.Client.Utilities;
 using BridaTix.Client.ViewModels;
 using BridaTix.Common;
 

@@ -154,7 +154,7 @@ namespace BridaTix.Client.UserControls
             get 
             {
                 if (DataContext == null)
-                    return new HomeViewModel() { HomeViewStatus = HomeViewStatus.Default };
+                    return new HomeViewModel() { HomeViewStatus = HomeViewStatus.Home };
                 return ((HomeViewModel)DataContext);
             }
         }
@@ -177,7 +177,7 @@ namespace BridaTix.Client.UserControls
         private void SwitchToHome()
         {
             // Display Default/Home menu view again
-            CurrentHome.HomeViewStatus = HomeViewStatus.Default;
+            CurrentHome.HomeViewStatus = HomeViewStatus.Home;
         }
 
         private bool ValidateTwinNumber()
@@ -244,7 +244,7 @@ namespace BridaTix.Client.UserControls
         private void BtnSMS_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             // Display SMS menu
-            CurrentHome.HomeViewStatus = HomeViewStatus.SMS;
+            CurrentHome.HomeViewStatus = HomeViewStatus.Sms;
 
             // Notify parent control that this button has been pressed.
             RoutedEventArgs routedEventArgs = new RoutedEventArgs(HomeControl.SMSPressedEvent);

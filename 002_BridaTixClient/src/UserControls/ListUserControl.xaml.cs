@@ -1,7 +1,6 @@
 namespace BridaTix.Client.UserControls
 {
     using BridaTix.API;
-    using BridaTix.Client.Infrastructure;
     using BridaTix.Client.ViewModels;
     using BridaTix.Common.ViewModels;
     using System.ComponentModel;
@@ -10,7 +9,6 @@ namespace BridaTix.Client.UserControls
     using BridaTix.Client.RoutedEvents;
     using System.Windows;
     using System;
-    using BridaTix.Client.Helpers;
     using System.Linq;
 
     /// <summary>

@@ -238,7 +238,7 @@ namespace BridaTix.Client.ViewModels
                         // "being dialled", and every other type counts as incoming.
                         switch ( CallType )
                     {
-                        case CallType.Outgoing:
+                        case CallType.Outcoming:
                         case CallType.Internal:
                             return "COMPOSIZIONE IN CORSO";
                         default:
@@ -246,13 +246,13 @@ namespace BridaTix.Client.ViewModels
                             return "CHIAMATA IN ARRIVO";
                     }
 
-                    case CallStatus.Up:
+                    case CallStatus.Ongoing:
                         return "CHIAMATA IN CORSO";
                     
                     case CallStatus.Transferred:
                         return "TRASFERITO";
 
-                    case CallStatus.Dailing:
+                    case CallStatus.Dialing:
                         return "CHIAMATA IN USCITA";
 
                     case CallStatus.Hold:
@@ -261,7 +261,7 @@ namespace BridaTix.Client.ViewModels
                     case CallStatus.Down:
                         return "CHIAMATA TERMINATA";
                         
-                    case CallStatus.Initiated:
+                    case CallStatus.Started:
                         return "INIZIO CHIAMATA";
                         
                     case CallStatus.Parked:
@@ -352,11 +352,11 @@ namespace BridaTix.Client.ViewModels
 
         private void dispatcherTimer_Tick( object sender, EventArgs e )
         {
-            // Duration grows only while the call is Up, so held, parked and ringing time is not
+            // Duration grows only while the call is Ongoing, so held, parked and ringing time is not
             // counted.
             switch ( Status )
             {
-                case BridaTix.Common.Enums.CallStatus.Up:
+                case BridaTix.Common.Enums.CallStatus.Ongoing:
                     _callDuration = _callDuration.Add( TimeSpan.FromSeconds( 1 ) );
                     NotifyPropertyChanged( "Duration" );
                     NotifyPropertyChanged( "DurationLong" );

@@ -12,7 +12,6 @@ using System.Linq;
 
 using BridaTix.Common;
 using Newtonsoft.Json;
-using BridaTix.Common.Properties;
 
 namespace BridaTix.Client.ViewModels
 {
@@ -29,7 +28,7 @@ namespace BridaTix.Client.ViewModels
             OlderMessageDate = DateTime.MaxValue;
 
             if ( IsConference )
-                MessagesRetrievedDate = HistoryItems.AMonthAgo;
+                MessagesRetrievedDate = HistoryItems.OneMonthAgo;
             else
                 MessagesRetrievedDate = HistoryItems.Today;
         }
@@ -162,13 +161,13 @@ namespace BridaTix.Client.ViewModels
             {
                 // Conferences have no single status, and an empty private chat has none either.
                 if ( IsConference )
-                    return UserChatStatus.Undefined;
+                    return UserChatStatus.NotApplicable;
                 else
                 {
                     if ( FirstRecipient != null )
                         return FirstRecipient.ChatStatus;
                     else
-                        return UserChatStatus.Undefined;
+                        return UserChatStatus.NotApplicable;
                 }
             }
         }
@@ -264,17 +263,17 @@ namespace BridaTix.Client.ViewModels
             {
                 // The checks run from the narrowest range to the widest, so the first match wins.
                 // With today as day 0: started 1 day ago gives Yesterday, 7 days ago gives
-                // AWeekAgo, 8 to 30 days ago gives AMonthAgo, and 31 or more gives AllDays.
+                // OneWeekAgo, 8 to 30 days ago gives OneMonthAgo, and 31 or more gives FromBeginning.
                 if ( StartedOn.Date == DateTime.Today )
                     return HistoryItems.Today;
                 else if ( StartedOn.AddDays( 1 ).Date == DateTime.Today )
                     return HistoryItems.Yesterday;
                 else if ( StartedOn.AddDays( 7 ).Date >= DateTime.Today )
-                    return HistoryItems.AWeekAgo;
+                    return HistoryItems.OneWeekAgo;
                 else if ( StartedOn.AddDays( 30 ).Date >= DateTime.Today )
-                    return HistoryItems.AMonthAgo;
+                    return HistoryItems.OneMonthAgo;
                 else
-                    return HistoryItems.AllDays;
+                    return HistoryItems.FromBeginning;
             }
 
         }
@@ -487,9 +486,9 @@ namespace BridaTix.Client.ViewModels
             _selectableHistory = new Dictionary<HistoryItems, string>();
             _selectableHistory.Add( HistoryItems.Today, "Oggi" );
             _selectableHistory.Add( HistoryItems.Yesterday, "Ieri" );
-            _selectableHistory.Add( HistoryItems.AWeekAgo, "7 giorni fa" );
-            _selectableHistory.Add( HistoryItems.AMonthAgo, "1 mese fa" );
-            _selectableHistory.Add( HistoryItems.AllDays, "Dall'inizio" );
+            _selectableHistory.Add( HistoryItems.OneWeekAgo, "7 giorni fa" );
+            _selectableHistory.Add( HistoryItems.OneMonthAgo, "1 mese fa" );
+            _selectableHistory.Add( HistoryItems.FromBeginning, "Dall'inizio" );
         }
 
         /// <summary>

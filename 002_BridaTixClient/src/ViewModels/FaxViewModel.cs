@@ -62,7 +62,7 @@ namespace BridaTix.Client.ViewModels
         {
             get
             {
-                return DateTimeFormatter.FormatDate(FaxDate);
+                return DateUtility.DateFormatDate(FaxDate);
             }
         }
 

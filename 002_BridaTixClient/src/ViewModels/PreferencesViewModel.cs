@@ -8,8 +8,6 @@ using BridaTix.Common.Models;
 using BridaTix.LocalStore;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using BridaTix.Common.Logging;
-using BridaTix.Common.Api.Resources;
 
 namespace BridaTix.Client.ViewModels
 {

@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace ScrollableTabControl
+{
+    /// <summary>
+    /// The tab control of the open chats.
+    /// </summary>
+    public class ScrollableTabControl : TabControl
+    {
+    }
+}

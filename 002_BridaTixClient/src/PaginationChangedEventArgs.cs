@@ -1,0 +1,9 @@
+using BridaTix.Common.ViewModels;
+
+namespace BridaTix.Client
+{
+    public class PaginationChangedEventArgs
+    {
+        public PagingInfoViewModel PaginationInfo { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using BridaTix.Common.ViewModels;
+
+namespace BridaTix.Client
+{
+    public class RecipientEventArgs
+    {
+        public UserViewModel Recipient { get; set; }
+    }
+}

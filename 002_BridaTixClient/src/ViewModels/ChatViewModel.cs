@@ -1,0 +1,14 @@
+namespace BridaTix.Client.ViewModels
+{
+    /// <summary>
+    /// An open chat room, private or conference.
+    /// </summary>
+    public class ChatViewModel : ChatRoomViewModel
+    {
+        public ChatViewModel(string roomID, bool isConference)
+        {
+            RoomID = roomID;
+            IsConference = isConference;
+        }
+    }
+}
