@@ -1,20 +1,30 @@
 using System.Windows;
+using BridaTix.Client.ViewModels;
 
 namespace BridaTix.Client
 {
     /// <summary>
-    /// Payloads of the client's own delegates (Certificates.cs); no member of them is read yet.
+    /// Payloads of the client's own delegates (Certificates.cs).
     /// </summary>
     public class ChatRoomEventArgs
     {
+        public ChatViewModel ChatRoom { get; set; }
     }
 
     public class RoomListEventArgs
     {
     }
 
+    /// <summary>
+    /// A chat attachment that is now on disk, and what was asked of it.
+    /// </summary>
     public class FileAvailableEventArgs
     {
+        public FileMessageViewModel FileMessage { get; set; }
+
+        public string FilePath { get; set; }
+
+        public FileActionType ActionType { get; set; }
     }
 
     public class ImageChangedEventArgs

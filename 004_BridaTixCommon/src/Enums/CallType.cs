@@ -18,8 +18,8 @@ namespace BridaTix.Common.Enums
         InternalCallback,
         [StringValue("D")]
         TwoExternalCallback,
+        InternalIncoming,
         [StringValue("O")]
-        Outgoing = Outcoming,
-        InternalIncoming
+        Outgoing = Outcoming
     }
 }
