@@ -20,4 +20,10 @@ namespace BridaTix.Updater
         public string InstallUrl { get; set; }
     }
 
+    public delegate void NetworkAvailableHandler(NetworkCheckEventArgs e);
+
+    public delegate void FileDownloadProgressHandler(ProgressEventArgs e);
+
+    public delegate void FileDownloadFinishedHandler(FileDownloadedEventArgs e);
+
 }

@@ -2,9 +2,11 @@ namespace BridaTix.Updater
 {
     using System;
     using System.Net;
+    using System.Configuration;
     using System.Text;
     using System.Net.NetworkInformation;
     using System.Windows.Threading;
+    using BridaTix.Common;
 
     public class NetworkCheckEventArgs : EventArgs
     {
@@ -95,7 +97,7 @@ namespace BridaTix.Updater
             try
             {
                 // parameters
-                string URI = IP_PROVIDER_URL;
+                string URI = ConfigurationManager.AppSettings["IPProviderUrl"] ?? IP_PROVIDER_URL;
                 // build the web request obj
                 var req = (HttpWebRequest)WebRequest.Create(URI);
                 req.KeepAlive = false;

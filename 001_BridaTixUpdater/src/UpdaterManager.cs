@@ -10,8 +10,11 @@ namespace BridaTix.Updater
     using System.Reflection;
     using System.Threading;
     using System.Data;
+    using System.Configuration;
     using log4net;
     using Newtonsoft.Json;
+    using BridaTix.Common;
+    using BridaTix.Common.JSON;
 
 
     public class UpdaterManager
@@ -225,6 +228,7 @@ namespace BridaTix.Updater
                             break;
 
                     }
+                    uri = ConfigurationManager.AppSettings["ApiUrl"] ?? uri;
                 
 
                     // build the web request obj
@@ -284,6 +288,7 @@ namespace BridaTix.Updater
                         break;
 
                 }
+                uri = ConfigurationManager.AppSettings["ApiUrl"] ?? uri;
 
 
                 // build the web request obj
