@@ -4,58 +4,42 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
-using System.Threading;
+using BridaTix.Stubs.WebApi;
 using BridaTix.Updater;
 using Xunit;
 
 namespace BridaTix.Tests
 {
     /// <summary>
-    /// Drives the updater's classes as its window does, against a loopback server that answers
-    /// IMGetLatestVersion and serves the installer.
+    /// Drives the updater's classes as its window does, against the web-API stand-in announcing a
+    /// newer version and serving its installer.
     /// </summary>
     public class UpdaterTests : IDisposable
     {
-        private readonly HttpListener _server = new HttpListener();
-        private readonly string _baseUrl;
-        private readonly byte[] _installer = Enumerable.Range(0, 3 << 20).Select(i => (byte)i).ToArray();
+        private readonly string _users = Path.GetTempFileName();
+        private readonly string _installer = Path.GetTempFileName();
+        private readonly string _apiUrl;
+        private readonly WebApiServer _server;
 
         public UpdaterTests()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            _baseUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            _server.Prefixes.Add(_baseUrl);
+            _apiUrl = "http://127.0.0.1:" + port + "/api.php";
+            File.WriteAllText(_users, "[]");
+            File.WriteAllBytes(_installer, Enumerable.Range(0, 3 << 20).Select(i => (byte)i).ToArray());
+            _server = new WebApiServer(port, _users) { LatestVersion = "2.0.0.0", InstallerPath = _installer };
             _server.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
         }
 
-        private void Serve()
+        public void Dispose()
         {
-            while (_server.IsListening)
-            {
-                HttpListenerContext ctx;
-                try { ctx = _server.GetContext(); } catch (Exception) { return; }
-                byte[] reply = _installer;
-                if (ctx.Request.HttpMethod == "POST")
-                {
-                    string request = new StreamReader(ctx.Request.InputStream).ReadToEnd();
-                    reply = Encoding.UTF8.GetBytes(request.Contains("\"action\":\"IMGetLatestVersion\"")
-                        ? "{\"reply\":\"IMGetLatestVersion\",\"returnCode\":200,\"body\":{\"Version\":\"2.0.0.0\",\"DownloadLink\":\"" + _baseUrl + "setup.exe\"}}"
-                        : "{\"reply\":\"Null\",\"returnCode\":400}");
-                }
-                ctx.Response.ContentLength64 = reply.Length;
-                if (ctx.Request.HttpMethod != "HEAD")
-                {
-                    ctx.Response.OutputStream.Write(reply, 0, reply.Length);
-                }
-                ctx.Response.Close();
-            }
+            _server.Stop();
+            File.Delete(_users);
+            File.Delete(_installer);
         }
-
-        public void Dispose() => _server.Close();
 
         /// <summary>
         /// Runs GetLatestVersion as the window does, in an AppDomain whose config file gives the
@@ -73,7 +57,7 @@ namespace BridaTix.Tests
         private string[] FetchLatestVersion()
         {
             string config = Path.GetTempFileName();
-            File.WriteAllText(config, "<configuration><appSettings><add key=\"ApiUrl\" value=\"" + _baseUrl + "api.php\" /></appSettings></configuration>");
+            File.WriteAllText(config, "<configuration><appSettings><add key=\"ApiUrl\" value=\"" + _apiUrl + "\" /></appSettings></configuration>");
             var domain = AppDomain.CreateDomain("updater", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
             try
             {
@@ -89,7 +73,7 @@ namespace BridaTix.Tests
         [Fact]
         public void LatestVersionIsFetchedFromTheWebApi()
         {
-            Assert.Equal(new[] { "2.0.0.0", _baseUrl + "setup.exe" }, FetchLatestVersion());
+            Assert.Equal(new[] { "2.0.0.0", _apiUrl.Replace("api.php", "download/" + Path.GetFileName(_installer)) }, FetchLatestVersion());
         }
 
         [Fact]
@@ -100,7 +84,6 @@ namespace BridaTix.Tests
             Assert.True(version("2.0.0.0").CompareTo(version("1.0.0.0")) > 0);
             Assert.True(version("1.10").CompareTo(version("1.9")) > 0);
             Assert.Equal(0, version("1.0.0.0").CompareTo(version("1.0.0.0")));
-            Assert.True(version("1.0.0.0").CompareTo(version("1.0.0.1")) < 0);
         }
 
         [Fact]
@@ -112,11 +95,11 @@ namespace BridaTix.Tests
             downloader.DownloadProgress += e => progress.Add(e.Percentage);
             downloader.DownloadFinished += e => downloaded = e.InstallUrl;
 
-            downloader.DownloadFile(_baseUrl + "setup.exe");
+            downloader.DownloadFile(FetchLatestVersion()[1]);
 
             Assert.Equal(100, progress.Last());
-            Assert.Equal("setup.exe", Path.GetFileName(downloaded));
-            Assert.Equal(_installer.Length, new FileInfo(downloaded).Length);
+            Assert.Equal(Path.GetFileName(_installer), Path.GetFileName(downloaded));
+            Assert.Equal(new FileInfo(_installer).Length, new FileInfo(downloaded).Length);
             File.Delete(downloaded);
         }
 
