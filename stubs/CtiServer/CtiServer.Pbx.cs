@@ -28,6 +28,8 @@ namespace BridaTix.Stubs
         public string ParkExtension;
         public string ParkingAccountCode;
         public Timer AnswerTimer;
+        public System.DateTime Started = System.DateTime.Now;
+        public System.DateTime? AnsweredAt;
 
         public IEnumerable<CtiLeg> Legs => new[] { Caller, Called };
 
@@ -43,6 +45,12 @@ namespace BridaTix.Stubs
 
     public partial class CtiServer
     {
+        /// <summary>
+        /// Raised for each finished call (caller, called, start, seconds talked, busy), as the PBX
+        /// writes its call record; the program hands it on to the web-API stand-in's call history.
+        /// </summary>
+        public System.Action<string, string, System.DateTime, int, bool> CallEnded;
+
         private readonly List<CtiCall> _calls = new List<CtiCall>();
         private readonly Dictionary<string, UserPhoneStatus> _phoneStatus = new Dictionary<string, UserPhoneStatus>();
 
@@ -242,6 +250,7 @@ namespace BridaTix.Stubs
                 var busy = new JSONCallHangedUpResponse();
                 busy.Body = CallFor(call, call.Caller, CallStatus.Cancelled);
                 Send(session, busy);
+                CallEnded?.Invoke(from, to, call.Started, 0, true);
                 return;
             }
             call.Ringing = call.Called;
@@ -261,6 +270,7 @@ namespace BridaTix.Stubs
                     if (_calls.Contains(call) && call.Ringing != null)
                     {
                         call.Ringing = null;
+                        call.AnsweredAt = System.DateTime.Now;
                         foreach (CtiLeg leg in call.Legs)
                         {
                             SendCall(call, leg, new JSONCallAnsweredResponse(), CallStatus.Ongoing);
@@ -286,6 +296,8 @@ namespace BridaTix.Stubs
                 SendCall(call, each, new JSONCallHangedUpResponse(), status);
             }
             PushPhoneStatus();
+            CallEnded?.Invoke(call.Caller.Number, call.Called.Number, call.Started,
+                call.AnsweredAt == null ? 0 : (int)(System.DateTime.Now - call.AnsweredAt.Value).TotalSeconds, false);
         }
 
         /// <summary>
