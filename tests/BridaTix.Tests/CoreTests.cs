@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using BridaTix.API;
+using BridaTix.Client;
+using BridaTix.Client.Utilities;
+using BridaTix.Client.ViewModels;
+using BridaTix.Common;
+using BridaTix.Common.Enums;
+using BridaTix.Common.ViewModels;
+using BridaTix.Core;
+using BridaTix.Stubs;
+using BridaTix.Stubs.WebApi;
+using Xunit;
+
+namespace BridaTix.Tests
+{
+    /// <summary>
+    /// Drives CoreManager as the main window does, against the CTI and web-API stand-ins, each core
+    /// with its own store in a temp folder.
+    /// </summary>
+    public class CoreTests : IClassFixture<WebApiFixture>, IDisposable
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(20);
+        private static readonly Dictionary<string, string> Passwords = new Dictionary<string, string> { { "alice", "al&ce+1 %" }, { "bob", "bob1" }, { "carla", "carla1" } };
+
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "BridaTixCore" + Guid.NewGuid().ToString("N"));
+        private readonly string _users;
+        private readonly int _port = FreePort();
+        private CtiServer _cti;
+
+        public CoreTests(WebApiFixture web)
+        {
+            LocalStoreHost.LoadEdmSchemas();
+            Directory.CreateDirectory(_folder);
+            // The web API knows alice and bob; carla starts with no contacts.
+            _users = Path.Combine(_folder, "users.json");
+            File.WriteAllText(_users, "[{\"username\":\"alice\",\"password\":\"al&ce+1 %\",\"name\":\"Alice Martin\",\"extension\":\"201\"},"
+                + "{\"username\":\"bob\",\"password\":\"bob1\",\"name\":\"Bob Keller\",\"extension\":\"202\"},"
+                + "{\"username\":\"carla\",\"password\":\"carla1\",\"name\":\"Carla Verdi\",\"extension\":\"203\",\"contacts\":[]}]");
+            _cti = new CtiServer(_users);
+            _cti.Start(_port);
+        }
+
+        public void Dispose()
+        {
+            _cti.Stop();
+        }
+
+        private static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        private static void Until(Func<bool> condition)
+        {
+            Assert.True(SpinWait.SpinUntil(condition, Wait));
+        }
+
+        /// <summary>A core as App creates it, with its own folders, pointed at the CTI stand-in.</summary>
+        private CoreManager NewCore(string name)
+        {
+            string folder = Path.Combine(_folder, name) + Path.DirectorySeparatorChar;
+            var core = new CoreManager(folder, folder);
+            core.Session.Port = _port;
+            return core;
+        }
+
+        /// <summary>Logs in as the login panel does and waits for the first data load.</summary>
+        private CoreManager LoggedIn(string user)
+        {
+            CoreManager core = NewCore(user);
+            var loaded = new ManualResetEventSlim();
+            core.DataLoaded += (s, e) => loaded.Set();
+            core.Login(user, Passwords[user], "1", false);
+            Assert.True(loaded.Wait(Wait));
+            return core;
+        }
+
+        [StoreFact]
+        public void LogsInRemembersTheUserAndRefusesAWrongPassword()
+        {
+            CoreManager core = NewCore("alice");
+            var failed = new ManualResetEventSlim();
+            var logged = new ManualResetEventSlim();
+            core.LoginFailed += e => failed.Set();
+            core.LoggedOn += e => logged.Set();
+
+            core.Login("alice", "wrong", "1", true);
+            Assert.True(failed.Wait(Wait));
+            Assert.False(core.Session.IsAuthenticated);
+            Assert.Null(core.RememberedUser);
+
+            core.Login("alice", "al&ce+1 %", "1", true);
+            Assert.True(logged.Wait(Wait));
+            Assert.Equal("alice", core.ConnectedUser.CTIUserID);
+            Assert.Equal("al&ce+1 %", core.RememberedUser.Pwd);
+            Assert.False(string.IsNullOrEmpty(((ConnectionApiManager)core.Api).SessionID));
+            core.Logout();
+            Assert.False(core.Session.IsAuthenticated);
+        }
+
+        [StoreFact]
+        public void FirstDataLoadOnAnEmptyStoreFetchesTheGlobalImages()
+        {
+            string backgrounds = Path.Combine(_folder, "globals", DataLoader.BACKGROUNDS_IMAGES_KEY);
+            Directory.CreateDirectory(backgrounds);
+            File.WriteAllBytes(Path.Combine(backgrounds, "sky.png"), new byte[] { 1, 2, 3 });
+
+            CoreManager core = LoggedIn("alice");
+
+            Assert.True(core.Loader.Done);
+            Assert.True(core.Preferences.Loaded);
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(core.AppFolder, "Images", "Backgrounds", "sky")));
+            Assert.Contains(ImagesHolder.Backgrounds, i => i.Name == "sky");
+        }
+
+        [StoreFact]
+        public void ContactsArriveWithTheirPresence()
+        {
+            CoreManager alice = LoggedIn("alice");
+            UserViewModel bob = alice.Contacts.Single();
+            Assert.Equal("bob", bob.CTIUserID);
+            Assert.Equal(UserChatStatus.Offline, bob.ChatStatus);
+
+            LoggedIn("bob");
+            Until(() => bob.ChatStatus == UserChatStatus.Online);
+        }
+
+        [StoreFact]
+        public void AChatMessageReachesTheOtherCoreAndComesBackRead()
+        {
+            CoreManager alice = LoggedIn("alice");
+            CoreManager bob = LoggedIn("bob");
+
+            alice.StartChat(alice.Contacts.Single());
+            Until(() => alice.Chats.ActiveChats.Count == 1);
+            ChatViewModel room = alice.Chats.ActiveChats[0];
+            alice.SendMessage(room, "ciao");
+
+            Until(() => bob.Chats.ActiveChats.Any(r => r.Messages.OfType<MessageViewModel>().Any(m => m.Text == "ciao")));
+            Until(() => room.Messages.OfType<MessageViewModel>().Any(m => m.Text == "ciao"));
+            MessageViewModel sent = room.Messages.OfType<MessageViewModel>().Single(m => m.Text == "ciao");
+            Assert.True(sent.IsMine);
+            Assert.DoesNotContain(room.SendingMessages, room.Messages);
+            Assert.False(sent.IsRead);
+
+            ChatViewModel received = bob.Chats.ActiveChats.Single();
+            Assert.Equal(1, received.UnReadMessages);
+            bob.MarkAsRead(received);
+            Until(() => sent.IsRead);
+        }
+
+        [StoreFact]
+        public void AConferenceStartsWithItsTopicAndTakesANewOne()
+        {
+            CoreManager alice = LoggedIn("alice");
+            CoreManager bob = LoggedIn("bob");
+
+            alice.StartConference("Budget", new List<string> { "bob" });
+            Until(() => bob.Chats.ActiveChats.Any(r => r.IsConference && r.Title == "Budget"));
+            Until(() => alice.Chats.ActiveChats.Any(r => r.IsConference));
+            ChatViewModel conference = alice.Chats.ActiveChats.Single(r => r.IsConference);
+            Assert.Equal("bob", conference.Recipients.Single().CTIUserID);
+
+            alice.ChangeTopic(conference.RoomID, "Budget 2027");
+            Until(() => bob.Chats.ActiveChats.Single().Title == "Budget 2027");
+        }
+
+        [StoreFact]
+        public void AnInvitationIsReceivedAndAccepted()
+        {
+            CoreManager alice = LoggedIn("alice");
+            CoreManager carla = LoggedIn("carla");
+            InvitationEventArgs invitation = null;
+            carla.InvitationReceived += e => invitation = e;
+
+            alice.Connection.SendInvitationRequest("alice", "carla");
+            Until(() => invitation != null);
+            Assert.Equal("alice", invitation.ContactInfo.CTIUserID);
+
+            carla.SendContactInvitationAgreement(invitation.ContactInfo.CTIUserID, InvitationStatus.Confirmed);
+            Until(() => carla.Contacts.Any(c => c.CTIUserID == "alice" && c.InvitationStatus == InvitationStatus.Confirmed));
+            Until(() => alice.Contacts.Any(c => c.CTIUserID == "carla" && c.InvitationStatus == InvitationStatus.Confirmed));
+        }
+
+        [StoreFact]
+        public void AContactIsBlacklistedAndTakenBack()
+        {
+            CoreManager alice = LoggedIn("alice");
+            UserViewModel bob = alice.Contacts.Single();
+
+            alice.SendContactBlacklistRequest("bob");
+            Until(() => bob.InvitationStatus == InvitationStatus.BlackListed);
+            alice.SendContactUnblackListRequest("bob");
+            Until(() => bob.InvitationStatus == InvitationStatus.Confirmed);
+        }
+
+        [StoreFact]
+        public void AKeepAliveAnsweredResetsTheNetworkMonitor()
+        {
+            CoreManager alice = LoggedIn("alice");
+            NetworkMonitor.ServerOnline = false;
+
+            alice.Ping(DateUtility.DateFormatNumbers(DateTime.Now));
+            Until(() => NetworkMonitor.ServerOnline);
+        }
+
+        [StoreFact]
+        public void ADroppedLinkReconnects()
+        {
+            CoreManager alice = LoggedIn("alice");
+            var loaded = new ManualResetEventSlim();
+            alice.DataLoaded += (s, e) => loaded.Set();
+
+            _cti.Stop();
+            _cti = new CtiServer(_users);
+            _cti.Start(_port);
+            alice.Reconnect();
+
+            Assert.True(loaded.Wait(Wait));
+            Assert.True(alice.Session.IsAuthenticated);
+            Assert.Equal("bob", alice.Contacts.Single().CTIUserID);
+        }
+    }
+}
