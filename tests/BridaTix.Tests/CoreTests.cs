@@ -30,6 +30,7 @@ namespace BridaTix.Tests
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "BridaTixCore" + Guid.NewGuid().ToString("N"));
         private readonly string _users;
+        private readonly string _globals;
         private readonly int _port = FreePort();
         private CtiServer _cti;
 
@@ -37,8 +38,10 @@ namespace BridaTix.Tests
         {
             LocalStoreHost.LoadEdmSchemas();
             Directory.CreateDirectory(_folder);
-            // The web API knows alice and bob; carla starts with no contacts.
-            _users = Path.Combine(_folder, "users.json");
+            // Beside the web API's users (alice and bob), so the attachments the CTI stand-in keeps
+            // are the ones the web API serves; carla starts with no contacts.
+            _users = Path.Combine(web.Folder, "cti-users.json");
+            _globals = Path.Combine(web.Folder, "globals");
             File.WriteAllText(_users, "[{\"username\":\"alice\",\"password\":\"al&ce+1 %\",\"name\":\"Alice Martin\",\"extension\":\"201\"},"
                 + "{\"username\":\"bob\",\"password\":\"bob1\",\"name\":\"Bob Keller\",\"extension\":\"202\"},"
                 + "{\"username\":\"carla\",\"password\":\"carla1\",\"name\":\"Carla Verdi\",\"extension\":\"203\",\"contacts\":[]}]");
@@ -49,6 +52,7 @@ namespace BridaTix.Tests
         public void Dispose()
         {
             _cti.Stop();
+            try { Directory.Delete(_folder, true); } catch (IOException) { }
         }
 
         private static int FreePort()
@@ -68,7 +72,7 @@ namespace BridaTix.Tests
         /// <summary>A core as App creates it, with its own folders, pointed at the CTI stand-in.</summary>
         private CoreManager NewCore(string name)
         {
-            string folder = Path.Combine(_folder, name) + Path.DirectorySeparatorChar;
+            string folder = Path.Combine(_folder, name + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
             var core = new CoreManager(folder, folder);
             core.Session.Port = _port;
             return core;
@@ -111,7 +115,7 @@ namespace BridaTix.Tests
         [StoreFact]
         public void FirstDataLoadOnAnEmptyStoreFetchesTheGlobalImages()
         {
-            string backgrounds = Path.Combine(_folder, "globals", DataLoader.BACKGROUNDS_IMAGES_KEY);
+            string backgrounds = Path.Combine(_globals, DataLoader.BACKGROUNDS_IMAGES_KEY);
             Directory.CreateDirectory(backgrounds);
             File.WriteAllBytes(Path.Combine(backgrounds, "sky.png"), new byte[] { 1, 2, 3 });
 
@@ -157,6 +161,37 @@ namespace BridaTix.Tests
             Assert.Equal(1, received.UnReadMessages);
             bob.MarkAsRead(received);
             Until(() => sent.IsRead);
+
+            // A second session of alice reads the chat back from the history.
+            CoreManager again = LoggedIn("alice");
+            again.StartChat(again.Contacts.Single());
+            Until(() => again.Chats.ActiveChats.Count == 1);
+            again.RequestHistory(again.Chats.ActiveChats[0], HistoryItems.Today);
+            Until(() => again.Chats.ActiveChats[0].Messages.OfType<MessageViewModel>().Any(m => m.Text == "ciao" && m.IsMine));
+        }
+
+        [StoreFact]
+        public void AFileSentInAChatIsReceivedAndDownloaded()
+        {
+            CoreManager alice = LoggedIn("alice");
+            CoreManager bob = LoggedIn("bob");
+            alice.StartChat(alice.Contacts.Single());
+            Until(() => alice.Chats.ActiveChats.Count == 1);
+            ChatViewModel room = alice.Chats.ActiveChats[0];
+            string path = Path.Combine(_folder, "note" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(path, "ciao");
+
+            alice.SendFile(room.RoomID, path);
+            Until(() => room.Messages.OfType<FileMessageViewModel>().Any(f => f.IsAvailable));
+            FileMessageViewModel file = null;
+            Until(() => (file = bob.Chats.ActiveChats.SelectMany(r => r.Messages.OfType<FileMessageViewModel>()).FirstOrDefault()) != null);
+            Assert.Contains(file, bob.Chats.ActiveChats.Single().AttachedFiles);
+
+            FileAvailableEventArgs available = null;
+            bob.FileAvailable += e => available = e;
+            bob.DownloadFile(file, FileActionType.Download);
+            Assert.Equal("ciao", File.ReadAllText(available.FilePath));
+            File.Delete(available.FilePath);
         }
 
         [StoreFact]
@@ -173,6 +208,17 @@ namespace BridaTix.Tests
 
             alice.ChangeTopic(conference.RoomID, "Budget 2027");
             Until(() => bob.Chats.ActiveChats.Single().Title == "Budget 2027");
+            alice.AddParticipants(conference.RoomID, new List<string> { "carla" });
+            Until(() => bob.Chats.ActiveChats.Single().Recipients.Any(r => r.CTIUserID == "carla"));
+            alice.SendMessage(conference, "agenda");
+            Until(() => bob.Chats.ActiveChats.Single().Messages.OfType<MessageViewModel>().Any(m => m.Text == "agenda"));
+
+            // carla finds it among the latest conferences and opens it with its history.
+            CoreManager carla = LoggedIn("carla");
+            ConferenceViewModel latest = carla.Conferences.Single();
+            Assert.Equal("Budget 2027", latest.Topic);
+            carla.OpenConference(latest);
+            Until(() => carla.Chats.ActiveChats.Any(r => r.RoomID == conference.RoomID && r.Messages.OfType<MessageViewModel>().Any(m => m.Text == "agenda")));
         }
 
         [StoreFact]
