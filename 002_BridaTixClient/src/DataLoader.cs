@@ -319,6 +319,7 @@ namespace BridaTix.Client
             _sections[ADDRESSBOOKS_KEY].IsLoaded = false ;
             _sections[CONFERENCES_KEY].IsLoaded = false ;
             _sections[FOLLOW_ME_KEY].IsLoaded = false;
+            _sections[MANAGED_NUMBER_KEY].IsLoaded = false;
         }
         #endregion
   

@@ -9,6 +9,9 @@ namespace BridaTix.Client.ViewModels
         {
             RoomID = roomID;
             IsConference = isConference;
+            // The base constructor picked the history period before IsConference was set.
+            if (isConference)
+                MessagesRetrievedDate = BridaTix.Common.Enums.HistoryItems.OneMonthAgo;
         }
     }
 }
