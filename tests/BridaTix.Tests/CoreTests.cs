@@ -42,7 +42,7 @@ namespace BridaTix.Tests
             // are the ones the web API serves; carla starts with no contacts.
             _users = Path.Combine(web.Folder, "cti-users.json");
             _globals = Path.Combine(web.Folder, "globals");
-            File.WriteAllText(_users, "[{\"username\":\"alice\",\"password\":\"al&ce+1 %\",\"name\":\"Alice Martin\",\"extension\":\"201\"},"
+            File.WriteAllText(_users, "[{\"username\":\"alice\",\"password\":\"al&ce+1 %\",\"name\":\"Alice Martin\",\"extension\":\"201\",\"extensions\":[\"201\",\"211\"]},"
                 + "{\"username\":\"bob\",\"password\":\"bob1\",\"name\":\"Bob Keller\",\"extension\":\"202\"},"
                 + "{\"username\":\"carla\",\"password\":\"carla1\",\"name\":\"Carla Verdi\",\"extension\":\"203\",\"contacts\":[]}]");
             _cti = new CtiServer(_users);
@@ -134,6 +134,7 @@ namespace BridaTix.Tests
             UserViewModel bob = alice.Contacts.Single();
             Assert.Equal("bob", bob.CTIUserID);
             Assert.Equal(UserChatStatus.Offline, bob.ChatStatus);
+            Until(() => bob.PhoneStatus == UserPhoneStatusFinal.IdleInternal);
 
             LoggedIn("bob");
             Until(() => bob.ChatStatus == UserChatStatus.Online);
@@ -248,6 +249,23 @@ namespace BridaTix.Tests
             Until(() => bob.InvitationStatus == InvitationStatus.BlackListed);
             alice.SendContactUnblackListRequest("bob");
             Until(() => bob.InvitationStatus == InvitationStatus.Confirmed);
+        }
+
+        [StoreFact]
+        public void AnExtensionIsChosenAndKept()
+        {
+            CoreManager alice = NewCore("alice");
+            ExtensionSelectionEventArgs offered = null;
+            var loaded = new ManualResetEventSlim();
+            alice.ExtensionSelectionRequested += (s, e) => offered = e;
+            alice.DataLoaded += (s, e) => loaded.Set();
+            alice.Login("alice", Passwords["alice"], "1", false);
+            Assert.True(loaded.Wait(Wait));
+            Assert.Equal(new[] { "201", "211" }, offered.AvailableExtensions.Select(x => x.ExtNum));
+
+            alice.SendExtensionSelectionRequest("1", "211", false);
+            Until(() => alice.ConnectedUser.ExtNum == "211");
+            Assert.Equal("211", alice.CoLocalStore.GetUserFromOSUser(alice.OSUser).ExtNum);
         }
 
         [StoreFact]
