@@ -90,7 +90,6 @@ namespace BridaTix.Core
 
         public event BridaTix.Client.LoginHandler LoggedOn;
         public event LoginFailedHandler LoginFailed;
-        public event EventHandler LoggedOut;
 
         #endregion
 
@@ -121,7 +120,7 @@ namespace BridaTix.Core
             _connection.SetConnectedUser(new UserViewModel(stored) { CTIUserID = ctiUserID, PbxID = pbxID });
             if (!_connection.Open(_session.Address, _session.Port))
             {
-                RaiseLoginFailed(ctiUserID, "Server non raggiungibile");
+                RaiseLoginFailed("Server non raggiungibile");
                 return false;
             }
             _connection.BeginReceive();
@@ -137,8 +136,6 @@ namespace BridaTix.Core
             _session.SessionID = null;
             _session.ConnectedUser = null;
             ClearSessionData();
-            if (LoggedOut != null)
-                LoggedOut(this, EventArgs.Empty);
         }
 
         public void Ping(string pingData)
@@ -193,7 +190,7 @@ namespace BridaTix.Core
                 LoginFailed(e);
         }
 
-        private void RaiseLoginFailed(string ctiUserID, string message)
+        private void RaiseLoginFailed(string message)
         {
             if (LoginFailed != null)
                 LoginFailed(new LoginFailedEventArgs() { Message = message });
