@@ -20,8 +20,6 @@ namespace BridaTix.Common
 
         Twin = 6, //Twin
 
-        NotApplicable = -1,
-        Default = Home,
-        SMS = Sms
+        NotApplicable = -1
     }
 }

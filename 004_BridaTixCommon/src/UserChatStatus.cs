@@ -13,6 +13,5 @@ namespace BridaTix.Common
         NotApplicable = -0x01,
 
         Connecting = 99,
-        Undefined = NotApplicable,
     }
 }

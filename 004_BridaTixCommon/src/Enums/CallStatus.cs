@@ -18,10 +18,7 @@ namespace BridaTix.Common.Enums
         // PBX channel states of a call
         Ringing = 1 << 9,
         Dialing = 1 << 10,
-        Dailing = Dialing,
-        Up = 1 << 11,
         Hold = 1 << 12,
-        Down = 1 << 13,
-        Initiated = 1 << 14
+        Down = 1 << 13
     }
 }

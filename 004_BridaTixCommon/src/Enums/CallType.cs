@@ -18,8 +18,6 @@ namespace BridaTix.Common.Enums
         InternalCallback,
         [StringValue("D")]
         TwoExternalCallback,
-        InternalIncoming,
-        [StringValue("O")]
-        Outgoing = Outcoming
+        InternalIncoming
     }
 }

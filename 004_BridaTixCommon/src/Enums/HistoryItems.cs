@@ -11,9 +11,6 @@ namespace BridaTix.Common.Enums
         OneWeekAgo = 7,
         OneMonthAgo = 30,
         FromBeginning = 9999999,
-        AWeekAgo = OneWeekAgo,
-        AMonthAgo = OneMonthAgo,
-        AllDays = FromBeginning,
         
     }
     

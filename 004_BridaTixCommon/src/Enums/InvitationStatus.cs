@@ -18,13 +18,7 @@ namespace BridaTix.Common.Enums
         SelfDenied,
         SelfBlackListed,
         Deleted,
-        SelfDeleted,
-        // Names the client uses; numbers, not names, go on the wire
-        Accepted = Confirmed,
-        Declined = Denied,
-        Blocked = BlackListed,
-        AddedIgnored = BlackListed,
-        Ignored = SelfBlackListed
+        SelfDeleted
         
     }
 }
