@@ -42,6 +42,7 @@ namespace BridaTix.Client
 
             NetworkMonitor.NetworkLost += e => MessageNotifier.NotifyDisconnectedNetwork("BridaTix", "Rete non disponibile", this);
             NetworkMonitor.NetworkAvailable += e => MessageNotifier.NotifyConnectedNetwork("BridaTix", this);
+            MessageNotifier.ApplicationFocusRequested += (s, e) => ActionOpen(false);
         }
 
         public override void AssigneCore(CoreManager coreMgr)
