@@ -41,6 +41,7 @@ namespace BridaTix.Core
 
         private string _pwd;
         private string _pbxID;
+        private bool _rememberMe;
 
         public CoreManager(string appFolder, string dataFolder)
         {
@@ -115,9 +116,10 @@ namespace BridaTix.Core
         {
             _pwd = pwd;
             _pbxID = pbxID;
-            IBridaTixUser stored = _store.InsertUser(OSUser, ctiUserID, rememberMe ? pwd : "", rememberMe) ?? _store.GetUserFromOSUser(OSUser);
-            // The session reports this user back when the login succeeds.
-            _connection.SetConnectedUser(new UserViewModel(stored) { CTIUserID = ctiUserID, PbxID = pbxID });
+            _rememberMe = rememberMe;
+            IBridaTixUser stored = _store.GetUserFromOSUser(OSUser);
+            // The session reports this user back when the login succeeds; the store takes it only then.
+            _connection.SetConnectedUser(stored != null && stored.CTIUserID == ctiUserID ? new UserViewModel(stored) { PbxID = pbxID } : new UserViewModel() { CTIUserID = ctiUserID, PbxID = pbxID });
             if (!_connection.Open(_session.Address, _session.Port))
             {
                 RaiseLoginFailed("Server non raggiungibile");
@@ -154,7 +156,6 @@ namespace BridaTix.Core
                 return;
             _connection.Close(true);
             _session.SetAuthenticated(false);
-            _loader.ClearNotGlobalPreferences();
             if (_connection.Open(_session.Address, _session.Port))
             {
                 _connection.BeginReceive();
@@ -164,6 +165,9 @@ namespace BridaTix.Core
 
         private void Connection_LoggedOn(LoginEventArgs e)
         {
+            _store.InsertUser(OSUser, e.ConnectedUser.CTIUserID, _rememberMe ? _pwd : "", _rememberMe);
+            // Owned data is loaded again at each login (after a logout or a reconnect).
+            _loader.ClearNotGlobalPreferences();
             _session.ConnectedUser = e.ConnectedUser;
             _session.SessionID = _connection.SessionID;
             _session.PeerType = _connection.PeerType;
