@@ -54,7 +54,7 @@ namespace BridaTix.Client
             {
                 PnlLogin.Visibility = Visibility.Collapsed;
                 PnlMain.Visibility = Visibility.Visible;
-                MyUser.FullName = e.ConnectedUser.CTIUserID;
+                MyUser.FullName = string.IsNullOrEmpty(e.ConnectedUser.FullName) ? e.ConnectedUser.CTIUserID : e.ConnectedUser.FullName;
             });
             coreMgr.LoginFailed += e => OnUI(() => TxtLoginError.Text = "Accesso non riuscito. " + e.Message);
             coreMgr.LoadingMessage += e => OnUI(() => TxtLoading.Text = e.Message);
