@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using BridaTix.API;
 using BridaTix.Client;
@@ -31,7 +29,8 @@ namespace BridaTix.Tests
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "BridaTixCore" + Guid.NewGuid().ToString("N"));
         private readonly string _users;
         private readonly string _globals;
-        private readonly int _port = FreePort();
+        private readonly List<CoreManager> _cores = new List<CoreManager>();
+        private readonly int _port;
         private CtiServer _cti;
 
         public CoreTests(WebApiFixture web)
@@ -46,22 +45,16 @@ namespace BridaTix.Tests
                 + "{\"username\":\"bob\",\"password\":\"bob1\",\"name\":\"Bob Keller\",\"extension\":\"202\"},"
                 + "{\"username\":\"carla\",\"password\":\"carla1\",\"name\":\"Carla Verdi\",\"extension\":\"203\",\"contacts\":[]}]");
             _cti = new CtiServer(_users);
-            _cti.Start(_port);
+            _cti.Start(0);
+            _port = _cti.Port;
         }
 
         public void Dispose()
         {
+            foreach (CoreManager core in _cores)
+                core.Connection.Close(false);
             _cti.Stop();
             try { Directory.Delete(_folder, true); } catch (IOException) { }
-        }
-
-        private static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
         }
 
         private static void Until(Func<bool> condition)
@@ -75,17 +68,24 @@ namespace BridaTix.Tests
             string folder = Path.Combine(_folder, name + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
             var core = new CoreManager(folder, folder);
             core.Session.Port = _port;
+            _cores.Add(core);
             return core;
+        }
+
+        /// <summary>Starts a private chat with the core's only contact, as the contact list does.</summary>
+        private static ChatViewModel StartChat(CoreManager core)
+        {
+            core.StartChat(core.Contacts.Single());
+            Until(() => core.Chats.ActiveChats.Count == 1);
+            return core.Chats.ActiveChats[0];
         }
 
         /// <summary>Logs in as the login panel does and waits for the first data load.</summary>
         private CoreManager LoggedIn(string user)
         {
             CoreManager core = NewCore(user);
-            var loaded = new ManualResetEventSlim();
-            core.DataLoaded += (s, e) => loaded.Set();
             core.Login(user, Passwords[user], "1", false);
-            Assert.True(loaded.Wait(Wait));
+            Until(() => core.Loader.Done);
             return core;
         }
 
@@ -108,8 +108,13 @@ namespace BridaTix.Tests
             Assert.Equal("alice", core.ConnectedUser.CTIUserID);
             Assert.Equal("al&ce+1 %", core.RememberedUser.Pwd);
             Assert.False(string.IsNullOrEmpty(((ConnectionApiManager)core.Api).SessionID));
+            Until(() => core.Loader.Done);
             core.Logout();
             Assert.False(core.Session.IsAuthenticated);
+
+            // Logging in again in the same process loads the data again.
+            core.Login("alice", "al&ce+1 %", "1", true);
+            Until(() => core.Contacts.Count == 1);
         }
 
         [StoreFact]
@@ -146,9 +151,7 @@ namespace BridaTix.Tests
             CoreManager alice = LoggedIn("alice");
             CoreManager bob = LoggedIn("bob");
 
-            alice.StartChat(alice.Contacts.Single());
-            Until(() => alice.Chats.ActiveChats.Count == 1);
-            ChatViewModel room = alice.Chats.ActiveChats[0];
+            ChatViewModel room = StartChat(alice);
             alice.SendMessage(room, "ciao");
 
             Until(() => bob.Chats.ActiveChats.Any(r => r.Messages.OfType<MessageViewModel>().Any(m => m.Text == "ciao")));
@@ -165,9 +168,7 @@ namespace BridaTix.Tests
 
             // A second session of alice reads the chat back from the history.
             CoreManager again = LoggedIn("alice");
-            again.StartChat(again.Contacts.Single());
-            Until(() => again.Chats.ActiveChats.Count == 1);
-            again.RequestHistory(again.Chats.ActiveChats[0], HistoryItems.Today);
+            again.RequestHistory(StartChat(again), HistoryItems.Today);
             Until(() => again.Chats.ActiveChats[0].Messages.OfType<MessageViewModel>().Any(m => m.Text == "ciao" && m.IsMine));
         }
 
@@ -176,9 +177,7 @@ namespace BridaTix.Tests
         {
             CoreManager alice = LoggedIn("alice");
             CoreManager bob = LoggedIn("bob");
-            alice.StartChat(alice.Contacts.Single());
-            Until(() => alice.Chats.ActiveChats.Count == 1);
-            ChatViewModel room = alice.Chats.ActiveChats[0];
+            ChatViewModel room = StartChat(alice);
             string path = Path.Combine(_folder, "note" + Guid.NewGuid().ToString("N") + ".txt");
             File.WriteAllText(path, "ciao");
 
@@ -190,9 +189,16 @@ namespace BridaTix.Tests
 
             FileAvailableEventArgs available = null;
             bob.FileAvailable += e => available = e;
-            bob.DownloadFile(file, FileActionType.Download);
-            Assert.Equal("ciao", File.ReadAllText(available.FilePath));
-            File.Delete(available.FilePath);
+            try
+            {
+                bob.DownloadFile(file, FileActionType.Download);
+                Assert.Equal("ciao", File.ReadAllText(available.FilePath));
+            }
+            finally
+            {
+                if (available != null)
+                    File.Delete(available.FilePath);
+            }
         }
 
         [StoreFact]
@@ -256,11 +262,9 @@ namespace BridaTix.Tests
         {
             CoreManager alice = NewCore("alice");
             ExtensionSelectionEventArgs offered = null;
-            var loaded = new ManualResetEventSlim();
             alice.ExtensionSelectionRequested += (s, e) => offered = e;
-            alice.DataLoaded += (s, e) => loaded.Set();
             alice.Login("alice", Passwords["alice"], "1", false);
-            Assert.True(loaded.Wait(Wait));
+            Until(() => alice.Loader.Done);
             Assert.Equal(new[] { "201", "211" }, offered.AvailableExtensions.Select(x => x.ExtNum));
 
             alice.SendExtensionSelectionRequest("1", "211", false);
@@ -282,16 +286,13 @@ namespace BridaTix.Tests
         public void ADroppedLinkReconnects()
         {
             CoreManager alice = LoggedIn("alice");
-            var loaded = new ManualResetEventSlim();
-            alice.DataLoaded += (s, e) => loaded.Set();
 
             _cti.Stop();
             _cti = new CtiServer(_users);
             _cti.Start(_port);
             alice.Reconnect();
 
-            Assert.True(loaded.Wait(Wait));
-            Assert.True(alice.Session.IsAuthenticated);
+            Until(() => alice.Session.IsAuthenticated && alice.Loader.Done);
             Assert.Equal("bob", alice.Contacts.Single().CTIUserID);
         }
     }

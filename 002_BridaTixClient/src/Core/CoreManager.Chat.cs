@@ -33,7 +33,6 @@ namespace BridaTix.Core
 
         public event ChatRoomHandler ChatRoomOpened;
         public event MessageHandler MessageReceived;
-        public event FileMessageHandler FileMessageReceived;
         public event FileAvailableHandler FileAvailable;
 
         private void RegisterChatHandlers()
@@ -142,12 +141,12 @@ namespace BridaTix.Core
             }
         }
 
-        /// <summary>Shows a room in the tabs and tells the window.</summary>
-        private void OpenRoom(ChatViewModel room)
+        /// <summary>Shows a room in the tabs and, with focus (a room the user opens), tells the window.</summary>
+        private void OpenRoom(ChatViewModel room, bool focus = true)
         {
             if (!_chats.ActiveChats.Contains(room))
                 _chats.ActiveChats.Add(room);
-            if (ChatRoomOpened != null)
+            if (focus && ChatRoomOpened != null)
                 ChatRoomOpened(new ChatRoomEventArgs() { ChatRoom = room });
         }
 
@@ -158,7 +157,7 @@ namespace BridaTix.Core
             if (room != null)
                 return room;
             var info = new JSONRoomInfo() { Id = message.RoomID, Topic = message.Topic, RoomType = message.RoomType, Recipients = new List<JSONRecipient>() { new JSONRecipient() { CTI = message.SenderCTI, FullName = message.SenderName } } };
-            return GetOrCreateRoom(info, message.RoomType == ((int)ChatType.Conference).ToString() || message.RoomType == ChatType.Conference.ToString());
+            return GetOrCreateRoom(info, message.RoomType == ((int)ChatType.Conference).ToString());
         }
 
         private static DateTime ParseTime(string time)
@@ -197,7 +196,7 @@ namespace BridaTix.Core
                 return;
             room.UnReadMessages++;
             _store.StoreMessage(OSUser, _session.UserLogged, message, false);
-            OpenRoom(room);
+            OpenRoom(room, false);
             if (MessageReceived != null)
                 MessageReceived(new MessageEventArgs() { SentMessage = message, SessionID = _session.SessionID });
         }
@@ -248,11 +247,6 @@ namespace BridaTix.Core
                 _connection.SendConferenceMessageHistoryRequest(room.RoomID, fromDate);
             else if (room.Recipients.Count > 0)
                 _connection.SendChatMessageHistoryRequest(room.Recipients[0].CTIUserID, fromDate);
-        }
-
-        public void CloseChat(ChatViewModel room)
-        {
-            _chats.ExecuteCloseChat(room);
         }
 
         #endregion
@@ -328,9 +322,7 @@ namespace BridaTix.Core
             if (isMine)
                 return;
             _store.StoreFileMetadata(OSUser, _session.UserLogged, metadata, false);
-            OpenRoom(room);
-            if (FileMessageReceived != null)
-                FileMessageReceived(new FileMetadataEventArgs() { SentMessage = metadata, SessionID = _session.SessionID, SentFile = file.FileInfo, RoomID = metadata.RoomID });
+            OpenRoom(room, false);
         }
 
         private static long ParseSize(string size)

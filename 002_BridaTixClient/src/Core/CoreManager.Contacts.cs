@@ -25,7 +25,6 @@ namespace BridaTix.Core
         /// <summary>Users blacklisted in this session that are not in the contact list.</summary>
         public MTObservableCollection<UserViewModel> BlackListed { get { return _blackListed; } }
 
-        public event UsersListHandler ContactsLoaded;
         public event InvitationReceivedHandler InvitationReceived;
         public event EventHandler<ExtensionSelectionEventArgs> ExtensionSelectionRequested;
 
@@ -57,8 +56,6 @@ namespace BridaTix.Core
                     _contacts.Add(new UserViewModel(contact));
                 if (_pendingSection == DataLoader.CONTACTS_KEY)
                     _connection.SendStartMonitoringRequest();
-                if (ContactsLoaded != null)
-                    ContactsLoaded(new ContactsListEventArgs());
                 SectionLoaded(DataLoader.CONTACTS_KEY);
             });
             On(RequestType.Contact_online_status_update, m =>
@@ -117,12 +114,13 @@ namespace BridaTix.Core
 
         private void UpdatePhoneStatus(JSONVPbxUpdate update)
         {
+            var status = (UserPhoneStatus)Enum.Parse(typeof(UserPhoneStatus), update.Status);
             if (update.ContactCTI == _session.UserLogged && IncomingCall != null)
-                IncomingCall(this, update.Status == UserPhoneStatus.Ringing.ToString() || update.Status == ((int)UserPhoneStatus.Ringing).ToString());
+                IncomingCall(this, status == UserPhoneStatus.Ringing);
             UserViewModel contact = FindContact(update.ContactCTI);
             if (contact == null)
                 return;
-            contact.UpdatePhoneStatus(string.IsNullOrEmpty(update.Line) ? "0" : update.Line, (UserPhoneStatus)Enum.Parse(typeof(UserPhoneStatus), update.Status));
+            contact.UpdatePhoneStatus(string.IsNullOrEmpty(update.Line) ? "0" : update.Line, status);
             contact.PhoneStatus = contact.GetFinalStatus();
         }
 

@@ -21,7 +21,6 @@ namespace BridaTix.Core
         private string _pendingSection;
 
         public event LoadingMessageEventHandler LoadingMessage;
-        public event EventHandler DataLoaded;
 
         private void RegisterLoaderHandlers()
         {
@@ -144,8 +143,6 @@ namespace BridaTix.Core
             ImagesHolder.Loaded = true;
             _preferences.Loaded = true;
             _connection.SendRoomsWithPendingMessagesRequest();
-            if (DataLoaded != null)
-                DataLoaded(this, EventArgs.Empty);
         }
     }
 }
