@@ -437,10 +437,10 @@ namespace BridaTix.Client.UserControls
             }
         }
 
-        /// <summary>A click on a file message opens it once downloaded.</summary>
+        /// <summary>A click on a file message opens it once downloaded, through the forwarder below.</summary>
         private void BtnFile_Click(object sender, RoutedEventArgs e)
         {
-            RaiseEvent(new FileClickedEventArgs(FileClickedEvent) { FileMessage = (FileMessageViewModel)((FrameworkElement)sender).DataContext, ActionType = FileActionType.View });
+            FileMessageView_OnFileClicked(sender, new FileClickedEventArgs(FileClickedEvent) { FileMessage = (FileMessageViewModel)((FrameworkElement)sender).DataContext, ActionType = FileActionType.View });
         }
 
         private void FileMessageView_OnFileClicked(object sender, FileClickedEventArgs e)
