@@ -223,9 +223,11 @@ namespace BridaTix.LocalStore
             using (var conn = new SQLiteConnection(String.Format("data source={0}", templatefile)))
             {
                 conn.Open();
-                var cmd = conn.CreateCommand();
-                cmd.CommandText = schema.ReadToEnd();
-                cmd.ExecuteNonQuery();
+                using (var cmd = conn.CreateCommand())
+                {
+                    cmd.CommandText = schema.ReadToEnd();
+                    cmd.ExecuteNonQuery();
+                }
             }
         }
 
