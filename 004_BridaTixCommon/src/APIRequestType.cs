@@ -96,10 +96,6 @@ namespace BridaTix.Common
         /// Null has no explicit value and takes 44, so any member added before it shifts Null.
         /// </summary>
         Null,
-        /// <summary>
-        /// Reply given to a message that cannot be read.
-        /// </summary>
-        Unlogged,
         IMGetLatestVersion
     }
 }

@@ -49,7 +49,7 @@ namespace BridaTix.Tests
             Assert.Equal("201", response.Body.ExtNum);
             Assert.Equal(1, response.Body.Busy);
 
-            // The API callers map an unreadable reply to Unlogged by catching this.
+            // The API callers map an unreadable reply to Null by catching this.
             Assert.ThrowsAny<Exception>(() => new JSONAPIData("{\"reply\":\"NoSuchReply\"}"));
             Assert.ThrowsAny<Exception>(() => new JSONAPIData("not json"));
         }
