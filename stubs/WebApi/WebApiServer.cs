@@ -135,7 +135,7 @@ namespace BridaTix.Stubs.WebApi
             if (action == "AuthRequest")
                 return Login(b);
             if (action == "IMGetLatestVersion")
-                return Reply(action, 200, new JObject { ["Version"] = LatestVersion, ["DownloadLink"] = "http://127.0.0.1:" + Port + "/download/" + Path.GetFileName(InstallerPath ?? "") });
+                return Reply(action, 200, new JObject { ["Version"] = LatestVersion, ["DownloadLink"] = InstallerPath == null ? "" : "http://127.0.0.1:" + Port + "/download/" + Path.GetFileName(InstallerPath) });
             if (!_sessions.ContainsKey((string)request["sessionId"] ?? ""))
                 return Reply("Null", 401);
             string ext = (string)b["extNum"] ?? (string)b["idExt"];
