@@ -7,7 +7,8 @@
 // the CTI stand-in received (it keeps them in the "attachments" folder beside the users file, named
 // by hash) and the updater's latest version. It also answers the public-IP lookup (YOURIP=127.0.0.1)
 // and serves the installer file named by --installer. Calls and faxes enter through AddCall and
-// AddFax (called by a host such as the CTI stand-in, or by tests).
+// AddFax (called by a host such as the CTI stand-in, or by tests); each file of a "faxes" folder beside
+// the users file is also a fax received on the first fax number at start.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -40,6 +41,10 @@ namespace BridaTix.Stubs.WebApi
             _users = JArray.Parse(File.ReadAllText(usersFile)).Cast<JObject>().ToList();
             _folder = Path.GetDirectoryName(Path.GetFullPath(usersFile));
             _listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            string faxes = Path.Combine(_folder, "faxes");
+            if (Directory.Exists(faxes) && _users.Count > 0)
+                foreach (string file in Directory.GetFiles(faxes).OrderBy(f => f))
+                    AddFax((string)_users[0]["extension"], "", Path.GetFileName(file), File.ReadAllBytes(file));
         }
 
         public int Port { get; private set; }
