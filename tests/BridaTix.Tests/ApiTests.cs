@@ -25,13 +25,20 @@ namespace BridaTix.Tests
             string users = Path.Combine(Folder, "users.json");
             File.WriteAllText(users, "[{\"username\":\"alice\",\"password\":\"al&ce+1 %\",\"name\":\"Alice Martin\",\"extension\":\"201\"},"
                 + "{\"username\":\"bob\",\"password\":\"bob1\",\"name\":\"Bob Keller\",\"extension\":\"202\"}]");
+            int port = FreePort();
+            Server = new WebApiServer(port, users);
+            Server.Start();
+            SetAppSetting("ApiUrl", "http://127.0.0.1:" + port + "/api.php");
+        }
+
+        /// <summary>A loopback port free now, for a server that takes its port before it starts.</summary>
+        public static int FreePort()
+        {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            Server = new WebApiServer(port, users);
-            Server.Start();
-            SetAppSetting("ApiUrl", "http://127.0.0.1:" + port + "/api.php");
+            return port;
         }
 
         /// <summary>Sets an appSettings value of this process's config file, as a program's config would hold it.</summary>

@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
+using BridaTix.Common.JSON;
 using BridaTix.Stubs.WebApi;
 using BridaTix.Updater;
 using Xunit;
@@ -23,15 +22,13 @@ namespace BridaTix.Tests
 
         public UpdaterTests()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = WebApiFixture.FreePort();
             _apiUrl = "http://127.0.0.1:" + port + "/api.php";
             File.WriteAllText(_users, "[]");
             File.WriteAllBytes(_installer, Enumerable.Range(0, 3 << 20).Select(i => (byte)i).ToArray());
             _server = new WebApiServer(port, _users) { LatestVersion = "2.0.0.0", InstallerPath = _installer };
             _server.Start();
+            WebApiFixture.SetAppSetting("ApiUrl", _apiUrl);
         }
 
         public void Dispose()
@@ -41,39 +38,10 @@ namespace BridaTix.Tests
             File.Delete(_installer);
         }
 
-        /// <summary>
-        /// Runs GetLatestVersion as the window does, in an AppDomain whose config file gives the
-        /// ApiUrl setting (Mono reads a process's config once and ignores RefreshSection).
-        /// </summary>
-        public class LatestVersionFetcher : MarshalByRefObject
+        /// <summary>Runs GetLatestVersion as the window does.</summary>
+        private static JSONAPILatestVersion FetchLatestVersion()
         {
-            public string[] Fetch()
-            {
-                var latest = new UpdaterManager { PortSocket = 8081 }.GetLatestVersion("Win32NT.10.0");
-                return latest == null ? null : new[] { latest.Version, latest.DownloadLink };
-            }
-        }
-
-        private string[] FetchLatestVersion()
-        {
-            string config = Path.GetTempFileName();
-            File.WriteAllText(config, "<configuration><appSettings><add key=\"ApiUrl\" value=\"" + _apiUrl + "\" /></appSettings></configuration>");
-            var domain = AppDomain.CreateDomain("updater", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
-            try
-            {
-                return ((LatestVersionFetcher)domain.CreateInstanceAndUnwrap(typeof(LatestVersionFetcher).Assembly.FullName, typeof(LatestVersionFetcher).FullName)).Fetch();
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-                File.Delete(config);
-            }
-        }
-
-        [Fact]
-        public void LatestVersionIsFetchedFromTheWebApi()
-        {
-            Assert.Equal(new[] { "2.0.0.0", _apiUrl.Replace("api.php", "download/" + Path.GetFileName(_installer)) }, FetchLatestVersion());
+            return new UpdaterManager { PortSocket = 8081 }.GetLatestVersion("Win32NT.10.0");
         }
 
         [Fact]
@@ -87,15 +55,18 @@ namespace BridaTix.Tests
         }
 
         [Fact]
-        public void InstallerIsDownloadedWithProgressUpTo100()
+        public void LatestVersionIsFetchedAndItsInstallerDownloadedWithProgressUpTo100()
         {
+            JSONAPILatestVersion latest = FetchLatestVersion();
+            Assert.Equal("2.0.0.0", latest.Version);
+            Assert.Equal(_apiUrl.Replace("api.php", "download/" + Path.GetFileName(_installer)), latest.DownloadLink);
             var progress = new List<int>();
             string downloaded = null;
             var downloader = new FileDownloader();
             downloader.DownloadProgress += e => progress.Add(e.Percentage);
             downloader.DownloadFinished += e => downloaded = e.InstallUrl;
 
-            downloader.DownloadFile(FetchLatestVersion()[1]);
+            downloader.DownloadFile(latest.DownloadLink);
 
             Assert.Equal(100, progress.Last());
             Assert.Equal(Path.GetFileName(_installer), Path.GetFileName(downloaded));
