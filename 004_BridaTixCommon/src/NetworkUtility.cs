@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Net.NetworkInformation;
 
 namespace BridaTix.Common
@@ -6,14 +5,12 @@ namespace BridaTix.Common
     public static class NetworkUtility
     {
         /// <summary>
-        /// True when a network interface other than loopback or tunnel is up.
+        /// True when the system reports a network connection (an interface up other than loopback or
+        /// tunnel; Mono also counts loopback on a machine that has only that).
         /// </summary>
         public static bool IsNetworkAvailable()
         {
-            return NetworkInterface.GetIsNetworkAvailable() && NetworkInterface.GetAllNetworkInterfaces().Any(n =>
-                n.OperationalStatus == OperationalStatus.Up &&
-                n.NetworkInterfaceType != NetworkInterfaceType.Loopback &&
-                n.NetworkInterfaceType != NetworkInterfaceType.Tunnel);
+            return NetworkInterface.GetIsNetworkAvailable();
         }
     }
 }
