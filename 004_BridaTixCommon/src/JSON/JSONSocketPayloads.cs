@@ -93,16 +93,8 @@ namespace BridaTix.Common.JSON
     /// <summary>
     /// A PBX extension the user can pick.
     /// </summary>
-    public class JSONExtension : IExtension
+    public class JSONExtension : ExtensionNumber
     {
-        [JsonProperty(Order = 1, PropertyName = "id_pbx")]
-        public string PbxID { get; set; }
-
-        [JsonProperty(Order = 2, PropertyName = "ext_num")]
-        public string ExtNum { get; set; }
-
-        [JsonIgnore]
-        public string Text => "PBX: " + PbxID + " - Extension: " + ExtNum;
     }
 
     /// <summary>
