@@ -69,6 +69,7 @@ namespace BridaTix.Client.UserControls
         public void Search()
         {
             CallListSearchEventArgs args = new CallListSearchEventArgs(CallListSearchEvent);
+            args.Number = this.ManagedText;
             args.FromDate = this.FromDate;
             args.ToDate = this.ToDate;
             args.CallType = this.CallTypeSelected;

@@ -235,7 +235,7 @@ namespace BridaTix.Client.UserControls
         private void DeleteLastDigit()
         {
             // Removes the character before the caret, like Backspace; at caret 0 nothing changes.
-            if (DialNumber.Length > 0)
+            if (!string.IsNullOrEmpty(DialNumber))
             {
                 int caretIndex = TxtDialedNumber.CaretIndex;
                 if (caretIndex > 0)

@@ -19,7 +19,7 @@ namespace BridaTix.Client.UserControls
             DependencyProperty.Register("DataSource", typeof(PageListViewModel<Object>), typeof(PagedListViewControl),
                                         new FrameworkPropertyMetadata(ItemSourceChangedCallback));
 
-        private PagingInfoViewModel _pagination = PagingInfoViewModel.Default;
+        private PagingInfoViewModel _pagination = new PagingInfoViewModel();
 
 
         public PagedListViewControl()
