@@ -26,7 +26,7 @@ namespace BridaTix.Client
             if (image != null)
             {
                 Core.ChatBackgroundImage = image.FileName;
-                Core.PreferencesViewModel.ChatBackgroundImage = image.FileName;
+                Core.Preferences.ChatBackgroundImage = image.FileName;
             }
         }
 

@@ -33,7 +33,7 @@ namespace BridaTix.Core
         /// </summary>
         public void LoadAddressBooks()
         {
-            _apiManager.AbGetList();
+            _api.AbGetList();
         }
 
         private void OnAddressBooksReceived(JSONAPIAbGetListResponse response)
@@ -47,7 +47,7 @@ namespace BridaTix.Core
                 if (vm == null)
                     _addressBooks.Add(vm = new AddressBookViewModel(ab));
                 if (stored.IsChanged || !vm.Loaded)
-                    _apiManager.AbGetEntryList(new AbRequestFields { AbId = ab.AbId });
+                    _api.AbGetEntryList(new AbRequestFields { AbId = ab.AbId });
             }
         }
 

@@ -27,7 +27,7 @@ namespace BridaTix.Core
         public void RefreshCallHistory(string callType)
         {
             var fields = new CallListRequestFields { CallType = callType, Number = ConnectedUser.ExtNum, LastCdrID = CoLocalStore.GetLastKnownCdr(OSUser, callType) };
-            JSONAPIGetCdrDetailsListResponse response = _apiManager.GetLastCallsHistory(fields);
+            JSONAPIGetCdrDetailsListResponse response = _api.GetLastCallsHistory(fields);
             if (response != null && response.Body != null && response.Body.CallList != null)
             {
                 foreach (JSONAPICdrCallList cdr in response.Body.CallList)
@@ -55,7 +55,7 @@ namespace BridaTix.Core
             if (toDate.HasValue) fields.DateTo = DateUtility.DateFormatNumbersOnlyDate(toDate.Value);
             if (!string.IsNullOrEmpty(number) || fromDate.HasValue || toDate.HasValue)
             {
-                _apiManager.GetCallListAsync(fields);
+                _api.GetCallListAsync(fields);
                 return;
             }
             ShowCalls(CoLocalStore.GetCalls(OSUser, fields));

@@ -32,23 +32,23 @@ namespace BridaTix.Core
             call = new CallViewModel(callID) { Recipient = callee, StartDate = DateTime.Now, CallSettings = Home, ExtNum = caller, IdPbx = ConnectedUser.PbxID };
             call.Status = CallStatus.Initiated;
             _calls.Add(call);
-            _connectionManager.SendVpbxCallNewCallRequest(caller, called, callID);
+            _connection.SendVpbxCallNewCallRequest(caller, called, callID);
             return call;
         }
 
         public void HangUpCall(CallViewModel call)
         {
-            _connectionManager.SendVpbxCallHangUpRequest(call.MacAddress, call.MyChannel);
+            _connection.SendVpbxCallHangUpRequest(call.MacAddress, call.MyChannel);
         }
 
         public void ParkCall(CallViewModel call)
         {
-            _connectionManager.SendVpbxCallParkRequest(call.IdPbx, call.ExtNum, call.MacAddress, call.MyChannel, call.RemoteChannel, call.CallID);
+            _connection.SendVpbxCallParkRequest(call.IdPbx, call.ExtNum, call.MacAddress, call.MyChannel, call.RemoteChannel, call.CallID);
         }
 
         public void UnParkCall(CallViewModel call)
         {
-            _connectionManager.SendVpbxCallUnParkRequest(call.MacAddress, call.ParkExtension, call.ParkingAccountCode);
+            _connection.SendVpbxCallUnParkRequest(call.MacAddress, call.ParkExtension, call.ParkingAccountCode);
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace BridaTix.Core
         {
             if (string.IsNullOrEmpty(transferType))
                 transferType = activeCtrl ? "attended" : "blind";
-            _connectionManager.SendVpbxCallTransferRequest(call.IdPbx, call.MacAddress, call.MyChannel, call.RemoteChannel, call.CallerID, call.CalledID,
+            _connection.SendVpbxCallTransferRequest(call.IdPbx, call.MacAddress, call.MyChannel, call.RemoteChannel, call.CallerID, call.CalledID,
                 StringEnum.GetStringValue(call.CallType), call.DirectionFrom, call.DirectionTo, call.ExtensionFrom, call.ExtensionTo, call.DirectionTo, number, transferType);
         }
 

@@ -37,21 +37,21 @@ namespace BridaTix.Core
             _faxes.Pagination = pagination;
             var fields = new FaxToMailRequestFields
             {
-                Number = PreferencesViewModel.Values.ContainsKey(PreferencesViewModel.PREFERRED_FAX_NUMBER_KEY) ? PreferencesViewModel.PreferredFaxNumber : "",
+                Number = _preferences.Values.ContainsKey(PreferencesViewModel.PREFERRED_FAX_NUMBER_KEY) ? _preferences.PreferredFaxNumber : "",
                 ResultsPerPage = pagination.ResultsPerPage.ToString(),
                 StartFromPage = pagination.PageNumber.ToString()
             };
-            _apiManager.GetFaxesList(fields);
+            _api.GetFaxesList(fields);
         }
 
         public void OpenFax(FaxViewModel fax, FileActionType actionType)
         {
-            _apiManager.GetFaxDocument(Convert.ToInt32(fax.ID), actionType.ToString());
+            _api.GetFaxDocument(Convert.ToInt32(fax.ID), actionType.ToString());
         }
 
         public void DeleteFax(FaxViewModel fax)
         {
-            _apiManager.DeleteFaxDocument(Convert.ToInt32(fax.ID));
+            _api.DeleteFaxDocument(Convert.ToInt32(fax.ID));
             _faxes.List.Remove(fax);
         }
 
@@ -80,24 +80,24 @@ namespace BridaTix.Core
 
         public void LoadFaxSenders()
         {
-            _apiManager.MailToFaxGetSenders();
+            _api.MailToFaxGetSenders();
         }
 
         public void InsertFaxSender(string number, string email)
         {
-            _apiManager.MailToFaxInsertSender(number, email);
+            _api.MailToFaxInsertSender(number, email);
             LoadFaxSenders();
         }
 
         public void UpdateFaxSender(string mailToFaxId, string number, string email)
         {
-            _apiManager.MailToFaxSetSenderData(mailToFaxId, number, email);
+            _api.MailToFaxSetSenderData(mailToFaxId, number, email);
             LoadFaxSenders();
         }
 
         public void DeleteFaxSender(string number, string email)
         {
-            _apiManager.MailToFaxDeleteSender(number, email);
+            _api.MailToFaxDeleteSender(number, email);
             LoadFaxSenders();
         }
 

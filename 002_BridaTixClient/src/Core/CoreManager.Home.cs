@@ -1,3 +1,4 @@
+using System;
 using BridaTix.Client.ViewModels;
 using BridaTix.Common;
 using BridaTix.Common.JSON;
@@ -20,29 +21,29 @@ namespace BridaTix.Core
 
         public CallPbxForwardingFields GetPbxCallForwarding()
         {
-            return _apiManager.GetPbxExtCallForwarding(ConnectedUser.PbxID, ConnectedUser.ExtNum);
+            return _api.GetPbxExtCallForwarding(ConnectedUser.PbxID, ConnectedUser.ExtNum);
         }
 
         public bool SavePbxCallForwarding(CallPbxForwardingFields fields)
         {
-            fields.IdPbx = int.Parse(ConnectedUser.PbxID);
-            fields.ExtNum = int.Parse(ConnectedUser.ExtNum);
-            return _apiManager.SetCallForwarding4Pbx(fields) == 1;
+            fields.IdPbx = Convert.ToInt32(ConnectedUser.PbxID);
+            fields.ExtNum = Convert.ToInt32(ConnectedUser.ExtNum);
+            return _api.SetCallForwarding4Pbx(fields) == 1;
         }
 
         public CallNumberForwardingFields GetNumberCallForwarding(string number)
         {
-            return _apiManager.GetCallForwarding4Number(number);
+            return _api.GetCallForwarding4Number(number);
         }
 
         public bool SaveNumberCallForwarding(CallNumberForwardingFields fields)
         {
-            return _apiManager.SetCallForwarding4Number(fields) == 1;
+            return _api.SetCallForwarding4Number(fields) == 1;
         }
 
         public CallPbxForwardingFields GetFollowMe()
         {
-            CallPbxForwardingFields followMe = _apiManager.GetPbxExtCfFollowMe(ConnectedUser.PbxID, ConnectedUser.ExtNum);
+            CallPbxForwardingFields followMe = _api.GetPbxExtCfFollowMe(ConnectedUser.PbxID, ConnectedUser.ExtNum);
             if (followMe != null)
                 _home.FollowMeNum = followMe.FollowMeNum;
             return followMe;
@@ -53,8 +54,8 @@ namespace BridaTix.Core
         /// </summary>
         public bool SaveFollowMe(string number)
         {
-            var fields = new CallPbxForwardingFields { IdPbx = int.Parse(ConnectedUser.PbxID), ExtNum = int.Parse(ConnectedUser.ExtNum), FollowMe = string.IsNullOrEmpty(number) ? 0 : 1, FollowMeNum = number };
-            if (_apiManager.SetPbxExtCfFollowMe(fields) != 1)
+            var fields = new CallPbxForwardingFields { IdPbx = Convert.ToInt32(ConnectedUser.PbxID), ExtNum = Convert.ToInt32(ConnectedUser.ExtNum), FollowMe = string.IsNullOrEmpty(number) ? 0 : 1, FollowMeNum = number };
+            if (_api.SetPbxExtCfFollowMe(fields) != 1)
                 return false;
             _home.FollowMeNum = number;
             CoLocalStore.SaveFollowMeNumber(OSUser, number);
@@ -66,7 +67,7 @@ namespace BridaTix.Core
         /// </summary>
         public JSONAPIPbxExtGetData GetExtensionData()
         {
-            JSONAPIPbxExtGetData data = _apiManager.GetPbxExtData(ConnectedUser.PbxID, ConnectedUser.ExtNum);
+            JSONAPIPbxExtGetData data = _api.GetPbxExtData(ConnectedUser.PbxID, ConnectedUser.ExtNum);
             if (data != null)
             {
                 _home.TwinIsActive = data.Twin == "1";
@@ -92,7 +93,7 @@ namespace BridaTix.Core
         {
             data.IDPbx = ConnectedUser.PbxID;
             data.ExtNum = ConnectedUser.ExtNum;
-            if (_apiManager.SetPbxExtData(data) != 1)
+            if (_api.SetPbxExtData(data) != 1)
                 return false;
             GetExtensionData();
             return true;
@@ -100,13 +101,13 @@ namespace BridaTix.Core
 
         public JSONAPIVoiceMailData GetVoiceMail()
         {
-            return _apiManager.GetPbxExtVoiceMailData(ConnectedUser.PbxID, ConnectedUser.ExtNum);
+            return _api.GetPbxExtVoiceMailData(ConnectedUser.PbxID, ConnectedUser.ExtNum);
         }
 
         public bool SaveVoiceMail(string password, string email)
         {
             var data = new JSONAPIVoiceMailData { IdPbx = ConnectedUser.PbxID, IdExt = ConnectedUser.ExtNum, VmPassword = password, Email = email };
-            return _apiManager.SetPbxExtVoiceMailData(data) == 1;
+            return _api.SetPbxExtVoiceMailData(data) == 1;
         }
     }
 }

@@ -1,66 +1,62 @@
+using BridaTix.Client;
 using BridaTix.Common;
 using BridaTix.Common.JSON;
+using BridaTix.Common.ViewModels;
 
 namespace BridaTix.Core
 {
     /// <summary>
-    /// Hands the socket session's call updates and the web API's answers on to the call, history, address
-    /// book, fax and number jobs.
+    /// Hands the PBX's call updates and the web API's answers on to the call, history, address book, fax
+    /// and number jobs, and loads the data loader's web-API sections.
     /// </summary>
     public partial class CoreManager
     {
-        private void AttachJobs()
+        partial void RegisterCallHandlers()
         {
-            _connectionManager.ReceivedMessage += OnJobsMessageReceived;
-            _apiManager.ReceivedMessage += OnJobsApiMessageReceived;
+            foreach (RequestType type in new[] { RequestType.Vpbx_call_answered, RequestType.Vpbx_call_hangedup, RequestType.Vpbx_call_holded, RequestType.Vpbx_call_unholded,
+                RequestType.Vpbx_call_transfered, RequestType.Vpbx_call_parked, RequestType.Vpbx_call_unparked, RequestType.Vpbx_call_reminder })
+                On(type, m => UpdateCall(type, ((JSONRequest<JSONCall>)m).Body));
         }
 
-        private void OnJobsMessageReceived(MessageReceivedEventArgs e)
+        partial void RegisterApiHandlers()
         {
-            switch (e.Command)
-            {
-                case RequestType.Vpbx_call_answered:
-                case RequestType.Vpbx_call_hangedup:
-                case RequestType.Vpbx_call_holded:
-                case RequestType.Vpbx_call_unholded:
-                case RequestType.Vpbx_call_transfered:
-                case RequestType.Vpbx_call_parked:
-                case RequestType.Vpbx_call_unparked:
-                case RequestType.Vpbx_call_reminder:
-                    UpdateCall(e.Command, ((JSONRequest<JSONCall>)e.Content).Body);
-                    break;
-            }
+            OnApi(APIRequestType.CdrDetailsGetList, e => OnCallListReceived((JSONAPIGetCdrDetailsListResponse)e.Content));
+            OnApi(APIRequestType.AbGetList, e => OnAddressBooksReceived((JSONAPIAbGetListResponse)e.Content));
+            OnApi(APIRequestType.AbGetEntryList, e => OnAddressBookEntriesReceived((JSONAPIAbGetListEntryResponse)e.Content));
+            OnApi(APIRequestType.FaxToMailGetFaxesList, e => OnFaxesListReceived((JSONAPIFaxToMailGetFaxesListResponse)e.Content));
+            OnApi(APIRequestType.FaxToMailGetFaxDocument, e => OnFaxDocumentReceived((JSONAPIGetFaxDocumentResponse)e.Content, e.AdditionalOptions));
+            OnApi(APIRequestType.MailToFaxGetSendersList, e => OnFaxSendersReceived((JSONAPIMailToFaxGetSendersListResponse)e.Content));
+            OnApi(APIRequestType.FaxToMailGetNumbers, e => OnFaxNumbersReceived((JSONAPIFaxToMailGetNumbersResponse)e.Content));
+            OnApi(APIRequestType.NumbersGetList, e => OnManagedNumbersReceived((JSONAPINumbersGetListResponse)e.Content));
         }
 
-        private void OnJobsApiMessageReceived(APIMessageReceivedEventArgs e)
+        /// <summary>
+        /// The web API answers within each call, so the section is complete when the call returns.
+        /// </summary>
+        partial void LoadApiSection(string section, ref bool handled)
         {
-            switch (e.Command)
+            switch (section)
             {
-                case APIRequestType.CdrDetailsGetList:
-                    OnCallListReceived((JSONAPIGetCdrDetailsListResponse)e.Content);
+                case DataLoader.FAXES_KEY:
+                    RequestFaxNumbers();
+                    LoadFaxSenders();
+                    GetFaxes(new PagingInfoViewModel());
                     break;
-                case APIRequestType.AbGetList:
-                    OnAddressBooksReceived((JSONAPIAbGetListResponse)e.Content);
+                case DataLoader.ADDRESSBOOKS_KEY:
+                    LoadAddressBooks();
                     break;
-                case APIRequestType.AbGetEntryList:
-                    OnAddressBookEntriesReceived((JSONAPIAbGetListEntryResponse)e.Content);
+                case DataLoader.MANAGED_NUMBER_KEY:
+                    RequestManagedNumbers();
                     break;
-                case APIRequestType.FaxToMailGetFaxesList:
-                    OnFaxesListReceived((JSONAPIFaxToMailGetFaxesListResponse)e.Content);
+                case DataLoader.FOLLOW_ME_KEY:
+                    GetFollowMe();
+                    GetExtensionData();
                     break;
-                case APIRequestType.FaxToMailGetFaxDocument:
-                    OnFaxDocumentReceived((JSONAPIGetFaxDocumentResponse)e.Content, e.AdditionalOptions);
-                    break;
-                case APIRequestType.MailToFaxGetSendersList:
-                    OnFaxSendersReceived((JSONAPIMailToFaxGetSendersListResponse)e.Content);
-                    break;
-                case APIRequestType.FaxToMailGetNumbers:
-                    OnFaxNumbersReceived((JSONAPIFaxToMailGetNumbersResponse)e.Content);
-                    break;
-                case APIRequestType.NumbersGetList:
-                    OnManagedNumbersReceived((JSONAPINumbersGetListResponse)e.Content);
-                    break;
+                default:
+                    return;
             }
+            handled = true;
+            SectionLoaded(section);
         }
     }
 }

@@ -24,7 +24,7 @@ namespace BridaTix.Core
         /// </summary>
         public void RequestFaxNumbers()
         {
-            _apiManager.GetFaxNumbers();
+            _api.GetFaxNumbers();
         }
 
         /// <summary>
@@ -32,24 +32,24 @@ namespace BridaTix.Core
         /// </summary>
         public void RequestManagedNumbers()
         {
-            _apiManager.GetNumbersList();
+            _api.GetNumbersList();
         }
 
         private void OnFaxNumbersReceived(JSONAPIFaxToMailGetNumbersResponse response)
         {
             var args = new FaxNumbersListEventArgs { FaxNumbers = response.Body.Numbers.Select(n => new FaxNumbersViewModel { Number = n.Number }).ToList() };
-            PreferencesViewModel.AvailableFaxNumbers.Clear();
+            _preferences.AvailableFaxNumbers.Clear();
             foreach (FaxNumbersViewModel n in args.FaxNumbers)
-                PreferencesViewModel.AvailableFaxNumbers.Add(n.Number);
+                _preferences.AvailableFaxNumbers.Add(n.Number);
             FaxNumbersReceived?.Invoke(this, args);
         }
 
         private void OnManagedNumbersReceived(JSONAPINumbersGetListResponse response)
         {
             var args = new ManagedNumbersListEventArgs { Numbers = response.Body.Numbers.ToList() };
-            PreferencesViewModel.AvailableManagedNumbers.Clear();
+            _preferences.AvailableManagedNumbers.Clear();
             foreach (string n in args.Numbers)
-                PreferencesViewModel.AvailableManagedNumbers.Add(n);
+                _preferences.AvailableManagedNumbers.Add(n);
             ManagedNumbersReceived?.Invoke(this, args);
         }
 
@@ -69,7 +69,7 @@ namespace BridaTix.Core
         /// </summary>
         public void SetUserImage(ImageData image)
         {
-            _connectionManager.SendPreferenceImageSetRequest(image.HashData, image.Base64Data);
+            _connection.SendPreferenceImageSetRequest(image.HashData, image.Base64Data);
         }
     }
 }
