@@ -25,9 +25,10 @@ namespace BridaTix.Core
         public CallViewModel StartCall(CallViewModel call, UserViewModel recipient)
         {
             UserViewModel callee = call != null ? call.Recipient : recipient;
-            string called = callee.IsPBX ? callee.ExtNum : callee.PhoneNumber;
+            bool internalCall = !string.IsNullOrEmpty(callee.ExtNum);
+            string called = internalCall ? callee.ExtNum : callee.PhoneNumber;
             string caller = ConnectedUser.ExtNum;
-            string callID = caller + "-" + StringEnum.GetStringValue(callee.IsPBX ? CallType.Internal : CallType.Outcoming) + "-" + DateUtility.DateFormatNumbers(DateTime.Now);
+            string callID = caller + "-" + StringEnum.GetStringValue(internalCall ? CallType.Internal : CallType.Outcoming) + "-" + DateUtility.DateFormatNumbers(DateTime.Now);
 
             call = new CallViewModel(callID) { Recipient = callee, StartDate = DateTime.Now, CallSettings = Home, ExtNum = caller, IdPbx = ConnectedUser.PbxID };
             call.Status = CallStatus.Initiated;
@@ -89,6 +90,9 @@ namespace BridaTix.Core
 
             switch (command)
             {
+                case RequestType.Vpbx_call_ringing:
+                    call.Status = CallStatus.Ringing;
+                    break;
                 case RequestType.Vpbx_call_answered:
                 case RequestType.Vpbx_call_unholded:
                 case RequestType.Vpbx_call_unparked:

@@ -13,7 +13,7 @@ namespace BridaTix.Core
     {
         partial void RegisterCallHandlers()
         {
-            foreach (RequestType type in new[] { RequestType.Vpbx_call_answered, RequestType.Vpbx_call_hangedup, RequestType.Vpbx_call_holded, RequestType.Vpbx_call_unholded,
+            foreach (RequestType type in new[] { RequestType.Vpbx_call_ringing, RequestType.Vpbx_call_answered, RequestType.Vpbx_call_hangedup, RequestType.Vpbx_call_holded, RequestType.Vpbx_call_unholded,
                 RequestType.Vpbx_call_transfered, RequestType.Vpbx_call_parked, RequestType.Vpbx_call_unparked, RequestType.Vpbx_call_reminder })
                 On(type, m => UpdateCall(type, ((JSONRequest<JSONCall>)m).Body));
         }

@@ -1,0 +1,247 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Configuration;
+using System.Net.Mail;
+using System.Net.Sockets;
+using System.Threading;
+using BridaTix.Client;
+using BridaTix.Client.ViewModels;
+using BridaTix.Common;
+using BridaTix.Common.Enums;
+using BridaTix.Common.ViewModels;
+using BridaTix.Core;
+using BridaTix.Stubs;
+using BridaTix.Stubs.WebApi;
+using Xunit;
+
+namespace BridaTix.Tests
+{
+    /// <summary>
+    /// The call, history, address book, fax, home-panel and preference jobs, driven through CoreManager as
+    /// the main window drives them, against the CTI and web-API stand-ins.
+    /// </summary>
+    public class JobsTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "BridaTixJobs" + Guid.NewGuid().ToString("N"));
+        private readonly CtiServer _cti;
+        private readonly WebApiServer _webApi;
+        private readonly List<CoreManager> _cores = new List<CoreManager>();
+
+        public JobsTests()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(LocalStoreHost).TypeHandle);
+            Directory.CreateDirectory(_folder);
+            string users = Path.Combine(_folder, "users.json");
+            File.WriteAllText(users, "[{\"username\":\"alice\",\"password\":\"alice1\",\"name\":\"Alice Martin\",\"extension\":\"201\"},"
+                + "{\"username\":\"bob\",\"password\":\"bob1\",\"name\":\"Bob Keller\",\"extension\":\"202\"},"
+                + "{\"username\":\"carol\",\"password\":\"carol1\",\"name\":\"Carol Stone\",\"extension\":\"203\"}]");
+            _cti = new CtiServer(users) { AnswerDelay = 300 };
+            _cti.Start(0);
+            _webApi = new WebApiServer(FreePort(), users);
+            _webApi.Start();
+            ApiTests.SetAppSetting("Server", "127.0.0.1");
+            ApiTests.SetAppSetting("Port", _cti.Port.ToString());
+            ApiTests.SetAppSetting("ApiUrl", "http://127.0.0.1:" + _webApi.Port + "/api.php");
+        }
+
+        public void Dispose()
+        {
+            foreach (CoreManager core in _cores)
+                core.Logout();
+            _cti.Stop();
+            _webApi.Stop();
+        }
+
+        private static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+                Thread.Sleep(50);
+            Assert.True(condition());
+        }
+
+        /// <summary>
+        /// A core logged in as the user, with its first data load done (each core keeps its data under its
+        /// own folder, so a second core of the same user reopens what the first kept).
+        /// </summary>
+        private CoreManager LogIn(string user, string password, string name = null)
+        {
+            string folder = Path.Combine(_folder, name ?? user) + Path.DirectorySeparatorChar;
+            var core = new CoreManager(folder, folder);
+            bool loaded = false;
+            core.DataLoaded += (s, e) => loaded = true;
+            core.Login(user, password, "1", false);
+            WaitFor(() => loaded);
+            _cores.Add(core);
+            return core;
+        }
+
+        [StoreFact]
+        public void ACallIsPlacedAnsweredAndHungUp()
+        {
+            CoreManager alice = LogIn("alice", "alice1");
+            var statuses = new List<CallStatus>();
+            alice.Calls.CollectionChanged += (s, e) =>
+            {
+                foreach (CallViewModel added in e.NewItems ?? new CallViewModel[0])
+                    added.PropertyChanged += (o, p) => { if (p.PropertyName == "Status") lock (statuses) statuses.Add(added.Status); };
+            };
+            CallViewModel call = alice.StartCall(null, new UserViewModel { FullName = "Bob Keller", ExtNum = "202" });
+
+            WaitFor(() => call.Status == CallStatus.Up);
+            Assert.Contains(call, alice.Calls);
+            alice.HangUpCall(call);
+            WaitFor(() => call.Status == CallStatus.Down);
+            Assert.Equal(new[] { CallStatus.Ringing, CallStatus.Up, CallStatus.Down }, statuses);
+            Assert.DoesNotContain(call, alice.Calls);
+        }
+
+        [StoreFact]
+        public void AnAnsweredCallIsTransferred()
+        {
+            CoreManager alice = LogIn("alice", "alice1");
+            CallViewModel call = alice.StartCall(new CallViewModel("") { Recipient = new UserViewModel { FullName = "0612345", PhoneNumber = "0612345" } }, null);
+            WaitFor(() => call.Status == CallStatus.Up);
+
+            alice.TransferCall(call, "203", "blind", false);
+            WaitFor(() => call.Status == CallStatus.Transferred);
+        }
+
+        [StoreFact]
+        public void CallHistoryIsFetchedAndACallDeleted()
+        {
+            for (int i = 0; i < 3; i++)
+                _webApi.AddCall("202", "201", DateTime.Now.AddMinutes(-i), 30 + i);
+            CoreManager alice = LogIn("alice", "alice1");
+            int missed = -1;
+            alice.MissedCallsNotification += (s, e) => missed = e.MissedCalls;
+
+            alice.RefreshCallHistory("in");
+            Assert.True(alice.CallsHistory.Count >= 2);
+            Assert.Equal(0, missed);
+            CallHistoryItemViewModel first = alice.CallsHistory.OrderBy(c => c.CdrID).First();
+            int count = alice.CallsHistory.Count;
+
+            // As CallList does: delete from the store, then ask for a refresh.
+            alice.CoLocalStore.DeleteCallById(first.CdrID);
+            alice.RefreshCallHistory("in");
+            Assert.Equal(count - 1, alice.CallsHistory.Count);
+            Assert.DoesNotContain(alice.CallsHistory, c => c.CdrID == first.CdrID);
+        }
+
+        [StoreFact]
+        public void AddressBookEntriesAreSearched()
+        {
+            CoreManager alice = LogIn("alice", "alice1");
+
+            List<IAddressBookItem> found = alice.SearchAddressBook("kell");
+            var entry = Assert.Single(found.OfType<AddressBookEntryViewModel>());
+            Assert.Equal("Bob", entry.Name);
+            Assert.Equal("202", entry.Numbers.Single().Number);
+            Assert.Equal("K", found.OfType<AddressBookInitialDivisorViewModel>().Single().InitialLetter);
+
+            alice.SearchAddressBook("");
+            Assert.Equal("S", alice.FindAddressBookBookmark("PQRS").InitialLetter);
+        }
+
+        [StoreFact]
+        public void AFaxIsListedOpenedAndDeleted()
+        {
+            _webApi.AddFax("", "0612345", "fax.pdf", new byte[] { 1, 2, 3 });
+            CoreManager alice = LogIn("alice", "alice1");
+            FaxesListEventArgs listed = null;
+            FaxEventArgs opened = null;
+            alice.FaxesListReceived += (s, e) => listed = e;
+            alice.FaxOpened += (s, e) => opened = e;
+
+            alice.GetFaxes(new PagingInfoViewModel());
+            FaxViewModel fax = Assert.Single(listed.FaxesList.List);
+            Assert.Equal("0612345", fax.CallerID);
+
+            alice.OpenFax(fax, FileActionType.View);
+            Assert.Same(fax, opened.FaxInfo);
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(fax.FullPath));
+
+            File.Delete(fax.FullPath);
+            alice.DeleteFax(fax);
+            Assert.Empty(alice.Faxes.List);
+            alice.GetFaxes(new PagingInfoViewModel());
+            Assert.Empty(listed.FaxesList.List);
+        }
+
+        [StoreFact]
+        public void AFaxIsSentByMailFromAMailToFaxSender()
+        {
+            string pickup = Path.Combine(_folder, "pickup");
+            Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            var smtp = (SmtpSection)config.GetSection("system.net/mailSettings/smtp");
+            smtp.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
+            smtp.SpecifiedPickupDirectory.PickupDirectoryLocation = pickup;
+            config.Save(ConfigurationSaveMode.Modified);
+            ConfigurationManager.RefreshSection("system.net/mailSettings/smtp");
+            ApiTests.SetAppSetting(CoreManager.FAX_GATEWAY_ADDRESS_SETTING, "{0}@fax.localhost");
+            CoreManager alice = LogIn("alice", "alice1");
+            FaxSendersEventArgs senders = null;
+            alice.FaxSendersReceived += (s, e) => senders = e;
+
+            alice.InsertFaxSender("201", "alice@mail.localhost");
+            string document = Path.Combine(_folder, "letter.txt");
+            File.WriteAllText(document, "fax body");
+            alice.SendFax(senders.Senders.Single().Email, "0612345", "hello", new[] { document }, false);
+
+            string mail = File.ReadAllText(Directory.GetFiles(pickup).Single());
+            Assert.Contains("From: alice@mail.localhost", mail);
+            Assert.Contains("To: 0612345@fax.localhost", mail);
+            Assert.Contains("letter.txt", mail);
+        }
+
+        [StoreFact]
+        public void CallForwardingIsSavedAndReadBack()
+        {
+            CoreManager alice = LogIn("alice", "alice1");
+
+            Assert.True(alice.SavePbxCallForwarding(new CallPbxForwardingFields { Busy = 1, BusyNum = "333" }));
+            CallPbxForwardingFields read = alice.GetPbxCallForwarding();
+            Assert.Equal(1, read.Busy);
+            Assert.Equal("333", read.BusyNum);
+        }
+
+        [StoreFact]
+        public void AManagedNumberIsChosenAndKept()
+        {
+            CoreManager alice = LogIn("alice", "alice1");
+            ManagedNumbersListEventArgs offered = null;
+            alice.ManagedNumbersReceived += (s, e) => offered = e;
+
+            alice.RequestManagedNumbers();
+            Assert.Equal(new[] { "201", "202", "203" }, offered.Numbers);
+            alice.PreferredManagedNumber = offered.Numbers[1];
+            Thread.Sleep(500);
+
+            CoreManager again = LogIn("alice", "alice1", "alice2");
+            Assert.Equal("202", again.Preferences.PreferredManagedNumber);
+        }
+
+        [StoreFact]
+        public void AChatBackgroundIsSavedForTheUser()
+        {
+            CoreManager alice = LogIn("alice", "alice1");
+            alice.ChatBackgroundImage = @"Images\Backgrounds\sea.png";
+
+            CoreManager again = LogIn("alice", "alice1");
+            Assert.Equal(@"Images\Backgrounds\sea.png", again.ChatBackgroundImage);
+        }
+    }
+}
