@@ -115,7 +115,7 @@ namespace BridaTix.Tests
             CallViewModel call = alice.StartCall(new CallViewModel("") { Recipient = new UserViewModel { FullName = "0612345", PhoneNumber = "0612345" } }, null);
             WaitFor(() => call.Status == CallStatus.Up);
 
-            alice.TransferCall(call, "203", "blind", false);
+            alice.TransferCall(call, "203", "blind", false, "Direct");
             WaitFor(() => call.Status == CallStatus.Transferred);
         }
 
@@ -131,14 +131,14 @@ namespace BridaTix.Tests
             alice.RefreshCallHistory("in");
             Assert.True(alice.CallsHistory.Count >= 2);
             Assert.Equal(0, missed);
-            CallHistoryItemViewModel first = alice.CallsHistory.OrderBy(c => c.CdrID).First();
+            CallListItem first = alice.CallsHistory.OrderBy(c => c.ID).First();
             int count = alice.CallsHistory.Count;
 
             // As CallList does: delete from the store, then ask for a refresh.
-            alice.CoLocalStore.DeleteCallById(first.CdrID);
+            alice.CoLocalStore.DeleteCallById(first.ID);
             alice.RefreshCallHistory("in");
             Assert.Equal(count - 1, alice.CallsHistory.Count);
-            Assert.DoesNotContain(alice.CallsHistory, c => c.CdrID == first.CdrID);
+            Assert.DoesNotContain(alice.CallsHistory, c => c.ID == first.ID);
         }
 
         [StoreFact]

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BridaTix.Client;
+using BridaTix.Client.ViewModels;
 using BridaTix.Common;
 using BridaTix.Common.JSON;
 using BridaTix.Common.Types;
@@ -9,32 +11,33 @@ using BridaTix.Common.ViewModels;
 namespace BridaTix.Core
 {
     /// <summary>
-    /// Call history: new CDRs after the last one the store knows are fetched from the web API and registered
-    /// in the store, which the lists read back; missed calls are counted for the tray notifier.
+    /// Call history: the calls newer than the last one the store knows are fetched from the web API and
+    /// registered in the store, which the call list reads back; missed calls are counted for the tray
+    /// notifier. A call type of null stands for all of them.
     /// </summary>
     public partial class CoreManager
     {
-        private readonly MTObservableCollection<CallHistoryItemViewModel> _callsHistory = new MTObservableCollection<CallHistoryItemViewModel>();
+        private static readonly string[] CALL_TYPES = { "in", "out", "missed" };
 
-        public MTObservableCollection<CallHistoryItemViewModel> CallsHistory { get { return _callsHistory; } }
+        private readonly MTObservableCollection<CallListItem> _callsHistory = new MTObservableCollection<CallListItem>();
+
+        public MTObservableCollection<CallListItem> CallsHistory { get { return _callsHistory; } }
 
         public event EventHandler<MissedCallsNotificationEventArgs> MissedCallsNotification;
 
-        /// <summary>
-        /// Fetches the calls of the type newer than the last one the store knows, registers them, shows the
-        /// type's calls and counts the missed ones.
-        /// </summary>
         public void RefreshCallHistory(string callType)
         {
-            var fields = new CallListRequestFields { CallType = callType, Number = ConnectedUser.ExtNum, LastCdrID = CoLocalStore.GetLastKnownCdr(OSUser, callType) };
-            JSONAPIGetCdrDetailsListResponse response = _api.GetLastCallsHistory(fields);
-            if (response != null && response.Body != null && response.Body.CallList != null)
+            foreach (string type in string.IsNullOrEmpty(callType) ? CALL_TYPES : new[] { callType })
             {
+                var fields = new CallListRequestFields { CallType = type, Number = ConnectedUser.ExtNum, LastCdrID = CoLocalStore.GetLastKnownCdr(OSUser, type) };
+                JSONAPIGetCdrDetailsListResponse response = _api.GetLastCallsHistory(fields);
+                if (response == null || response.Body == null || response.Body.CallList == null)
+                    continue;
                 foreach (JSONAPICdrCallList cdr in response.Body.CallList)
                 {
-                    cdr.CallType = callType;
+                    cdr.CallType = type;
                     var item = new CallHistoryItemViewModel(cdr);
-                    if (callType == "missed")
+                    if (type == "missed")
                         CoLocalStore.RegisterMissedCall(OSUser, item, false);
                     else
                         CoLocalStore.RegisterTerminatedCall(OSUser, item, false);
@@ -45,8 +48,8 @@ namespace BridaTix.Core
         }
 
         /// <summary>
-        /// A number or dates ask the web API (the answer comes back on another thread); otherwise the store
-        /// gives the calls of the type.
+        /// A number or dates ask the web API (its answer comes back on another thread); otherwise the store
+        /// gives the calls.
         /// </summary>
         public void SearchCalls(string number, string callType, DateTime? fromDate, DateTime? toDate)
         {
@@ -58,14 +61,20 @@ namespace BridaTix.Core
                 _api.GetCallListAsync(fields);
                 return;
             }
-            ShowCalls(CoLocalStore.GetCalls(OSUser, fields));
+            var calls = new List<CallHistoryItemViewModel>();
+            foreach (string type in string.IsNullOrEmpty(callType) ? CALL_TYPES : new[] { callType })
+            {
+                fields.CallType = type;
+                calls.AddRange(CoLocalStore.GetCalls(OSUser, fields));
+            }
+            ShowCalls(calls.OrderByDescending(c => c.CallDate));
         }
 
         private void ShowCalls(IEnumerable<CallHistoryItemViewModel> calls)
         {
             _callsHistory.Clear();
             foreach (var call in calls)
-                _callsHistory.Add(call);
+                _callsHistory.Add(new CallListItem { ID = call.CdrID, Call = call });
         }
 
         private void OnCallListReceived(JSONAPIGetCdrDetailsListResponse response)

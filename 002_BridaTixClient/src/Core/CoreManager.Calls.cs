@@ -54,14 +54,14 @@ namespace BridaTix.Core
 
         /// <summary>
         /// CallControl names the type ("attended", "blind", or "" for follow-me); a call dropped on a contact
-        /// carries none and is attended when Ctrl was held.
+        /// carries none and is attended when Ctrl was held. The direction is the event's calling mode.
         /// </summary>
-        public void TransferCall(CallViewModel call, string number, string transferType, bool activeCtrl)
+        public void TransferCall(CallViewModel call, string number, string transferType, bool activeCtrl, string transferDirection)
         {
             if (string.IsNullOrEmpty(transferType))
                 transferType = activeCtrl ? "attended" : "blind";
             _connection.SendVpbxCallTransferRequest(call.IdPbx, call.MacAddress, call.MyChannel, call.RemoteChannel, call.CallerID, call.CalledID,
-                StringEnum.GetStringValue(call.CallType), call.DirectionFrom, call.DirectionTo, call.ExtensionFrom, call.ExtensionTo, call.DirectionTo, number, transferType);
+                StringEnum.GetStringValue(call.CallType), call.DirectionFrom, call.DirectionTo, call.ExtensionFrom, call.ExtensionTo, transferDirection, number, transferType);
         }
 
         private void UpdateCall(RequestType command, JSONCall update)

@@ -41,6 +41,30 @@ namespace BridaTix.Core
             return _api.SetCallForwarding4Number(fields) == 1;
         }
 
+        /// <summary>
+        /// The home panel's call-forwarding button: forwards the extension and the managed number to the
+        /// follow-me number unconditionally, or stops forwarding them. Returns whether forwarding is on.
+        /// </summary>
+        public bool ToggleCallForwarding()
+        {
+            CallPbxForwardingFields extension = GetPbxCallForwarding() ?? new CallPbxForwardingFields();
+            bool forward = extension.Unconditional == 0;
+            extension.Unconditional = forward ? 1 : 0;
+            extension.UnconditionalNum = forward ? _home.FollowMeNum : "";
+            SavePbxCallForwarding(extension);
+
+            string managed = _preferences.Values.ContainsKey(PreferencesViewModel.PREFERRED_MANAGED_NUMBER_KEY) ? _preferences.PreferredManagedNumber : null;
+            if (!string.IsNullOrEmpty(managed))
+            {
+                CallNumberForwardingFields number = GetNumberCallForwarding(managed) ?? new CallNumberForwardingFields();
+                number.Number = managed;
+                number.Unconditional = extension.Unconditional;
+                number.UnconditionalNum = extension.UnconditionalNum;
+                SaveNumberCallForwarding(number);
+            }
+            return forward;
+        }
+
         public CallPbxForwardingFields GetFollowMe()
         {
             CallPbxForwardingFields followMe = _api.GetPbxExtCfFollowMe(ConnectedUser.PbxID, ConnectedUser.ExtNum);

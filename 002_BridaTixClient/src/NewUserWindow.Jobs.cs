@@ -1,0 +1,145 @@
+using System.Windows;
+using BridaTix.Client.RoutedEvents;
+using BridaTix.Client.UserControls;
+using BridaTix.Client.ViewModels;
+using BridaTix.Common;
+using BridaTix.Common.ViewModels;
+using BridaTix.Core;
+using BridaTix.Notifier;
+
+namespace BridaTix.Client
+{
+    /// <summary>
+    /// The main window's call, history, address book, fax, home-panel and preference jobs: the controls'
+    /// events go to the core, the core's answers back to the controls and dialogs.
+    /// </summary>
+    public partial class NewUserWindow
+    {
+        private bool _numberChoiceAsked;
+
+        private void AttachJobHandlers()
+        {
+            AddHandler(DialPad.CallStartedEvent, new CallStartedHandler(OnCallStarted));
+            AddHandler(ListUserControl.CallStartedEvent, new CallStartedHandler(OnCallStarted));
+            AddHandler(CallHistoryItemView.CallStartedEvent, new CallStartedHandler(OnCallStarted));
+            AddHandler(CallControl.CallClosedEvent, new CallEndedHandler((s, e) => Core.HangUpCall(e.Call)));
+            AddHandler(CallControl.CallParkedEvent, new CallParkedHandler((s, e) => Core.ParkCall(e.Call)));
+            AddHandler(CallControl.CallUnParkedEvent, new CallUnParkedHandler((s, e) => Core.UnParkCall(e.Call)));
+            AddHandler(CallControl.CallTransferEvent, new CallTransferHandler(OnCallTransfer));
+            AddHandler(ListUserControl.CallTransferEvent, new CallTransferHandler(OnCallTransfer));
+            AddHandler(CallSearchControl.CallListSearchEvent, new CallListSearchHandler((s, e) => Core.SearchCalls(e.Number, e.CallType, e.FromDate, e.ToDate)));
+            AddHandler(CallSearchControl.CallListSearchClearedEvent, new CallListSearchHandler((s, e) => Core.RefreshCallHistory(e.CallType)));
+            CallHistory.OnCallListRefreshRequested += (s, e) => Core.RefreshCallHistory(CallSearch.CallTypeSelected);
+            AddHandler(AddressBookManagerControl.AddressBookSearchEvent, new AddressBookSearchHandler((s, e) => AddressBook.DataSource = Core.SearchAddressBook(e.SearchText)));
+            AddHandler(AddressBookManagerControl.AddressBookBookmarkEvent, new AddressBookBookmarkHandler((s, e) => AddressBook.SelectItem(Core.FindAddressBookBookmark(e.Initials))));
+            AddHandler(FaxSendControl.FaxSentEvent, new FaxSendHandler((s, e) => Core.SendFax(e.FromAddress, e.ToNumber, e.Message, e.FileNames, e.IsAnonymous)));
+            FaxList.PaginationChanged += (s, e) => Core.GetFaxes(e.PaginationInfo);
+
+            AddHandler(HomeControl.TranfersPressedEvent, new RoutedEventHandler((s, e) => Core.ToggleCallForwarding()));
+            AddHandler(HomeControl.FollowMePressedEvent, new RoutedEventHandler((s, e) => Home.FollowMeNum.Text = Core.GetFollowMe()?.FollowMeNum));
+            AddHandler(HomeControl.FollowMeSavedEvent, new RoutedEventHandler((s, e) => Core.SaveFollowMe(Home.FollowMeNum.Text)));
+            AddHandler(HomeControl.TwinPressedEvent, new RoutedEventHandler((s, e) => Home.TwinNum.Text = Core.GetExtensionData()?.Mobile));
+            AddHandler(HomeControl.SMSPressedEvent, new RoutedEventHandler((s, e) => Home.TwinNum.Text = Core.GetExtensionData()?.Mobile));
+            AddHandler(HomeControl.CallWaitingPressedEvent, new RoutedEventHandler((s, e) => Core.GetExtensionData()));
+            AddHandler(HomeControl.TwinSavedEvent, new RoutedEventHandler((s, e) => Core.SaveTwin(Home.TwinNum.Text, Core.Home.TwinIsActive)));
+            AddHandler(HomeControl.TwinActiveStatusChangedEvent, new RoutedEventHandler((s, e) => Core.SaveTwin(Home.TwinNum.Text, !Core.Home.TwinIsActive)));
+            AddHandler(HomeControl.CallWaitingActiveStatusChangedEvent, new RoutedEventHandler((s, e) => Core.SaveCallWaiting(!Core.Home.CallWaitingIsActive)));
+            AddHandler(HomeControl.VoiceMailPressedEvent, new RoutedEventHandler((s, e) =>
+            {
+                var voiceMail = Core.GetVoiceMail();
+                Home.VMpassword.Text = voiceMail?.VmPassword;
+                Home.VMemail.Text = voiceMail?.Email;
+            }));
+            AddHandler(HomeControl.VoiceMailSavedEvent, new RoutedEventHandler((s, e) => Core.SaveVoiceMail(Home.VMpassword.Text, Home.VMemail.Text)));
+        }
+
+        private void AssigneJobsCore(CoreManager coreMgr)
+        {
+            Home.DataContext = coreMgr.Home;
+            LstCalls.ItemsSource = coreMgr.Calls;
+            CallHistory.core = coreMgr;
+            CallHistory.DataListBox.ItemsSource = coreMgr.CallsHistory;
+
+            coreMgr.DataLoaded += (s, e) =>
+            {
+                coreMgr.RefreshCallHistory(CallSearch.CallTypeSelected);
+                OnUI(() => coreMgr.Preferences.ChatBackgroundImage = coreMgr.ChatBackgroundImage);
+            };
+            coreMgr.MissedCallsNotification += (s, e) => OnUI(() => MessageNotifier.Notify(new NotificationInfo(IsActive, NotificationType.OnlyMainInfo) { TotalMissedCalls = e.MissedCalls }));
+            coreMgr.AddressBookChanged += (s, e) => OnUI(() => AddressBook.DataSource = coreMgr.AddressBookItems);
+            coreMgr.FaxesListReceived += (s, e) => OnUI(() => FaxList.DataSource = new PageListViewModel<object>(e.FaxesList.List, e.FaxesList.Pagination));
+            coreMgr.FaxSendersReceived += (s, e) => OnUI(() => FaxSend.BindSenders(e.Senders));
+            coreMgr.FaxOpened += (s, e) => OnUI(() =>
+            {
+                if (e.ActionType == FileActionType.View)
+                    FileUtility.OpenFileWithDefaultManager(e.FaxInfo.FullPath);
+            });
+            coreMgr.FaxNumbersReceived += (s, e) => OnUI(() =>
+            {
+                if (!_numberChoiceAsked || e.FaxNumbers.Count == 0)
+                    return;
+                _numberChoiceAsked = false;
+                var dialog = new FaxNumberSelectionWindow() { Owner = this };
+                dialog.AssigneCore(Core);
+                dialog.SetData(e.FaxNumbers);
+                dialog.ShowDialog();
+            });
+            coreMgr.ManagedNumbersReceived += (s, e) => OnUI(() =>
+            {
+                if (!_numberChoiceAsked || e.Numbers.Count == 0)
+                    return;
+                _numberChoiceAsked = false;
+                var dialog = new ManagedNumberSelectionWindow() { Owner = this };
+                dialog.AssigneCore(Core);
+                dialog.SetData(e.Numbers);
+                dialog.ShowDialog();
+            });
+        }
+
+        /// <summary>
+        /// DialPad puts the callee in e.Call.Recipient, the contact and history rows in e.Recipient.
+        /// </summary>
+        private void OnCallStarted(object sender, CallEventArgs e)
+        {
+            Core.StartCall(e.Call, e.Recipient);
+        }
+
+        private void OnCallTransfer(object sender, CallEventArgs e)
+        {
+            Core.TransferCall(e.Call, e.ExternalNumber, e.TransferType, e.ActiveCtrl, e.CallingMode.ToString());
+        }
+
+        private void FaxOpen_Click(object sender, RoutedEventArgs e)
+        {
+            var fax = FaxList.SelectedItem as FaxViewModel;
+            if (fax != null)
+                Core.OpenFax(fax, FileActionType.View);
+        }
+
+        private void FaxDelete_Click(object sender, RoutedEventArgs e)
+        {
+            var fax = FaxList.SelectedItem as FaxViewModel;
+            if (fax != null)
+                Core.DeleteFax(fax);
+        }
+
+        private void MnuFaxNumber_Click(object sender, RoutedEventArgs e)
+        {
+            _numberChoiceAsked = true;
+            Core.RequestFaxNumbers();
+        }
+
+        private void MnuManagedNumber_Click(object sender, RoutedEventArgs e)
+        {
+            _numberChoiceAsked = true;
+            Core.RequestManagedNumbers();
+        }
+
+        private void MnuPreferences_Click(object sender, RoutedEventArgs e)
+        {
+            var dialog = new PreferencesWindow() { Owner = this };
+            dialog.AssigneCore(Core);
+            dialog.ShowDialog();
+        }
+    }
+}
