@@ -20,5 +20,14 @@ namespace BridaTix.Common
             }
             throw new ArgumentException("No member of " + type.Name + " has the string value " + stringValue);
         }
+
+        /// <summary>
+        /// The code the member's StringValue attribute carries, or null.
+        /// </summary>
+        public static string GetStringValue(Enum value)
+        {
+            var attribute = (StringValueAttribute)Attribute.GetCustomAttribute(value.GetType().GetField(value.ToString()), typeof(StringValueAttribute));
+            return attribute == null ? null : attribute.Value;
+        }
     }
 }

@@ -81,16 +81,20 @@ namespace BridaTix.Common.JSON
     }
 
     /// <summary>
-    /// Body of the numbers-list replies; no caller reads its contents.
+    /// Body of the numbers-list replies: the numbers the user manages.
     /// </summary>
     public class JSONAPINumberList
     {
+        [JsonProperty(Order = 1, PropertyName = "numbers", NullValueHandling = NullValueHandling.Ignore)]
+        public System.Collections.Generic.List<string> Numbers { get; set; }
     }
 
     /// <summary>
-    /// Body of the fax-numbers replies; no caller reads its contents.
+    /// Body of the fax-numbers replies: the user's fax numbers.
     /// </summary>
     public class JSONAPIFaxGetNumberList
     {
+        [JsonProperty(Order = 1, PropertyName = "numbers", NullValueHandling = NullValueHandling.Ignore)]
+        public System.Collections.Generic.List<JSONAPIFaxNumberDetail> Numbers { get; set; }
     }
 }
