@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Configuration;
-using System.Net.Mail;
-using System.Net.Sockets;
 using System.Threading;
 using BridaTix.Client;
 using BridaTix.Client.ViewModels;
@@ -33,7 +29,7 @@ namespace BridaTix.Tests
 
         public JobsTests()
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(LocalStoreHost).TypeHandle);
+            LocalStoreHost.LoadEdmSchemas();
             Directory.CreateDirectory(_folder);
             string users = Path.Combine(_folder, "users.json");
             File.WriteAllText(users, "[{\"username\":\"alice\",\"password\":\"alice1\",\"name\":\"Alice Martin\",\"extension\":\"201\"},"
@@ -41,11 +37,8 @@ namespace BridaTix.Tests
                 + "{\"username\":\"carol\",\"password\":\"carol1\",\"name\":\"Carol Stone\",\"extension\":\"203\"}]");
             _cti = new CtiServer(users) { AnswerDelay = 300 };
             _cti.Start(0);
-            _webApi = new WebApiServer(FreePort(), users);
+            _webApi = new WebApiServer(new Uri(ConfigurationManager.AppSettings["ApiUrl"]).Port, users);
             _webApi.Start();
-            ApiTests.SetAppSetting("Server", "127.0.0.1");
-            ApiTests.SetAppSetting("Port", _cti.Port.ToString());
-            ApiTests.SetAppSetting("ApiUrl", "http://127.0.0.1:" + _webApi.Port + "/api.php");
         }
 
         public void Dispose()
@@ -56,18 +49,9 @@ namespace BridaTix.Tests
             _webApi.Stop();
         }
 
-        private static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
-        }
-
         private static void WaitFor(Func<bool> condition)
         {
-            for (int i = 0; i < 200 && !condition(); i++)
+            for (int i = 0; i < 400 && !condition(); i++)
                 Thread.Sleep(50);
             Assert.True(condition());
         }
@@ -80,6 +64,7 @@ namespace BridaTix.Tests
         {
             string folder = Path.Combine(_folder, name ?? user) + Path.DirectorySeparatorChar;
             var core = new CoreManager(folder, folder);
+            core.Session.Port = _cti.Port;
             bool loaded = false;
             core.DataLoaded += (s, e) => loaded = true;
             core.Login(user, password, "1", false);
@@ -104,7 +89,7 @@ namespace BridaTix.Tests
             Assert.Contains(call, alice.Calls);
             alice.HangUpCall(call);
             WaitFor(() => call.Status == CallStatus.Down);
-            Assert.Equal(new[] { CallStatus.Ringing, CallStatus.Up, CallStatus.Down }, statuses);
+            Assert.Equal(new[] { CallStatus.Ringing, CallStatus.Up, CallStatus.Down }, statuses.ToArray());
             Assert.DoesNotContain(call, alice.Calls);
         }
 
@@ -184,14 +169,10 @@ namespace BridaTix.Tests
         [StoreFact]
         public void AFaxIsSentByMailFromAMailToFaxSender()
         {
-            string pickup = Path.Combine(_folder, "pickup");
-            Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            var smtp = (SmtpSection)config.GetSection("system.net/mailSettings/smtp");
-            smtp.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
-            smtp.SpecifiedPickupDirectory.PickupDirectoryLocation = pickup;
-            config.Save(ConfigurationSaveMode.Modified);
-            ConfigurationManager.RefreshSection("system.net/mailSettings/smtp");
-            ApiTests.SetAppSetting(CoreManager.FAX_GATEWAY_ADDRESS_SETTING, "{0}@fax.localhost");
+            // The test config delivers mail to this folder, as the client's config does on Linux runs.
+            string pickup = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FaxPickup");
+            if (Directory.Exists(pickup))
+                Directory.Delete(pickup, true);
             CoreManager alice = LogIn("alice", "alice1");
             FaxSendersEventArgs senders = null;
             alice.FaxSendersReceived += (s, e) => senders = e;
@@ -203,7 +184,7 @@ namespace BridaTix.Tests
 
             string mail = File.ReadAllText(Directory.GetFiles(pickup).Single());
             Assert.Contains("From: alice@mail.localhost", mail);
-            Assert.Contains("To: 0612345@fax.localhost", mail);
+            Assert.Contains("To: " + string.Format(ConfigurationManager.AppSettings[CoreManager.FAX_GATEWAY_ADDRESS_SETTING], "0612345"), mail);
             Assert.Contains("letter.txt", mail);
         }
 

@@ -1,3 +1,4 @@
+using System;
 using BridaTix.Client;
 using BridaTix.Common;
 using BridaTix.Common.JSON;
@@ -31,32 +32,38 @@ namespace BridaTix.Core
         }
 
         /// <summary>
-        /// The web API answers within each call, so the section is complete when the call returns.
+        /// The web API answers within each call, so the section is complete when the calls return (or
+        /// fail: the load goes on without the section's data).
         /// </summary>
         partial void LoadApiSection(string section, ref bool handled)
         {
+            Action load;
             switch (section)
             {
                 case DataLoader.FAXES_KEY:
-                    RequestFaxNumbers();
-                    LoadFaxSenders();
-                    GetFaxes(new PagingInfoViewModel());
+                    load = () => { RequestFaxNumbers(); LoadFaxSenders(); GetFaxes(new PagingInfoViewModel()); };
                     break;
                 case DataLoader.ADDRESSBOOKS_KEY:
-                    LoadAddressBooks();
+                    load = LoadAddressBooks;
                     break;
                 case DataLoader.MANAGED_NUMBER_KEY:
-                    RequestManagedNumbers();
+                    load = RequestManagedNumbers;
                     break;
                 case DataLoader.FOLLOW_ME_KEY:
-                    GetFollowMe();
-                    GetExtensionData();
+                    load = () => { GetFollowMe(); GetExtensionData(); };
                     break;
                 default:
                     return;
             }
             handled = true;
-            SectionLoaded(section);
+            try
+            {
+                load();
+            }
+            finally
+            {
+                SectionLoaded(section);
+            }
         }
     }
 }
