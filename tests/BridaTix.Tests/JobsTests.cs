@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using BridaTix.Client;
 using BridaTix.Client.ViewModels;
@@ -37,8 +39,13 @@ namespace BridaTix.Tests
                 + "{\"username\":\"carol\",\"password\":\"carol1\",\"name\":\"Carol Stone\",\"extension\":\"203\"}]");
             _cti = new CtiServer(users) { AnswerDelay = 300 };
             _cti.Start(0);
-            _webApi = new WebApiServer(new Uri(ConfigurationManager.AppSettings["ApiUrl"]).Port, users);
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            _webApi = new WebApiServer(port, users);
             _webApi.Start();
+            WebApiFixture.SetAppSetting("ApiUrl", "http://127.0.0.1:" + port + "/api.php");
         }
 
         public void Dispose()
