@@ -131,6 +131,10 @@ namespace BridaTix.Tests
             alice.RefreshCallHistory("in");
             Assert.Equal(count - 1, alice.CallsHistory.Count);
             Assert.DoesNotContain(alice.CallsHistory, c => c.ID == first.ID);
+
+            alice.RefreshCallHistory("missed");
+            Assert.NotEqual(0, missed);
+            Assert.Equal(alice.CallsHistory.Count, missed);
         }
 
         [StoreFact]
