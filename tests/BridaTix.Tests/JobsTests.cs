@@ -92,11 +92,11 @@ namespace BridaTix.Tests
             };
             CallViewModel call = alice.StartCall(null, new UserViewModel { FullName = "Bob Keller", ExtNum = "202" });
 
-            WaitFor(() => call.Status == CallStatus.Up);
+            WaitFor(() => call.Status == CallStatus.Ongoing);
             Assert.Contains(call, alice.Calls);
             alice.HangUpCall(call);
             WaitFor(() => call.Status == CallStatus.Down);
-            Assert.Equal(new[] { CallStatus.Ringing, CallStatus.Up, CallStatus.Down }, statuses.ToArray());
+            Assert.Equal(new[] { CallStatus.Ringing, CallStatus.Ongoing, CallStatus.Down }, statuses.ToArray());
             Assert.DoesNotContain(call, alice.Calls);
         }
 
@@ -105,7 +105,7 @@ namespace BridaTix.Tests
         {
             CoreManager alice = LogIn("alice", "alice1");
             CallViewModel call = alice.StartCall(new CallViewModel("") { Recipient = new UserViewModel { FullName = "0612345", PhoneNumber = "0612345" } }, null);
-            WaitFor(() => call.Status == CallStatus.Up);
+            WaitFor(() => call.Status == CallStatus.Ongoing);
 
             alice.TransferCall(call, "203", "blind", false, "Direct");
             WaitFor(() => call.Status == CallStatus.Transferred);

@@ -31,7 +31,7 @@ namespace BridaTix.Core
             string callID = caller + "-" + StringEnum.GetStringValue(internalCall ? CallType.Internal : CallType.Outcoming) + "-" + DateUtility.DateFormatNumbers(DateTime.Now);
 
             call = new CallViewModel(callID) { Recipient = callee, StartDate = DateTime.Now, CallSettings = Home, ExtNum = caller, IdPbx = ConnectedUser.PbxID };
-            call.Status = CallStatus.Initiated;
+            call.Status = CallStatus.Started;
             _calls.Add(call);
             _connection.SendVpbxCallNewCallRequest(caller, called, callID);
             return call;
@@ -96,7 +96,7 @@ namespace BridaTix.Core
                 case RequestType.Vpbx_call_answered:
                 case RequestType.Vpbx_call_unholded:
                 case RequestType.Vpbx_call_unparked:
-                    call.Status = CallStatus.Up;
+                    call.Status = CallStatus.Ongoing;
                     break;
                 case RequestType.Vpbx_call_holded:
                     call.Status = CallStatus.Hold;
