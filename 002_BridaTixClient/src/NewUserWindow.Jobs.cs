@@ -123,6 +123,28 @@ namespace BridaTix.Client
                 Core.DeleteFax(fax);
         }
 
+        private void SenderInsert_Click(object sender, RoutedEventArgs e)
+        {
+            Core.InsertFaxSender(TxtSenderNumber.Text, TxtSenderEmail.Text);
+        }
+
+        /// <summary>
+        /// Changes the sender chosen in the fax form to the number and e-mail typed.
+        /// </summary>
+        private void SenderUpdate_Click(object sender, RoutedEventArgs e)
+        {
+            var faxSender = FaxSend.CmbFaxSenders.SelectedItem as FaxSenderViewModel;
+            if (faxSender != null)
+                Core.UpdateFaxSender(faxSender.MailToFaxId, TxtSenderNumber.Text, TxtSenderEmail.Text);
+        }
+
+        private void SenderDelete_Click(object sender, RoutedEventArgs e)
+        {
+            var faxSender = FaxSend.CmbFaxSenders.SelectedItem as FaxSenderViewModel;
+            if (faxSender != null)
+                Core.DeleteFaxSender(faxSender.Number, faxSender.Email);
+        }
+
         private void MnuFaxNumber_Click(object sender, RoutedEventArgs e)
         {
             _numberChoiceAsked = true;

@@ -197,6 +197,11 @@ namespace BridaTix.Tests
             Assert.Contains("From: alice@mail.localhost", mail);
             Assert.Contains("To: " + string.Format(ConfigurationManager.AppSettings[CoreManager.FAX_GATEWAY_ADDRESS_SETTING], "0612345"), mail);
             Assert.Contains("letter.txt", mail);
+
+            alice.UpdateFaxSender(senders.Senders.Single().MailToFaxId, "201", "fax@mail.localhost");
+            Assert.Equal("fax@mail.localhost", senders.Senders.Single().Email);
+            alice.DeleteFaxSender("201", "fax@mail.localhost");
+            Assert.Empty(senders.Senders);
         }
 
         [StoreFact]

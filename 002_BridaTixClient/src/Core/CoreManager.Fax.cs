@@ -105,7 +105,7 @@ namespace BridaTix.Core
         {
             var args = new FaxSendersEventArgs();
             if (response.Body != null && response.Body.SendersList != null)
-                args.Senders = response.Body.SendersList.Select(s => new FaxSenderViewModel { Email = s.Email }).ToList();
+                args.Senders = response.Body.SendersList.Select(s => new FaxSenderViewModel { Email = s.Email, Number = s.Number, MailToFaxId = s.mailToFaxId }).ToList();
             FaxSendersReceived?.Invoke(this, args);
         }
 
