@@ -39,7 +39,7 @@ namespace BridaTix.Client
             AddHandler(HomeControl.FollowMePressedEvent, new RoutedEventHandler((s, e) => Home.FollowMeNum.Text = Core.GetFollowMe()?.FollowMeNum));
             AddHandler(HomeControl.FollowMeSavedEvent, new RoutedEventHandler((s, e) => Core.SaveFollowMe(Home.FollowMeNum.Text)));
             AddHandler(HomeControl.TwinPressedEvent, new RoutedEventHandler((s, e) => Home.TwinNum.Text = Core.GetExtensionData()?.Mobile));
-            AddHandler(HomeControl.SMSPressedEvent, new RoutedEventHandler((s, e) => Home.TwinNum.Text = Core.GetExtensionData()?.Mobile));
+            AddHandler(HomeControl.SMSPressedEvent, new RoutedEventHandler((s, e) => Core.GetExtensionData()));
             AddHandler(HomeControl.CallWaitingPressedEvent, new RoutedEventHandler((s, e) => Core.GetExtensionData()));
             AddHandler(HomeControl.TwinSavedEvent, new RoutedEventHandler((s, e) => Core.SaveTwin(Home.TwinNum.Text, Core.Home.TwinIsActive)));
             AddHandler(HomeControl.TwinActiveStatusChangedEvent, new RoutedEventHandler((s, e) => Core.SaveTwin(Home.TwinNum.Text, !Core.Home.TwinIsActive)));
