@@ -308,10 +308,11 @@ namespace BridaTix.Stubs
         {
             CtiLeg mine;
             CtiCall call = FindCall(request.MyChannel, out mine);
-            if (call == null || call.Ringing != null || call.Parked)
+            if (call == null || call.Parked)
             {
                 return;
             }
+            call.Ringing = null;
             int slot = 701;
             while (_calls.Any(c => c.ParkExtension == slot.ToString())) slot++;
             call.ParkExtension = slot.ToString();

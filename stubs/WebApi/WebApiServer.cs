@@ -328,17 +328,28 @@ namespace BridaTix.Stubs.WebApi
             string number = (string)b["number"], type = (string)b["callType"];
             int fromId;
             int.TryParse((string)b["fromId"], out fromId);
-            List<JObject> found = _calls.Where(c => int.Parse((string)c["idCdr"]) > fromId
+            // callType as the client's store names them: in (answered), out, missed (unanswered), busy;
+            // fromId is the last CDR the client knows (its store says "1" when it knows none).
+            List<JObject> found = _calls.Where(c => int.Parse((string)c["idCdr"]) >= fromId
                 && (string.IsNullOrEmpty(number) || (string)c["callerId"] == number || (string)c["calledId"] == number)
-                && (type != "I" || (string)c["calledId"] == number) && (type != "O" || (string)c["callerId"] == number)).ToList();
+                && (string.IsNullOrEmpty(type) || CallTypeOf(c, number) == type)).ToList();
             JArray page = new JArray(Page(found, b).Select(c =>
             {
                 JObject call = (JObject)c.DeepClone();
-                call["CallType"] = (string)c["callerId"] == number ? "O" : "I";
+                call["CallType"] = CallTypeOf(c, number);
                 return call;
             }));
             return Reply(action, 200, new JObject { ["numberOfResults"] = found.Count.ToString(), ["resultsPerPage"] = b["resultsPerPage"], ["startFromPage"] = b["startFromPage"],
                 ["pageNumber"] = b["startFromPage"], ["number"] = number, ["callType"] = type, ["callsList"] = page });
+        }
+
+        private static string CallTypeOf(JObject call, string number)
+        {
+            if ((string)call["callerId"] == number)
+                return "out";
+            if ((string)call["busy"] == "1")
+                return "busy";
+            return (string)call["callDuration"] == "0" ? "missed" : "in";
         }
 
         private static int PerPage(JObject b)

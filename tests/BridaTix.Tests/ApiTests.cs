@@ -161,7 +161,7 @@ namespace BridaTix.Tests
             _server.AddCall("202", "201", DateTime.Now, 42);
             _server.AddCall("201", "203", DateTime.Now, 7);
             _api.SendAuthenticationRequest(APIUserType.CTI, "alice", "al&ce+1 %");
-            JSONAPIGetCdrDetailsListResponse history = _api.GetLastCallsHistory(new CallListRequestFields { Number = "201", CallType = "I", LastCdrID = "0" });
+            JSONAPIGetCdrDetailsListResponse history = _api.GetLastCallsHistory(new CallListRequestFields { Number = "201", CallType = "in", LastCdrID = "0" });
             JSONAPICdrCallList call = Assert.Single(history.Body.CallList);
             Assert.Equal("202", call.CallerID);
             Assert.Equal("42", call.Duration);

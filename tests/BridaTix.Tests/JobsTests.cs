@@ -116,6 +116,7 @@ namespace BridaTix.Tests
         {
             for (int i = 0; i < 3; i++)
                 _webApi.AddCall("202", "201", DateTime.Now.AddMinutes(-i), 30 + i);
+            _webApi.AddCall("203", "201", DateTime.Now, 0);
             CoreManager alice = LogIn("alice", "alice1");
             int missed = -1;
             alice.MissedCallsNotification += (s, e) => missed = e.MissedCalls;
