@@ -21,6 +21,7 @@ namespace BridaTix.Core
         private string _pendingSection;
 
         public event LoadingMessageEventHandler LoadingMessage;
+        public event EventHandler DataLoaded;
 
         private void RegisterLoaderHandlers()
         {
@@ -143,6 +144,8 @@ namespace BridaTix.Core
             ImagesHolder.Loaded = true;
             _preferences.Loaded = true;
             _connection.SendRoomsWithPendingMessagesRequest();
+            if (DataLoaded != null)
+                DataLoaded(this, EventArgs.Empty);
         }
     }
 }
