@@ -74,26 +74,6 @@ namespace BridaTix.Client
                 if (e.ActionType == FileActionType.View)
                     FileUtility.OpenFileWithDefaultManager(e.FaxInfo.FullPath);
             });
-            coreMgr.FaxNumbersReceived += (s, e) => OnUI(() =>
-            {
-                if (!_numberChoiceAsked || e.FaxNumbers.Count == 0)
-                    return;
-                _numberChoiceAsked = false;
-                var dialog = new FaxNumberSelectionWindow() { Owner = this };
-                dialog.AssigneCore(Core);
-                dialog.SetData(e.FaxNumbers);
-                dialog.ShowDialog();
-            });
-            coreMgr.ManagedNumbersReceived += (s, e) => OnUI(() =>
-            {
-                if (!_numberChoiceAsked || e.Numbers.Count == 0)
-                    return;
-                _numberChoiceAsked = false;
-                var dialog = new ManagedNumberSelectionWindow() { Owner = this };
-                dialog.AssigneCore(Core);
-                dialog.SetData(e.Numbers);
-                dialog.ShowDialog();
-            });
         }
 
         /// <summary>

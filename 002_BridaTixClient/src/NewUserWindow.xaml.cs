@@ -69,6 +69,9 @@ namespace BridaTix.Client
             });
             coreMgr.FaxNumbersListed += (s, e) => OnUI(() =>
             {
+                if (!_numberChoiceAsked || e.FaxNumbers.Count == 0)
+                    return;
+                _numberChoiceAsked = false;
                 var dialog = new FaxNumberSelectionWindow() { Owner = this };
                 dialog.AssigneCore(Core);
                 dialog.SetData(e.FaxNumbers);
@@ -76,6 +79,9 @@ namespace BridaTix.Client
             });
             coreMgr.ManagedNumbersListed += (s, e) => OnUI(() =>
             {
+                if (!_numberChoiceAsked || e.Numbers.Count == 0)
+                    return;
+                _numberChoiceAsked = false;
                 var dialog = new ManagedNumberSelectionWindow() { Owner = this };
                 dialog.AssigneCore(Core);
                 dialog.SetData(e.Numbers);

@@ -221,7 +221,7 @@ namespace BridaTix.Tests
         {
             CoreManager alice = LogIn("alice", "alice1");
             ManagedNumbersListEventArgs offered = null;
-            alice.ManagedNumbersReceived += (s, e) => offered = e;
+            alice.ManagedNumbersListed += (s, e) => offered = e;
 
             alice.RequestManagedNumbers();
             Assert.Equal(new[] { "201", "202", "203" }, offered.Numbers);

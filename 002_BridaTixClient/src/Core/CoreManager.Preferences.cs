@@ -16,11 +16,8 @@ namespace BridaTix.Core
     {
         public const string CHAT_BACKGROUND_KEY = "chat_background";
 
-        public event EventHandler<FaxNumbersListEventArgs> FaxNumbersReceived;
-        public event EventHandler<ManagedNumbersListEventArgs> ManagedNumbersReceived;
-
         /// <summary>
-        /// The answer raises FaxNumbersReceived, for FaxNumberSelectionWindow.
+        /// The answer raises FaxNumbersListed, for FaxNumberSelectionWindow.
         /// </summary>
         public void RequestFaxNumbers()
         {
@@ -28,7 +25,7 @@ namespace BridaTix.Core
         }
 
         /// <summary>
-        /// The answer raises ManagedNumbersReceived, for ManagedNumberSelectionWindow.
+        /// The answer raises ManagedNumbersListed, for ManagedNumberSelectionWindow.
         /// </summary>
         public void RequestManagedNumbers()
         {
@@ -41,7 +38,7 @@ namespace BridaTix.Core
             _preferences.AvailableFaxNumbers.Clear();
             foreach (FaxNumbersViewModel n in args.FaxNumbers)
                 _preferences.AvailableFaxNumbers.Add(n.Number);
-            FaxNumbersReceived?.Invoke(this, args);
+            FaxNumbersListed?.Invoke(this, args);
         }
 
         private void OnManagedNumbersReceived(JSONAPINumbersGetListResponse response)
@@ -50,7 +47,7 @@ namespace BridaTix.Core
             _preferences.AvailableManagedNumbers.Clear();
             foreach (string n in args.Numbers)
                 _preferences.AvailableManagedNumbers.Add(n);
-            ManagedNumbersReceived?.Invoke(this, args);
+            ManagedNumbersListed?.Invoke(this, args);
         }
 
         /// <summary>
