@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Threading;
 using BridaTix.Client.RoutedEvents;
 using BridaTix.Client.UserControls;
 using BridaTix.Client.ViewModels;
@@ -57,6 +58,12 @@ namespace BridaTix.Client
         {
             Home.DataContext = coreMgr.Home;
             LstCalls.ItemsSource = coreMgr.Calls;
+            // Each call's duration ticks on the window's thread; AssignTimer keeps a call's first timer only.
+            coreMgr.Calls.CollectionChanged += (s, e) => OnUI(() =>
+            {
+                foreach (CallViewModel call in coreMgr.Calls)
+                    call.AssignTimer(new DispatcherTimer());
+            });
             CallHistory.core = coreMgr;
             CallHistory.DataListBox.ItemsSource = coreMgr.CallsHistory;
 
