@@ -23,6 +23,7 @@ namespace BridaTix.Client
             AddHandler(DialPad.CallStartedEvent, new CallStartedHandler(OnCallStarted));
             AddHandler(ListUserControl.CallStartedEvent, new CallStartedHandler(OnCallStarted));
             AddHandler(CallHistoryItemView.CallStartedEvent, new CallStartedHandler(OnCallStarted));
+            AddHandler(ChatListTabControl.RecipientCalledEvent, new RecipientCalledHandler((s, e) => Core.StartCall(null, e.User)));
             AddHandler(CallControl.CallClosedEvent, new CallEndedHandler((s, e) => Core.HangUpCall(e.Call)));
             AddHandler(CallControl.CallParkedEvent, new CallParkedHandler((s, e) => Core.ParkCall(e.Call)));
             AddHandler(CallControl.CallUnParkedEvent, new CallUnParkedHandler((s, e) => Core.UnParkCall(e.Call)));
