@@ -1,3 +1,4 @@
+using System.Collections.Specialized;
 using System.Windows;
 using System.Windows.Threading;
 using BridaTix.Client.RoutedEvents;
@@ -30,8 +31,8 @@ namespace BridaTix.Client
             AddHandler(CallControl.CallTransferEvent, new CallTransferHandler(OnCallTransfer));
             AddHandler(ListUserControl.CallTransferEvent, new CallTransferHandler(OnCallTransfer));
             AddHandler(CallSearchControl.CallListSearchEvent, new CallListSearchHandler((s, e) => Core.SearchCalls(e.Number, e.CallType, e.FromDate, e.ToDate)));
-            AddHandler(CallSearchControl.CallListSearchClearedEvent, new CallListSearchHandler((s, e) => Core.RefreshCallHistory(e.CallType)));
-            CallHistory.OnCallListRefreshRequested += (s, e) => Core.RefreshCallHistory(CallSearch.CallTypeSelected);
+            AddHandler(CallSearchControl.CallListSearchClearedEvent, new CallListSearchHandler((s, e) => Core.SearchCalls(null, e.CallType, null, null)));
+            CallHistory.OnCallListRefreshRequested += (s, e) => Core.SearchCalls(null, CallSearch.CallTypeSelected, null, null);
             AddHandler(AddressBookManagerControl.AddressBookSearchEvent, new AddressBookSearchHandler((s, e) => AddressBook.DataSource = Core.SearchAddressBook(e.SearchText)));
             AddHandler(AddressBookManagerControl.AddressBookBookmarkEvent, new AddressBookBookmarkHandler((s, e) => AddressBook.SelectItem(Core.FindAddressBookBookmark(e.Initials))));
             AddHandler(FaxSendControl.FaxSentEvent, new FaxSendHandler((s, e) => Core.SendFax(e.FromAddress, e.ToNumber, e.Message, e.FileNames, e.IsAnonymous)));
@@ -65,6 +66,13 @@ namespace BridaTix.Client
                 foreach (CallViewModel call in coreMgr.Calls)
                     call.AssignTimer(new DispatcherTimer());
             });
+            // New calls reach the history from the web API at the first load and when a call is hung up; the
+            // list's refresh reads the store, so a call deleted there stays deleted.
+            coreMgr.Calls.CollectionChanged += (s, e) =>
+            {
+                if (e.Action == NotifyCollectionChangedAction.Remove)
+                    coreMgr.RefreshCallHistory(CallSearch.CallTypeSelected);
+            };
             CallHistory.core = coreMgr;
             CallHistory.DataListBox.ItemsSource = coreMgr.CallsHistory;
 

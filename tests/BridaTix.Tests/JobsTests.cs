@@ -115,27 +115,26 @@ namespace BridaTix.Tests
         public void CallHistoryIsFetchedAndACallDeleted()
         {
             for (int i = 0; i < 3; i++)
-                _webApi.AddCall("202", "201", DateTime.Now.AddMinutes(-i), 30 + i);
+                _webApi.AddCall("202", "201", DateTime.Now.AddMinutes(i - 3), 30 + i);
             _webApi.AddCall("203", "201", DateTime.Now, 0);
             CoreManager alice = LogIn("alice", "alice1");
             int missed = -1;
             alice.MissedCallsNotification += (s, e) => missed = e.MissedCalls;
 
             alice.RefreshCallHistory("in");
-            Assert.True(alice.CallsHistory.Count >= 2);
+            Assert.Equal(3, alice.CallsHistory.Count);
             Assert.Equal(0, missed);
-            CallListItem first = alice.CallsHistory.OrderBy(c => c.ID).First();
-            int count = alice.CallsHistory.Count;
+            CallListItem newest = alice.CallsHistory.First();
 
-            // As CallList does: delete from the store, then ask for a refresh.
-            alice.CoLocalStore.DeleteCallById(first.ID);
-            alice.RefreshCallHistory("in");
-            Assert.Equal(count - 1, alice.CallsHistory.Count);
-            Assert.DoesNotContain(alice.CallsHistory, c => c.ID == first.ID);
+            // As the window does: CallList deletes from the store, its refresh reads the store.
+            alice.CoLocalStore.DeleteCallById(newest.ID);
+            alice.SearchCalls(null, "in", null, null);
+            Assert.Equal(2, alice.CallsHistory.Count);
+            Assert.DoesNotContain(alice.CallsHistory, c => c.ID == newest.ID);
 
             alice.RefreshCallHistory("missed");
-            Assert.NotEqual(0, missed);
-            Assert.Equal(alice.CallsHistory.Count, missed);
+            Assert.Single(alice.CallsHistory);
+            Assert.Equal(1, missed);
         }
 
         [StoreFact]
