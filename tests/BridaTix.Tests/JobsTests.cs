@@ -103,12 +103,19 @@ namespace BridaTix.Tests
         [StoreFact]
         public void AnAnsweredCallIsTransferred()
         {
+            CoreManager carol = LogIn("carol", "carol1");
             CoreManager alice = LogIn("alice", "alice1");
+            var statuses = new List<CallStatus>();
             CallViewModel call = alice.StartCall(new CallViewModel("") { Recipient = new UserViewModel { FullName = "0612345", PhoneNumber = "0612345" } }, null);
+            call.PropertyChanged += (o, p) => { if (p.PropertyName == "Status") lock (statuses) statuses.Add(call.Status); };
             WaitFor(() => call.Status == CallStatus.Ongoing);
 
+            // Alice's own extension is busy on this call, so the PBX refuses the first transfer.
+            alice.TransferCall(call, "201", "blind", false, "Direct");
             alice.TransferCall(call, "203", "blind", false, "Direct");
             WaitFor(() => call.Status == CallStatus.Transferred);
+            Assert.Single(statuses, CallStatus.Transferred);
+            WaitFor(() => carol.Calls.Any(c => c.Status == CallStatus.Ongoing));
         }
 
         [StoreFact]

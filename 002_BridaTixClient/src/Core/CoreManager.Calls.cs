@@ -105,7 +105,9 @@ namespace BridaTix.Core
                     call.Status = CallStatus.Parked;
                     break;
                 case RequestType.Vpbx_call_transfered:
-                    call.Status = CallStatus.Transferred;
+                    // transfered="0": the PBX could not hand the call on, which stays as it was.
+                    if (update.Transfered != "0")
+                        call.Status = CallStatus.Transferred;
                     break;
                 case RequestType.Vpbx_call_hangedup:
                     call.Status = CallStatus.Down;
