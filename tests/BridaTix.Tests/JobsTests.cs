@@ -179,8 +179,6 @@ namespace BridaTix.Tests
 
             File.Delete(fax.FullPath);
             alice.DeleteFax(fax);
-            Assert.Empty(alice.Faxes.List);
-            alice.GetFaxes(new PagingInfoViewModel());
             Assert.Empty(listed.FaxesList.List);
         }
 

@@ -52,7 +52,7 @@ namespace BridaTix.Core
         public void DeleteFax(FaxViewModel fax)
         {
             _api.DeleteFaxDocument(Convert.ToInt32(fax.ID));
-            _faxes.List.Remove(fax);
+            GetFaxes(_faxes.Pagination);
         }
 
         private void OnFaxesListReceived(JSONAPIFaxToMailGetFaxesListResponse response)
