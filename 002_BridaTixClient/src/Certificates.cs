@@ -134,7 +134,7 @@ namespace BridaTix.Client.Utilities
 }
 namespace BridaTix.Client.ViewModels
 {
-    public interface IAddressBookItem
+    public interface IAddressBookItem : IComparable<IAddressBookItem>
     {
         string InitialLetter { get; }
         string SortingString { get; }

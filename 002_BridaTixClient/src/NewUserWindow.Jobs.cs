@@ -33,7 +33,7 @@ namespace BridaTix.Client
             AddHandler(CallSearchControl.CallListSearchEvent, new CallListSearchHandler((s, e) => Core.SearchCalls(e.Number, e.CallType, e.FromDate, e.ToDate)));
             AddHandler(CallSearchControl.CallListSearchClearedEvent, new CallListSearchHandler((s, e) => Core.SearchCalls(null, e.CallType, null, null)));
             CallHistory.OnCallListRefreshRequested += (s, e) => Core.SearchCalls(null, CallSearch.CallTypeSelected, null, null);
-            AddHandler(AddressBookManagerControl.AddressBookSearchEvent, new AddressBookSearchHandler((s, e) => AddressBook.DataSource = Core.SearchAddressBook(e.SearchText)));
+            AddHandler(AddressBookManagerControl.AddressBookSearchEvent, new AddressBookSearchHandler((s, e) => Core.SearchAddressBook(e.SearchText)));
             AddHandler(AddressBookManagerControl.AddressBookBookmarkEvent, new AddressBookBookmarkHandler((s, e) => AddressBook.SelectItem(Core.FindAddressBookBookmark(e.Initials))));
             AddHandler(FaxSendControl.FaxSentEvent, new FaxSendHandler((s, e) => Core.SendFax(e.FromAddress, e.ToNumber, e.Message, e.FileNames, e.IsAnonymous)));
             FaxList.PaginationChanged += (s, e) => Core.GetFaxes(e.PaginationInfo);

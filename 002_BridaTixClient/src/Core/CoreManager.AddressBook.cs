@@ -18,8 +18,6 @@ namespace BridaTix.Core
         private readonly MTObservableCollection<AddressBookViewModel> _addressBooks = new MTObservableCollection<AddressBookViewModel>();
         private List<IAddressBookItem> _addressBookItems = new List<IAddressBookItem>();
 
-        public MTObservableCollection<AddressBookViewModel> AddressBooks { get { return _addressBooks; } }
-
         /// <summary>
         /// Entries with one divisor per initial letter, sorted, as AddressBookManagerControl shows them.
         /// </summary>
@@ -77,7 +75,7 @@ namespace BridaTix.Core
             }
             foreach (string initial in items.Select(i => i.InitialLetter).Distinct().ToList())
                 items.Add(new AddressBookInitialDivisorViewModel(initial[0]));
-            items.Sort((a, b) => string.Compare(a.SortingString, b.SortingString, StringComparison.OrdinalIgnoreCase));
+            items.Sort();
             _addressBookItems = items;
             AddressBookChanged?.Invoke(this, EventArgs.Empty);
             return items;
