@@ -34,7 +34,14 @@ namespace BridaTix.Client
             AddHandler(CallSearchControl.CallListSearchClearedEvent, new CallListSearchHandler((s, e) => Core.SearchCalls(null, e.CallType, null, null)));
             CallHistory.OnCallListRefreshRequested += (s, e) => Core.SearchCalls(null, CallSearch.CallTypeSelected, null, null);
             AddHandler(AddressBookManagerControl.AddressBookSearchEvent, new AddressBookSearchHandler((s, e) => Core.SearchAddressBook(e.SearchText)));
-            AddHandler(AddressBookManagerControl.AddressBookBookmarkEvent, new AddressBookBookmarkHandler((s, e) => AddressBook.SelectItem(Core.FindAddressBookBookmark(e.Initials))));
+            AddHandler(AddressBookManagerControl.AddressBookBookmarkEvent, new AddressBookBookmarkHandler((s, e) =>
+            {
+                // A letter clears the control's search text: the list goes back to all entries, and the jump
+                // is queued after the list is set.
+                if (!string.IsNullOrEmpty(e.Initials))
+                    Core.SearchAddressBook("");
+                OnUI(() => AddressBook.SelectItem(Core.FindAddressBookBookmark(e.Initials)));
+            }));
             AddHandler(FaxSendControl.FaxSentEvent, new FaxSendHandler((s, e) => Core.SendFax(e.FromAddress, e.ToNumber, e.Message, e.FileNames, e.IsAnonymous)));
             FaxList.PaginationChanged += (s, e) => Core.GetFaxes(e.PaginationInfo);
 
