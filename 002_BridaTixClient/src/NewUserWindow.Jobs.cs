@@ -44,6 +44,15 @@ namespace BridaTix.Client
             }));
             AddHandler(FaxSendControl.FaxSentEvent, new FaxSendHandler((s, e) => Core.SendFax(e.FromAddress, e.ToNumber, e.Message, e.FileNames, e.IsAnonymous)));
             FaxList.PaginationChanged += (s, e) => Core.GetFaxes(e.PaginationInfo);
+            // Missed calls count as seen once the calls tab, whose history lists them, is shown.
+            TabMain.SelectionChanged += (s, e) =>
+            {
+                if (e.OriginalSource == TabMain && TabCalls.IsSelected)
+                {
+                    Core.CoLocalStore.ResetMissedCalls(Core.OSUser);
+                    MessageNotifier.ResetMissedCalls();
+                }
+            };
 
             AddHandler(HomeControl.TranfersPressedEvent, new RoutedEventHandler((s, e) => Core.ToggleCallForwarding()));
             AddHandler(HomeControl.FollowMePressedEvent, new RoutedEventHandler((s, e) => Home.FollowMeNum.Text = Core.GetFollowMe()?.FollowMeNum));
