@@ -214,10 +214,15 @@ namespace BridaTix.Tests
         {
             CoreManager alice = LogIn("alice", "alice1");
 
-            Assert.True(alice.SavePbxCallForwarding(new CallPbxForwardingFields { Busy = 1, BusyNum = "333" }));
+            // As the home panel does: the follow-me number is saved, then the forwarding button is pressed.
+            Assert.True(alice.SaveFollowMe("333"));
+            Assert.True(alice.ToggleCallForwarding());
             CallPbxForwardingFields read = alice.GetPbxCallForwarding();
-            Assert.Equal(1, read.Busy);
-            Assert.Equal("333", read.BusyNum);
+            Assert.Equal(1, read.Unconditional);
+            Assert.Equal("333", read.UnconditionalNum);
+
+            Assert.False(alice.ToggleCallForwarding());
+            Assert.Equal(0, alice.GetPbxCallForwarding().Unconditional);
         }
 
         [StoreFact]
@@ -229,8 +234,14 @@ namespace BridaTix.Tests
 
             alice.RequestManagedNumbers();
             Assert.Equal(new[] { "201", "202", "203" }, offered.Numbers);
+            var saved = new ManualResetEventSlim();
+            alice.Connection.ReceivedMessage += e =>
+            {
+                if (e.Command == RequestType.Preferences_client_saved || e.Command == RequestType.Preferences_cti_saved)
+                    saved.Set();
+            };
             alice.PreferredManagedNumber = offered.Numbers[1];
-            Thread.Sleep(500);
+            Assert.True(saved.Wait(10000));
 
             CoreManager again = LogIn("alice", "alice1", "alice2");
             Assert.Equal("202", again.Preferences.PreferredManagedNumber);
@@ -241,7 +252,10 @@ namespace BridaTix.Tests
         {
             CoreManager alice = LogIn("alice", "alice1");
             alice.ChatBackgroundImage = @"Images\Backgrounds\sea.png";
+            alice.Logout();
+            _cores.Remove(alice);
 
+            // The window reads it after the next login's load.
             CoreManager again = LogIn("alice", "alice1");
             Assert.Equal(@"Images\Backgrounds\sea.png", again.ChatBackgroundImage);
         }
