@@ -1,4 +1,6 @@
+using System.Collections.Specialized;
 using System.Windows;
+using System.Windows.Threading;
 using BridaTix.Client.RoutedEvents;
 using BridaTix.Client.UserControls;
 using BridaTix.Client.ViewModels;
@@ -22,18 +24,35 @@ namespace BridaTix.Client
             AddHandler(DialPad.CallStartedEvent, new CallStartedHandler(OnCallStarted));
             AddHandler(ListUserControl.CallStartedEvent, new CallStartedHandler(OnCallStarted));
             AddHandler(CallHistoryItemView.CallStartedEvent, new CallStartedHandler(OnCallStarted));
+            AddHandler(ChatListTabControl.RecipientCalledEvent, new RecipientCalledHandler((s, e) => Core.StartCall(null, e.User)));
             AddHandler(CallControl.CallClosedEvent, new CallEndedHandler((s, e) => Core.HangUpCall(e.Call)));
             AddHandler(CallControl.CallParkedEvent, new CallParkedHandler((s, e) => Core.ParkCall(e.Call)));
             AddHandler(CallControl.CallUnParkedEvent, new CallUnParkedHandler((s, e) => Core.UnParkCall(e.Call)));
             AddHandler(CallControl.CallTransferEvent, new CallTransferHandler(OnCallTransfer));
             AddHandler(ListUserControl.CallTransferEvent, new CallTransferHandler(OnCallTransfer));
             AddHandler(CallSearchControl.CallListSearchEvent, new CallListSearchHandler((s, e) => Core.SearchCalls(e.Number, e.CallType, e.FromDate, e.ToDate)));
-            AddHandler(CallSearchControl.CallListSearchClearedEvent, new CallListSearchHandler((s, e) => Core.RefreshCallHistory(e.CallType)));
-            CallHistory.OnCallListRefreshRequested += (s, e) => Core.RefreshCallHistory(CallSearch.CallTypeSelected);
-            AddHandler(AddressBookManagerControl.AddressBookSearchEvent, new AddressBookSearchHandler((s, e) => AddressBook.DataSource = Core.SearchAddressBook(e.SearchText)));
-            AddHandler(AddressBookManagerControl.AddressBookBookmarkEvent, new AddressBookBookmarkHandler((s, e) => AddressBook.SelectItem(Core.FindAddressBookBookmark(e.Initials))));
+            AddHandler(CallSearchControl.CallListSearchClearedEvent, new CallListSearchHandler((s, e) => Core.SearchCalls(null, e.CallType, null, null)));
+            CallHistory.OnCallListRefreshRequested += (s, e) => Core.SearchCalls(null, CallSearch.CallTypeSelected, null, null);
+            AddHandler(AddressBookManagerControl.AddressBookSearchEvent, new AddressBookSearchHandler((s, e) => Core.SearchAddressBook(e.SearchText)));
+            AddHandler(AddressBookManagerControl.AddressBookBookmarkEvent, new AddressBookBookmarkHandler((s, e) =>
+            {
+                // A letter clears the control's search text: the list goes back to all entries, and the jump
+                // is queued after the list is set.
+                if (!string.IsNullOrEmpty(e.Initials))
+                    Core.SearchAddressBook("");
+                OnUI(() => AddressBook.SelectItem(Core.FindAddressBookBookmark(e.Initials)));
+            }));
             AddHandler(FaxSendControl.FaxSentEvent, new FaxSendHandler((s, e) => Core.SendFax(e.FromAddress, e.ToNumber, e.Message, e.FileNames, e.IsAnonymous)));
             FaxList.PaginationChanged += (s, e) => Core.GetFaxes(e.PaginationInfo);
+            // Missed calls count as seen once the calls tab, whose history lists them, is shown.
+            TabMain.SelectionChanged += (s, e) =>
+            {
+                if (e.OriginalSource == TabMain && TabCalls.IsSelected)
+                {
+                    Core.CoLocalStore.ResetMissedCalls(Core.OSUser);
+                    MessageNotifier.ResetMissedCalls();
+                }
+            };
 
             AddHandler(HomeControl.TranfersPressedEvent, new RoutedEventHandler((s, e) => Core.ToggleCallForwarding()));
             AddHandler(HomeControl.FollowMePressedEvent, new RoutedEventHandler((s, e) => Home.FollowMeNum.Text = Core.GetFollowMe()?.FollowMeNum));
@@ -57,6 +76,19 @@ namespace BridaTix.Client
         {
             Home.DataContext = coreMgr.Home;
             LstCalls.ItemsSource = coreMgr.Calls;
+            // Each call's duration ticks on the window's thread; AssignTimer keeps a call's first timer only.
+            coreMgr.Calls.CollectionChanged += (s, e) => OnUI(() =>
+            {
+                foreach (CallViewModel call in coreMgr.Calls)
+                    call.AssignTimer(new DispatcherTimer());
+            });
+            // New calls reach the history from the web API at the first load and when a call is hung up; the
+            // list's refresh reads the store, so a call deleted there stays deleted.
+            coreMgr.Calls.CollectionChanged += (s, e) =>
+            {
+                if (e.Action == NotifyCollectionChangedAction.Remove)
+                    coreMgr.RefreshCallHistory(CallSearch.CallTypeSelected);
+            };
             CallHistory.core = coreMgr;
             CallHistory.DataListBox.ItemsSource = coreMgr.CallsHistory;
 
@@ -73,26 +105,6 @@ namespace BridaTix.Client
             {
                 if (e.ActionType == FileActionType.View)
                     FileUtility.OpenFileWithDefaultManager(e.FaxInfo.FullPath);
-            });
-            coreMgr.FaxNumbersReceived += (s, e) => OnUI(() =>
-            {
-                if (!_numberChoiceAsked || e.FaxNumbers.Count == 0)
-                    return;
-                _numberChoiceAsked = false;
-                var dialog = new FaxNumberSelectionWindow() { Owner = this };
-                dialog.AssigneCore(Core);
-                dialog.SetData(e.FaxNumbers);
-                dialog.ShowDialog();
-            });
-            coreMgr.ManagedNumbersReceived += (s, e) => OnUI(() =>
-            {
-                if (!_numberChoiceAsked || e.Numbers.Count == 0)
-                    return;
-                _numberChoiceAsked = false;
-                var dialog = new ManagedNumberSelectionWindow() { Owner = this };
-                dialog.AssigneCore(Core);
-                dialog.SetData(e.Numbers);
-                dialog.ShowDialog();
             });
         }
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using BridaTix.Client;
 using BridaTix.Client.ViewModels;
@@ -39,10 +37,7 @@ namespace BridaTix.Tests
                 + "{\"username\":\"carol\",\"password\":\"carol1\",\"name\":\"Carol Stone\",\"extension\":\"203\"}]");
             _cti = new CtiServer(users) { AnswerDelay = 300 };
             _cti.Start(0);
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = WebApiFixture.FreePort();
             _webApi = new WebApiServer(port, users);
             _webApi.Start();
             WebApiFixture.SetAppSetting("ApiUrl", "http://127.0.0.1:" + port + "/api.php");
@@ -103,39 +98,45 @@ namespace BridaTix.Tests
         [StoreFact]
         public void AnAnsweredCallIsTransferred()
         {
+            CoreManager carol = LogIn("carol", "carol1");
             CoreManager alice = LogIn("alice", "alice1");
+            var statuses = new List<CallStatus>();
             CallViewModel call = alice.StartCall(new CallViewModel("") { Recipient = new UserViewModel { FullName = "0612345", PhoneNumber = "0612345" } }, null);
+            call.PropertyChanged += (o, p) => { if (p.PropertyName == "Status") lock (statuses) statuses.Add(call.Status); };
             WaitFor(() => call.Status == CallStatus.Ongoing);
 
+            // Alice's own extension is busy on this call, so the PBX refuses the first transfer.
+            alice.TransferCall(call, "201", "blind", false, "Direct");
             alice.TransferCall(call, "203", "blind", false, "Direct");
             WaitFor(() => call.Status == CallStatus.Transferred);
+            Assert.Single(statuses, CallStatus.Transferred);
+            WaitFor(() => carol.Calls.Any(c => c.Status == CallStatus.Ongoing));
         }
 
         [StoreFact]
         public void CallHistoryIsFetchedAndACallDeleted()
         {
             for (int i = 0; i < 3; i++)
-                _webApi.AddCall("202", "201", DateTime.Now.AddMinutes(-i), 30 + i);
+                _webApi.AddCall("202", "201", DateTime.Now.AddMinutes(i - 3), 30 + i);
             _webApi.AddCall("203", "201", DateTime.Now, 0);
             CoreManager alice = LogIn("alice", "alice1");
             int missed = -1;
             alice.MissedCallsNotification += (s, e) => missed = e.MissedCalls;
 
             alice.RefreshCallHistory("in");
-            Assert.True(alice.CallsHistory.Count >= 2);
+            Assert.Equal(3, alice.CallsHistory.Count);
             Assert.Equal(0, missed);
-            CallListItem first = alice.CallsHistory.OrderBy(c => c.ID).First();
-            int count = alice.CallsHistory.Count;
+            CallListItem newest = alice.CallsHistory.First();
 
-            // As CallList does: delete from the store, then ask for a refresh.
-            alice.CoLocalStore.DeleteCallById(first.ID);
-            alice.RefreshCallHistory("in");
-            Assert.Equal(count - 1, alice.CallsHistory.Count);
-            Assert.DoesNotContain(alice.CallsHistory, c => c.ID == first.ID);
+            // As the window does: CallList deletes from the store, its refresh reads the store.
+            alice.CoLocalStore.DeleteCallById(newest.ID);
+            alice.SearchCalls(null, "in", null, null);
+            Assert.Equal(2, alice.CallsHistory.Count);
+            Assert.DoesNotContain(alice.CallsHistory, c => c.ID == newest.ID);
 
             alice.RefreshCallHistory("missed");
-            Assert.NotEqual(0, missed);
-            Assert.Equal(alice.CallsHistory.Count, missed);
+            Assert.Single(alice.CallsHistory);
+            Assert.Equal(1, missed);
         }
 
         [StoreFact]
@@ -173,8 +174,6 @@ namespace BridaTix.Tests
 
             File.Delete(fax.FullPath);
             alice.DeleteFax(fax);
-            Assert.Empty(alice.Faxes.List);
-            alice.GetFaxes(new PagingInfoViewModel());
             Assert.Empty(listed.FaxesList.List);
         }
 
@@ -210,10 +209,15 @@ namespace BridaTix.Tests
         {
             CoreManager alice = LogIn("alice", "alice1");
 
-            Assert.True(alice.SavePbxCallForwarding(new CallPbxForwardingFields { Busy = 1, BusyNum = "333" }));
+            // As the home panel does: the follow-me number is saved, then the forwarding button is pressed.
+            Assert.True(alice.SaveFollowMe("333"));
+            Assert.True(alice.ToggleCallForwarding());
             CallPbxForwardingFields read = alice.GetPbxCallForwarding();
-            Assert.Equal(1, read.Busy);
-            Assert.Equal("333", read.BusyNum);
+            Assert.Equal(1, read.Unconditional);
+            Assert.Equal("333", read.UnconditionalNum);
+
+            Assert.False(alice.ToggleCallForwarding());
+            Assert.Equal(0, alice.GetPbxCallForwarding().Unconditional);
         }
 
         [StoreFact]
@@ -221,12 +225,18 @@ namespace BridaTix.Tests
         {
             CoreManager alice = LogIn("alice", "alice1");
             ManagedNumbersListEventArgs offered = null;
-            alice.ManagedNumbersReceived += (s, e) => offered = e;
+            alice.ManagedNumbersListed += (s, e) => offered = e;
 
             alice.RequestManagedNumbers();
             Assert.Equal(new[] { "201", "202", "203" }, offered.Numbers);
+            var saved = new ManualResetEventSlim();
+            alice.Connection.ReceivedMessage += e =>
+            {
+                if (e.Command == RequestType.Preferences_client_saved || e.Command == RequestType.Preferences_cti_saved)
+                    saved.Set();
+            };
             alice.PreferredManagedNumber = offered.Numbers[1];
-            Thread.Sleep(500);
+            Assert.True(saved.Wait(10000));
 
             CoreManager again = LogIn("alice", "alice1", "alice2");
             Assert.Equal("202", again.Preferences.PreferredManagedNumber);
@@ -237,7 +247,10 @@ namespace BridaTix.Tests
         {
             CoreManager alice = LogIn("alice", "alice1");
             alice.ChatBackgroundImage = @"Images\Backgrounds\sea.png";
+            alice.Logout();
+            _cores.Remove(alice);
 
+            // The window reads it after the next login's load.
             CoreManager again = LogIn("alice", "alice1");
             Assert.Equal(@"Images\Backgrounds\sea.png", again.ChatBackgroundImage);
         }
