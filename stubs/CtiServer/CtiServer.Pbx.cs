@@ -291,13 +291,13 @@ namespace BridaTix.Stubs
             }
             _calls.Remove(call);
             CallStatus status = call.Ringing != null ? CallStatus.Cancelled : CallStatus.None;
+            CallEnded?.Invoke(call.Caller.Number, call.Called.Number, call.Started,
+                call.AnsweredAt == null ? 0 : (int)(System.DateTime.Now - call.AnsweredAt.Value).TotalSeconds, false);
             foreach (CtiLeg each in call.Legs)
             {
                 SendCall(call, each, new JSONCallHangedUpResponse(), status);
             }
             PushPhoneStatus();
-            CallEnded?.Invoke(call.Caller.Number, call.Called.Number, call.Started,
-                call.AnsweredAt == null ? 0 : (int)(System.DateTime.Now - call.AnsweredAt.Value).TotalSeconds, false);
         }
 
         /// <summary>
