@@ -57,9 +57,13 @@ namespace BridaTix.Tests
             try { Directory.Delete(_folder, true); } catch (IOException) { }
         }
 
-        private static void Until(Func<bool> condition)
+        /// <summary>
+        /// Waits for the condition; the core fills its lists on the socket thread, so a read that meets a
+        /// list being refilled is tried again.
+        /// </summary>
+        internal static void Until(Func<bool> condition)
         {
-            Assert.True(SpinWait.SpinUntil(condition, Wait));
+            Assert.True(SpinWait.SpinUntil(() => { try { return condition(); } catch (InvalidOperationException) { return false; } }, Wait));
         }
 
         /// <summary>A core as App creates it, with its own folders, pointed at the CTI stand-in.</summary>

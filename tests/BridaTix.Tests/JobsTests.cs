@@ -51,13 +51,6 @@ namespace BridaTix.Tests
             _webApi.Stop();
         }
 
-        private static void WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 400 && !condition(); i++)
-                Thread.Sleep(50);
-            Assert.True(condition());
-        }
-
         /// <summary>
         /// A core logged in as the user, with its first data load done (each core keeps its data under its
         /// own folder, so a second core of the same user reopens what the first kept).
@@ -70,7 +63,7 @@ namespace BridaTix.Tests
             bool loaded = false;
             core.DataLoaded += (s, e) => loaded = true;
             core.Login(user, password, "1", false);
-            WaitFor(() => loaded);
+            CoreTests.Until(() => loaded);
             _cores.Add(core);
             return core;
         }
@@ -87,10 +80,10 @@ namespace BridaTix.Tests
             };
             CallViewModel call = alice.StartCall(null, new UserViewModel { FullName = "Bob Keller", ExtNum = "202" });
 
-            WaitFor(() => call.Status == CallStatus.Ongoing);
+            CoreTests.Until(() => call.Status == CallStatus.Ongoing);
             Assert.Contains(call, alice.Calls);
             alice.HangUpCall(call);
-            WaitFor(() => call.Status == CallStatus.Down);
+            CoreTests.Until(() => call.Status == CallStatus.Down);
             Assert.Equal(new[] { CallStatus.Ringing, CallStatus.Ongoing, CallStatus.Down }, statuses.ToArray());
             Assert.DoesNotContain(call, alice.Calls);
         }
@@ -103,14 +96,14 @@ namespace BridaTix.Tests
             var statuses = new List<CallStatus>();
             CallViewModel call = alice.StartCall(new CallViewModel("") { Recipient = new UserViewModel { FullName = "0612345", PhoneNumber = "0612345" } }, null);
             call.PropertyChanged += (o, p) => { if (p.PropertyName == "Status") lock (statuses) statuses.Add(call.Status); };
-            WaitFor(() => call.Status == CallStatus.Ongoing);
+            CoreTests.Until(() => call.Status == CallStatus.Ongoing);
 
             // Alice's own extension is busy on this call, so the PBX refuses the first transfer.
             alice.TransferCall(call, "201", "blind", false, "Direct");
             alice.TransferCall(call, "203", "blind", false, "Direct");
-            WaitFor(() => call.Status == CallStatus.Transferred);
+            CoreTests.Until(() => call.Status == CallStatus.Transferred);
             Assert.Single(statuses, CallStatus.Transferred);
-            WaitFor(() => carol.Calls.Any(c => c.Status == CallStatus.Ongoing));
+            CoreTests.Until(() => carol.Calls.Any(c => c.Status == CallStatus.Ongoing));
         }
 
         [StoreFact]
