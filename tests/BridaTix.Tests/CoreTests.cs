@@ -150,6 +150,32 @@ namespace BridaTix.Tests
         }
 
         [StoreFact]
+        public void AChosenPictureReachesTheContacts()
+        {
+            string images = Path.Combine(_globals, DataLoader.CONTACTS_IMAGES_KEY);
+            Directory.CreateDirectory(images);
+            foreach (string name in new[] { "cat.png", "dog.png" })
+                using (var bitmap = new System.Drawing.Bitmap(2, 2))
+                    bitmap.Save(Path.Combine(images, name), System.Drawing.Imaging.ImageFormat.Png);
+            CoreManager alice = LoggedIn("alice");
+            CoreManager bob = LoggedIn("bob");
+            Assert.Equal(2, ImagesHolder.ContactImages.Count);
+
+            ImageData chosen = ImagesHolder.ContactImages[1];
+            chosen.CalculateHashes(alice.AppFolder);
+            alice.SetUserImage(chosen);
+            UserViewModel contact = bob.Contacts.Single();
+            Until(() => contact.ImageHash == chosen.HashData);
+            Assert.True(File.Exists(FileUtility.GetUrlFromRelativePath(bob.AppFolder, contact.CustomIconFullPath)));
+
+            // A later login on a machine without the picture fetches it from the contact list.
+            bob.Logout();
+            CoreManager again = LoggedIn("bob");
+            Until(() => File.Exists(FileUtility.GetUrlFromRelativePath(again.AppFolder, again.Contacts.Single().CustomIconFullPath)));
+            Assert.Equal(chosen.HashData, again.Contacts.Single().ImageHash);
+        }
+
+        [StoreFact]
         public void AChatMessageReachesTheOtherCoreAndComesBackRead()
         {
             CoreManager alice = LoggedIn("alice");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using BridaTix.Client;
 using BridaTix.Client.ViewModels;
@@ -53,10 +54,25 @@ namespace BridaTix.Core
             {
                 _contacts.Clear();
                 foreach (JSONContact contact in ((JSONContactsListResponse)m).Body ?? new List<JSONContact>())
-                    _contacts.Add(new UserViewModel(contact));
+                {
+                    var user = new UserViewModel(contact);
+                    _contacts.Add(user);
+                    RequestContactImage(user);
+                }
                 if (_pendingSection == DataLoader.CONTACTS_KEY)
                     _connection.SendStartMonitoringRequest();
                 SectionLoaded(DataLoader.CONTACTS_KEY);
+            });
+            On(RequestType.Contact_image_update, m =>
+            {
+                JSONContactImage image = ((JSONContactImageUpdatedNotificationResponse)m).Body;
+                UserViewModel contact = FindContact(image.ContactCTI);
+                if (contact == null || string.IsNullOrEmpty(image.ImageData))
+                    return;
+                FileUtility.SaveBase64Image(AppFolder, contact.CustomIconFullPath, image.ImageData);
+                _store.UpdateContactImage(OSUser, contact.CTIUserID, image.ImageHash);
+                contact.ImageHash = image.ImageHash;
+                contact.ForceReloadImage();
             });
             On(RequestType.Contact_online_status_update, m =>
             {
@@ -110,6 +126,20 @@ namespace BridaTix.Core
         private UserViewModel FindContact(string cti)
         {
             return _contacts.FirstOrDefault(c => c.CTIUserID == cti);
+        }
+
+        /// <summary>
+        /// Asks for the contact's picture when its hash differs from the stored one or its file is
+        /// missing; the contact is stored so that its hash can be compared next time.
+        /// </summary>
+        private void RequestContactImage(UserViewModel contact)
+        {
+            if (string.IsNullOrEmpty(contact.ImageHash))
+                return;
+            if (!File.Exists(FileUtility.GetUrlFromRelativePath(AppFolder, contact.CustomIconFullPath))
+                || _store.IsContactImageChanged(OSUser, contact.CTIUserID, contact.ImageHash))
+                _connection.SendContactImageRequest(contact.CTIUserID);
+            _store.StoreContact(OSUser, contact);
         }
 
         private void UpdatePhoneStatus(JSONVPbxUpdate update)
