@@ -217,7 +217,7 @@ namespace BridaTix.Stubs.WebApi
                     return Reply(action, 200, new JObject { ["entryList"] = new JArray(Page(_users.Where(u => Matches(u, b)).Select(Entry), b)) });
                 case "CdrDetailsGetList":
                 case "CdrDetailsGetListFromId":
-                    return CallsList(action, b);
+                    return CallsList(action, b, _sessions[(string)request["sessionId"]]);
                 case "IMMsgDownloadBinary":
                     string file = Path.Combine(_folder, "attachments", Path.GetFileName((string)b["file_hash"] ?? ""));
                     if (!File.Exists(file))
@@ -328,24 +328,36 @@ namespace BridaTix.Stubs.WebApi
                 ["numberOfPages"] = Pages(found.Count, b).ToString(), ["pageNumber"] = b["startFromPage"], ["senderPrefix"] = b["senderPrefix"], ["faxesList"] = page });
         }
 
-        private JObject CallsList(string action, JObject b)
+        private JObject CallsList(string action, JObject b, JObject user)
         {
-            string number = (string)b["number"], type = (string)b["callType"];
+            string number = (string)b["number"], type = (string)b["callType"], from = (string)b["dateFrom"], to = (string)b["dateTo"];
+            // The refresh (FromId) names the owner of the history in number; a search is the session user's
+            // history, number being the other party and dateFrom/dateTo (yyyyMMdd) the days, both included.
+            bool search = action == "CdrDetailsGetList";
+            string owner = search ? (string)user["extension"] : number;
             int fromId;
             int.TryParse((string)b["fromId"], out fromId);
             // callType as the client's store names them: in (answered), out, missed (unanswered), busy;
             // fromId is the last CDR the client knows (its store says "1" when it knows none).
             List<JObject> found = _calls.Where(c => int.Parse((string)c["idCdr"]) >= fromId
-                && (string.IsNullOrEmpty(number) || (string)c["callerId"] == number || (string)c["calledId"] == number)
-                && (string.IsNullOrEmpty(type) || CallTypeOf(c, number) == type)).ToList();
+                && (string.IsNullOrEmpty(owner) || (string)c["callerId"] == owner || (string)c["calledId"] == owner)
+                && (!search || string.IsNullOrEmpty(number) || (string)c["callerId"] == number || (string)c["calledId"] == number)
+                && (string.IsNullOrEmpty(from) || string.CompareOrdinal(Day(c), from) >= 0)
+                && (string.IsNullOrEmpty(to) || string.CompareOrdinal(Day(c), to) <= 0)
+                && (string.IsNullOrEmpty(type) || CallTypeOf(c, owner) == type)).ToList();
             JArray page = new JArray(Page(found, b).Select(c =>
             {
                 JObject call = (JObject)c.DeepClone();
-                call["CallType"] = CallTypeOf(c, number);
+                call["CallType"] = CallTypeOf(c, owner);
                 return call;
             }));
             return Reply(action, 200, new JObject { ["numberOfResults"] = found.Count.ToString(), ["resultsPerPage"] = b["resultsPerPage"], ["startFromPage"] = b["startFromPage"],
                 ["pageNumber"] = b["startFromPage"], ["number"] = number, ["callType"] = type, ["callsList"] = page });
+        }
+
+        private static string Day(JObject call)
+        {
+            return DateTime.ParseExact((string)call["callDate"], "dd/MM/yy HH:mm:ss", CultureInfo.InvariantCulture).ToString("yyyyMMdd");
         }
 
         private static string CallTypeOf(JObject call, string number)

@@ -133,6 +133,27 @@ namespace BridaTix.Tests
         }
 
         [StoreFact]
+        public void CallHistoryIsSearchedByNumberAndDays()
+        {
+            _webApi.AddCall("201", "202", DateTime.Now, 40);
+            _webApi.AddCall("202", "201", DateTime.Now, 0);
+            _webApi.AddCall("201", "0612345", DateTime.Now, 10);
+            CoreManager alice = LogIn("alice", "alice1");
+
+            // As the calls tab's search box does: the web API answers on another thread.
+            alice.SearchCalls("202", "out", null, null);
+            CoreTests.Until(() => alice.CallsHistory.Count == 1);
+            Assert.Equal(new[] { "201", "202", "out" }, new[] { alice.CallsHistory[0].Call.CallerID, alice.CallsHistory[0].Call.CalledID, alice.CallsHistory[0].Call.CallType });
+            alice.SearchCalls("202", "missed", null, null);
+            CoreTests.Until(() => alice.CallsHistory.Count == 1 && alice.CallsHistory[0].Call.CallerID == "202");
+
+            alice.SearchCalls(null, "out", DateTime.Today, DateTime.Today);
+            CoreTests.Until(() => alice.CallsHistory.Count == 2);
+            alice.SearchCalls(null, "out", DateTime.Today.AddDays(1), DateTime.Today.AddDays(1));
+            CoreTests.Until(() => alice.CallsHistory.Count == 0);
+        }
+
+        [StoreFact]
         public void AddressBookEntriesAreSearched()
         {
             CoreManager alice = LogIn("alice", "alice1");
