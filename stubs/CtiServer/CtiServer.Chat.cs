@@ -115,7 +115,7 @@ namespace BridaTix.Stubs
 
         /// <summary>
         /// Stamps a text or attachment message and relays it to every member, the sender included,
-        /// except to members who blacklisted the sender.
+        /// except to members who blacklisted the sender. An attachment's text is empty, as the client stores it.
         /// </summary>
         private void SendMessage(CtiSession session, JSONFileMetadata message)
         {
@@ -131,6 +131,7 @@ namespace BridaTix.Stubs
             message.Topic = room.Topic;
             message.RoomType = ((int)room.Type).ToString();
             message.MessageTime = Now();
+            if (!string.IsNullOrEmpty(message.FileName)) message.MessageText = "";
             room.Messages.Add(message);
 
             var to = room.Members.Where(m => m == sender || !Blocks(m, sender)).ToList();

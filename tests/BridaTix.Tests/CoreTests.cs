@@ -232,6 +232,27 @@ namespace BridaTix.Tests
         }
 
         [StoreFact]
+        public void ATextAndAFileSentWhileLoggedOutAreStoredAtTheNextLogin()
+        {
+            CoreManager alice = LoggedIn("alice");
+            LoggedIn("bob").Logout();
+            ChatViewModel room = StartChat(alice);
+            string path = Path.Combine(_folder, "note" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(path, "ciao");
+            alice.SendMessage(room, "ciao");
+            alice.SendFile(room.RoomID, path);
+            Until(() => room.Messages.OfType<FileMessageViewModel>().Any(f => f.IsAvailable) && room.Messages.OfType<MessageViewModel>().Any(m => m.Text == "ciao"));
+
+            // The core tells of a received message once it is stored.
+            CoreManager bob = NewCore("bob");
+            int received = 0;
+            bob.MessageReceived += e => received++;
+            bob.Login("bob", Passwords["bob"], "1", false);
+            Until(() => received == 2);
+            Assert.Equal(2, bob.CoLocalStore.GetMessages(bob.OSUser, "bob", room.RoomID).Count);
+        }
+
+        [StoreFact]
         public void AConferenceStartsWithItsTopicAndTakesANewOne()
         {
             CoreManager alice = LoggedIn("alice");
