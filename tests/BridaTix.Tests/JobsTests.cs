@@ -81,11 +81,11 @@ namespace BridaTix.Tests
             CallViewModel call = alice.StartCall(null, new UserViewModel { FullName = "Bob Keller", ExtNum = "202" });
 
             CoreTests.Until(() => call.Status == CallStatus.Ongoing);
-            Assert.Contains(call, alice.Calls);
+            CoreTests.Until(() => alice.Calls.Contains(call));
             alice.HangUpCall(call);
             CoreTests.Until(() => call.Status == CallStatus.Down);
             Assert.Equal(new[] { CallStatus.Ringing, CallStatus.Ongoing, CallStatus.Down }, statuses.ToArray());
-            Assert.DoesNotContain(call, alice.Calls);
+            CoreTests.Until(() => !alice.Calls.Contains(call));
         }
 
         [StoreFact]
