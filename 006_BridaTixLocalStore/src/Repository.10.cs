@@ -148,7 +148,7 @@ namespace BridaTix.LocalStore
 
             user.RememberMe = rememberMe;
             user.CTIUserID = ctiUserID;
-            user.Pwd = pwd;
+            user.Pwd = rememberMe ? pwd : "";
             user.LastLogged = DateTime.Now;
 
             Int32 ret = SaveChanges();
@@ -218,8 +218,10 @@ namespace BridaTix.LocalStore
             ChatUser user = (ChatUser)GetUserFromOSUser(osUser);
             if (user != null)
             {
-                user.PbxID = pbxID;
-                user.ExtNum = extNum;
+                if (pbxID != null)
+                    user.PbxID = pbxID;
+                if (extNum != null)
+                    user.ExtNum = extNum;
             }
 
             Int32 ret = SaveChanges();

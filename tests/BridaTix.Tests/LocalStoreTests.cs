@@ -91,6 +91,12 @@ namespace BridaTix.Tests
             Assert.Equal(new[] { "1001", "secret", "anna", "201" }, new[] { user.CTIUserID, user.Pwd, user.FullName, user.ExtNum });
             Assert.True(user.RememberMe);
             Assert.Null(Store.GetUserFromOSUser(@"OFFICE\other"));
+
+            // A null pbxID keeps the stored one; a login without "remember me" keeps no password.
+            Store.SaveSelectedExtension(OsUser, null, "202");
+            Store.InsertUser(OsUser, "1001", "secret", false);
+            user = (ChatUser)Store.GetUserFromOSUser(OsUser);
+            Assert.Equal(new[] { "pbx1", "202", "" }, new[] { user.PbxID, user.ExtNum, user.Pwd });
         }
 
         [StoreFact]
