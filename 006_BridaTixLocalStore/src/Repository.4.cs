@@ -44,9 +44,9 @@ namespace BridaTix.LocalStore
                 entry.SenderName = message.SenderName ?? ""; // The sender name
                 entry.MsgText = message.MessageText; // The message
                 entry.MsgTime = message.MessageTime; // The message date time
-                // A status of "1" marks the message unread. Any other value, including null,
-                // stores it as read. The isRead parameter is not used.
-                entry.IsRead = (message.MessageStatus != "1"); // True if already read
+                // A status of "1" marks the message unread unless isRead is set. Any other value,
+                // including null, stores it as read.
+                entry.IsRead = isRead || (message.MessageStatus != "1"); // True if already read
                 entry.FileName = "";
                 entry.FileHash = "";
                 entry.FileSize = "";
@@ -87,7 +87,7 @@ namespace BridaTix.LocalStore
                 entry.SenderName = message.SenderName ?? ""; // The sender name
                 entry.MsgText = "";
                 entry.MsgTime = message.MessageTime; // The message date time
-                entry.IsRead = (message.MessageStatus != "1"); // True if already read
+                entry.IsRead = isRead || (message.MessageStatus != "1"); // True if already read
                 entry.FileName = message.FileName;
                 entry.FileHash = message.FileHash;
                 entry.RealFileSize = message.FileRealSize;
@@ -134,22 +134,18 @@ namespace BridaTix.LocalStore
         private bool PurgeAllChatRooms(long userID)
         {
             EnsureDBConnected();
-            bool retVal = PurgeAllRoomRecipients(userID);
-            // Short-circuit: when no recipient rows were deleted, messages are not purged and
-            // rooms are not deleted either, so a user with no recipients keeps every room and
-            // message.
-            retVal = retVal && PurgeAllRoomMessages(userID);
-            if (retVal)
+            PurgeAllRoomRecipients(userID);
+            // Messages and rooms are purged whether or not recipient rows were found, since a
+            // user may have rooms and messages without recipients.
+            PurgeAllRoomMessages(userID);
+            var toBeDeleted = from e in _db.ChatRooms where e.UserId == userID select e;
+            foreach (var entity in toBeDeleted.ToList())
             {
-                var toBeDeleted = from e in _db.ChatRooms where e.UserId == userID select e;
-                foreach (var entity in toBeDeleted.ToList())
-                {
-                    _db.DeleteObject(entity);
-                }
+                _db.DeleteObject(entity);
             }
             
-            // Runs even when the room deletion was skipped, and reports false when there are no
-            // rooms, even if recipients and messages were deleted earlier.
+            // Reports false when there are no rooms, even if recipients and messages were
+            // deleted earlier.
             int ret = SaveChanges();
             return (ret > 0);
         }

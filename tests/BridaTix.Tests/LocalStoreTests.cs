@@ -118,6 +118,18 @@ namespace BridaTix.Tests
         }
 
         [StoreFact]
+        public void AnotherCtiUserLoggingInOnTheMachineFindsNoRoomOfThePreviousOne()
+        {
+            Store.InsertUser(OsUser, "1001", "", false);
+            Store.InsertChatRoom(OsUser, "1001", new JSONRoomInfo { Id = "r1", RoomType = "private", Topic = "" }, "s1");
+            Store.StoreMessage(OsUser, "1001", new JSONMessage { RoomID = "r1", MessageID = "m1", MessageText = "hello", MessageTime = "20260101100000" }, false);
+
+            Store.InsertUser(OsUser, "1002", "", false);
+            Assert.Empty(Store.GetMessages(OsUser, "1002", "r1"));
+            Assert.Null(Store.GetChatRoom(OsUser, "1002", "r1"));
+        }
+
+        [StoreFact]
         public void RegistersMissedAndTerminatedCallsAndReadsThemPaged()
         {
             Store.InsertUser(OsUser, "1001", "", false);
