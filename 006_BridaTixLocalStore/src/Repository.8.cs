@@ -23,65 +23,57 @@ namespace BridaTix.LocalStore
         {
             EnsureDBConnected();
 
-            try
+            // A CdrID lookup runs first, so a call already stored under this CdrID is left
+            // untouched and the same call is never recorded twice.
+            TerminatedCall call = GetTerminatedCallEntry(osUser, callInfo.CdrID);
+
+            // With forceInsert set, the best-match step is skipped, so a call with no CdrID
+            // match always becomes a new row.
+            if (call == null && !forceInsert)
             {
-                // A CdrID lookup runs first, so a call already stored under this CdrID is left
-                // untouched and the same call is never recorded twice.
-                TerminatedCall call = GetTerminatedCallEntry(osUser, callInfo.CdrID);
+                // Sometimes a inserted call is not written
+                call = GetTerminatedCallUnfetchedBestMatch(osUser, callInfo);
 
-                // With forceInsert set, the best-match step is skipped, so a call with no CdrID
-                // match always becomes a new row.
-                if (call == null && !forceInsert)
+                if (call != null)
                 {
-                    // Sometimes a inserted call is not written
-                    call = GetTerminatedCallUnfetchedBestMatch(osUser, callInfo);
-
-                    if (call != null)
-                    {
-                        // Only these fields are overwritten on a matched row; IsBusy, IsForwarded,
-                        // IsShown, Notes and the owner keep their stored values.
-                        call.CdrID = callInfo.CdrID;
-                        call.CallDate = callInfo.CallDate;
-                        call.IsInternal = callInfo.IsInternal;
-                        // Null or empty caller, called and duration values are stored as "", so
-                        // those columns never hold null.
-                        call.CalledID = string.IsNullOrEmpty(callInfo.CalledID) ? "" : callInfo.CalledID;
-                        call.CallerID = string.IsNullOrEmpty(callInfo.CallerID) ? "" : callInfo.CallerID;
-                        call.Duration = string.IsNullOrEmpty(callInfo.CallDuration) ? "" : callInfo.CallDuration;
-                        call.CallType = callInfo.CallType;
-
-                        SaveChanges();
-                    }
-                }
-
-                // Register only unregistered newly seen terminated call
-                if (call == null)
-                {
-                    ChatUser user = GetCurrentChatUser(osUser);
-                    call = new TerminatedCall();
-
-                    call.Owner = user;
+                    // Only these fields are overwritten on a matched row; IsBusy, IsForwarded,
+                    // IsShown, Notes and the owner keep their stored values.
                     call.CdrID = callInfo.CdrID;
-                    call.CTIUserID = user.CTIUserID;
                     call.CallDate = callInfo.CallDate;
-                    // New rows are always marked external here, whatever callInfo.IsInternal says;
-                    // only the matched-row branch copies that flag.
-                    call.IsInternal = false;
+                    call.IsInternal = callInfo.IsInternal;
+                    // Null or empty caller, called and duration values are stored as "", so
+                    // those columns never hold null.
                     call.CalledID = string.IsNullOrEmpty(callInfo.CalledID) ? "" : callInfo.CalledID;
                     call.CallerID = string.IsNullOrEmpty(callInfo.CallerID) ? "" : callInfo.CallerID;
                     call.Duration = string.IsNullOrEmpty(callInfo.CallDuration) ? "" : callInfo.CallDuration;
-                    call.IsBusy = callInfo.IsBusy;
-                    call.IsForwarded = callInfo.IsForwarded;
                     call.CallType = callInfo.CallType;
-                    // New calls start as not shown and with empty notes.
-                    call.IsShown = false;
-                    call.Notes = "";
 
                     SaveChanges();
                 }
             }
-            catch 
+
+            // Register only unregistered newly seen terminated call
+            if (call == null)
             {
+                ChatUser user = GetCurrentChatUser(osUser);
+                call = new TerminatedCall();
+
+                call.Owner = user;
+                call.CdrID = callInfo.CdrID;
+                call.CTIUserID = user.CTIUserID;
+                call.CallDate = callInfo.CallDate;
+                call.IsInternal = callInfo.IsInternal;
+                call.CalledID = string.IsNullOrEmpty(callInfo.CalledID) ? "" : callInfo.CalledID;
+                call.CallerID = string.IsNullOrEmpty(callInfo.CallerID) ? "" : callInfo.CallerID;
+                call.Duration = string.IsNullOrEmpty(callInfo.CallDuration) ? "" : callInfo.CallDuration;
+                call.IsBusy = callInfo.IsBusy;
+                call.IsForwarded = callInfo.IsForwarded;
+                call.CallType = callInfo.CallType;
+                // New calls start as not shown and with empty notes.
+                call.IsShown = false;
+                call.Notes = "";
+
+                SaveChanges();
             }
         }
 

@@ -154,6 +154,12 @@ namespace BridaTix.Tests
 
             Assert.True(Store.ResetMissedCalls(OsUser));
             Assert.Equal(0, Store.GetMissedCallsCount(OsUser));
+
+            // An internal call keeps its flag; a call for an OS user the store does not know is not recorded.
+            Store.RegisterTerminatedCall(OsUser, new CallHistoryItemViewModel { CdrID = 30, CallDate = new DateTime(2026, 1, 6), CallerID = "1001", CalledID = "202", CallType = "out", IsInternal = true }, false);
+            using (var other = new Repository())
+                Assert.True(other.OpenDatabase(Path.Combine(_folder, "Data", "local.db")).TerminatedCalls.Single(c => c.CdrID == 30).IsInternal);
+            Assert.ThrowsAny<Exception>(() => Store.RegisterTerminatedCall(@"OFFICE\other", new CallHistoryItemViewModel { CdrID = 31, CallDate = DateTime.Now, CallerID = "500", CalledID = "1001", CallType = "in" }, false));
         }
 
         [StoreFact]
