@@ -24,11 +24,11 @@ namespace BridaTix.LocalStore
 			if (string.IsNullOrEmpty(prefValue))
 				isGroup = 1;
 
-			// An empty prefValue marks a group entry, which is matched by key alone. Any other
-			// entry must match key and value on a non-group row.
+			// An empty prefValue marks a group entry, which is matched by key on the group row.
+			// Any other entry must match key and value on a non-group row.
 			GlobalPreference existingUser = (from p in _db.GlobalPreferences
-											 where p.PrefKey == prefKey
-											 && (isGroup == 1 || (p.PrefValue == prefValue && p.IsGroup == 0))
+											 where p.PrefKey == prefKey && p.IsGroup == isGroup
+											 && (isGroup == 1 || p.PrefValue == prefValue)
 											 select p).FirstOrDefault();
 
 			if (existingUser == null)

@@ -209,6 +209,12 @@ namespace BridaTix.Tests
             Store.EnsureGlobalPreferenceUpdated("emoticons", "smileys-7-wink", "wink-hash", 0, ";)");
             Assert.Null(Store.GetGlobalPreference("emoticons", true, true));
             Assert.Contains(":wink:", Store.GetEmoticonsData("emoticons")["GlobalKeys"].Keys);
+
+            // A list's hash saved after one of its items goes to its own group row.
+            Store.EnsureGlobalPreferenceUpdated("backgrounds", "sea", "sea-hash", 0);
+            Store.EnsureGlobalPreferenceUpdated("backgrounds", "", "bg-list-hash", 0);
+            Assert.Equal("bg-list-hash", Store.GetGlobalPreference("backgrounds", false, false)?.HashKey);
+            Assert.Equal("sea-hash", Store.GetGlobalPreference("backgrounds", true, false, "sea").HashKey);
         }
     }
 }
