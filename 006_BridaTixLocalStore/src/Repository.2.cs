@@ -562,13 +562,15 @@ namespace BridaTix.LocalStore
                 db_cmd.CommandType = CommandType.Text;
                 db_cmd.CommandText = String.Format("PRAGMA index_info('{0}');", (indexName ?? "").Replace("'", "''"));
 
-                var reader = db_cmd.ExecuteReader();
-                var ordinal = reader.GetOrdinal("Name");
-                while (reader.Read())
+                using (var reader = db_cmd.ExecuteReader())
                 {
-                    if (reader.GetString(ordinal).Equals(columnName))
+                    var ordinal = reader.GetOrdinal("Name");
+                    while (reader.Read())
                     {
-                        return true;
+                        if (reader.GetString(ordinal).Equals(columnName))
+                        {
+                            return true;
+                        }
                     }
                 }
             }
