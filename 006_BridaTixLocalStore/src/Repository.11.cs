@@ -146,7 +146,7 @@ namespace BridaTix.LocalStore {
 				var pref = db.Preferences.SingleOrDefault(p => p.User.OsUser == osUser && p.PrefKey == prefKey);
 
 				if(pref == null) {
-					pref = new Preference() { PrefKey = prefKey, GroupCode = groupCode, User = user, PrefValue = prefValue };
+					pref = new Preference() { PrefKey = prefKey, GroupCode = groupCode, User = user, PrefValue = prefValue.ToString() };
 					db.Preferences.Add(pref);
 				} else {
 					// prevent update values if wasn't changed
@@ -234,10 +234,8 @@ namespace BridaTix.LocalStore {
 			if(contact != null && !String.IsNullOrWhiteSpace(osUser)) {
 				using(var repository = new CtiContext()) {
 					var user = repository.Users.SingleOrDefault(u => u.OsUser == osUser);
-					// The owner lookup matches on the contact's CTI, while a newly created owner
-					// points User at the local user itself, so the two do not line up for a later
-					// call.
-					var owner = repository.ChatUsers.SingleOrDefault(o => o.Owner.OsUser == osUser && o.User.CTI == contact.CTI);
+					// The owner row is found by its category, as it is created below.
+					var owner = repository.ChatUsers.SingleOrDefault(o => o.Owner.OsUser == osUser && o.ContactCategory == "owner");
 					var c = repository.ChatUsers.SingleOrDefault(i => i.User.CTI == contact.CTI && i.User.Type == 0 && i.ContactCategory == "XMPP");
 
 					// add user if not exist
@@ -274,7 +272,12 @@ namespace BridaTix.LocalStore {
 							repository.ChatUsers.Add(o);
 						}
 
-						c = new ChatUser();
+						c = new ChatUser() {
+							Owner = user,
+							User = o.User,
+							ContactCategory = "XMPP"
+						};
+						repository.ChatUsers.Add(c);
 					}
 
 					repository.SaveChanges();
