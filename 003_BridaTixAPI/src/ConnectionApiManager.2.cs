@@ -203,7 +203,7 @@ namespace BridaTix.API
             JSONAPIPbxSetCfResponse received = msgReceived as JSONAPIPbxSetCfResponse;
             int result = 0;
 
-            switch (received.ReturnCode)
+            switch (received == null ? 0 : received.ReturnCode)
             {
                 case 200:
                     result = 1;
@@ -224,7 +224,7 @@ namespace BridaTix.API
             IJSONAPIRequest msgReceived = ManageReceivedJSON(rawJSON);
             JSONAPIPbxSetCfResponse received = msgReceived as JSONAPIPbxSetCfResponse;
             int result = 0;
-            switch (received.ReturnCode)
+            switch (received == null ? 0 : received.ReturnCode)
             {
                 case 200:
                     result = 1;
@@ -345,8 +345,8 @@ namespace BridaTix.API
             request.Body.VmPassword = param.VmPassword;
             request.Body.Email = param.Email;
             string rawJSON = SendRequest(request);
-            ManageReceivedJSON(rawJSON);
-            return 1;
+            JSONAPIPbxSetCfResponse received = ManageReceivedJSON(rawJSON) as JSONAPIPbxSetCfResponse;
+            return received != null && received.ReturnCode == 200 ? 1 : 0;
         }
         #endregion
 
@@ -356,7 +356,7 @@ namespace BridaTix.API
         {
             CallPbxForwardingFields result = new CallPbxForwardingFields();
 
-            switch (response.ReturnCode)
+            switch (response == null ? 0 : response.ReturnCode)
             {
                 case 200:
                     result.IdPbx = System.Convert.ToInt32(response.Body.IDPbx);
@@ -385,7 +385,7 @@ namespace BridaTix.API
         {
             JSONAPIPbxExtGetData result = new JSONAPIPbxExtGetData();
            
-            switch (response.ReturnCode)
+            switch (response == null ? 0 : response.ReturnCode)
             {
                 case 200:
                     result.CallerId = response.Body.CallerId;
@@ -409,7 +409,7 @@ namespace BridaTix.API
         private JSONAPIVoiceMailData ManagePbxExtGetVoiceMailDataResponse(JSONAPIPbxExtVoiceMailGetDataResponse response)
         {
             JSONAPIVoiceMailData result = new JSONAPIVoiceMailData();
-            switch (response.ReturnCode)
+            switch (response == null ? 0 : response.ReturnCode)
             {
                 case 200:
                     result.IdPbx = response.Body.IdPbx;

@@ -398,7 +398,7 @@ namespace BridaTix.API
             IJSONAPIRequest msgReceived = ManageReceivedJSON(rawJSON);
             JSONAPINumberSetCfResponse received = msgReceived as JSONAPINumberSetCfResponse;
             int result = 0;
-            int returnCode = received.ReturnCode;
+            int returnCode = received == null ? 0 : received.ReturnCode;
             switch (returnCode)
             {
                 case 200:
@@ -454,7 +454,7 @@ namespace BridaTix.API
         private CallNumberForwardingFields ManageNumberCfGetResponse(JSONAPINumberGetCfResponse response)
         {
             CallNumberForwardingFields result = new CallNumberForwardingFields();
-            int returnCode = response.ReturnCode;
+            int returnCode = response == null ? 0 : response.ReturnCode;
             if (returnCode == 200)
             {
                 result.Number = response.Body.Number;

@@ -101,6 +101,15 @@ namespace BridaTix.Tests
         public void RequestsWithoutASessionRaiseNothing()
         {
             Assert.Null(_api.GetLastCallsHistory(new CallListRequestFields()));
+            // The stand-in refuses them (reply Null): the setters report failure and the getters give empty fields.
+            Assert.Equal(0, _api.SetCallForwarding4Pbx(new CallPbxForwardingFields { IdPbx = 7, ExtNum = 201, Busy = 1 }));
+            Assert.Equal(0, _api.SetPbxExtCfFollowMe(new CallPbxForwardingFields { IdPbx = 7, ExtNum = 201, FollowMe = 1, FollowMeNum = "0612" }));
+            Assert.Equal(0, _api.SetCallForwarding4Number(new CallNumberForwardingFields { Number = "201", Busy = 1 }));
+            Assert.Equal(0, _api.SetPbxExtVoiceMailData(new JSONAPIVoiceMailData { IdPbx = "7", IdExt = "201", Email = "alice@example.com" }));
+            Assert.Null(_api.GetCallForwarding4Number("201").Number);
+            Assert.Null(_api.GetPbxExtCfFollowMe("7", "201").FollowMeNum);
+            Assert.Equal("7", _api.GetPbxExtData("7", "201").IDPbx);
+            Assert.Null(_api.GetPbxExtVoiceMailData("7", "201").Email);
             Assert.Empty(_received);
         }
 
@@ -118,6 +127,7 @@ namespace BridaTix.Tests
             Assert.Equal(1, followMe.FollowMe);
             Assert.Equal("0612", followMe.FollowMeNum);
             Assert.Equal("333", followMe.BusyNum);
+            Assert.Equal(1, _api.SetPbxExtVoiceMailData(new JSONAPIVoiceMailData { IdPbx = "7", IdExt = "201", Email = "alice@example.com" }));
         }
 
         [Fact]
