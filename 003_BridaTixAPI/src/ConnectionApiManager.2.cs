@@ -243,8 +243,8 @@ namespace BridaTix.API
             request.Body.UnconditionalNum = param.UnconditionalNum;
             request.Body.UnconditionalVm = param.UnconditionalVm;
             string rawJSON = SendRequest(request);
-            ManageReceivedJSON(rawJSON);
-            return 1;
+            JSONAPIPbxSetCfResponse received = ManageReceivedJSON(rawJSON) as JSONAPIPbxSetCfResponse;
+            return received != null && received.ReturnCode == 200 ? 1 : 0;
         }
 
         public int SetPbxExtCfNoAnswer(JSONAPIPbxCf param)
@@ -257,8 +257,8 @@ namespace BridaTix.API
             request.Body.NoAnswerNum = param.NoAnswerNum;
             request.Body.NoAnswerVm = param.NoAnswerVm;
             string rawJSON = SendRequest(request);
-            ManageReceivedJSON(rawJSON);
-            return 1;
+            JSONAPIPbxSetCfResponse received = ManageReceivedJSON(rawJSON) as JSONAPIPbxSetCfResponse;
+            return received != null && received.ReturnCode == 200 ? 1 : 0;
         }
 
         public int SetPbxExtCfBackup(JSONAPIPbxCf param)
@@ -271,8 +271,8 @@ namespace BridaTix.API
             request.Body.BackupNum = param.BackupNum;
             request.Body.BackupVm = param.BackupVm;
             string rawJSON = SendRequest(request);
-            ManageReceivedJSON(rawJSON);
-            return 1;
+            JSONAPIPbxSetCfResponse received = ManageReceivedJSON(rawJSON) as JSONAPIPbxSetCfResponse;
+            return received != null && received.ReturnCode == 200 ? 1 : 0;
         }
 
         private JSONAPIPbxSetCfResponse ManageSetCfForPbxResponse(JSONAPIData msgReceived)
