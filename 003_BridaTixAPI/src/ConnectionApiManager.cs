@@ -286,8 +286,8 @@ namespace BridaTix.API
         {
             JSONAPILoginRequest request = new JSONAPILoginRequest();
             request.SessionType = UserType.ToString();
-            request.Body.Username = UrlEncode(user);
-            request.Body.Password = UrlEncode(pwd);
+            request.Body.Username = user;
+            request.Body.Password = pwd;
             ConnectedCTI = request.Body.Username;
             string rawJSON = SendRequest(request);
             ManageReceivedJSON(rawJSON);
@@ -313,7 +313,7 @@ namespace BridaTix.API
                 webReq.Method = "POST";
                 webReq.ContentType = "application/x-www-form-urlencoded";
                 JSONAPIData wrapper = new JSONAPIData(requestJSON);
-                byte[] requestBytes = System.Text.Encoding.ASCII.GetBytes("json=" + wrapper.ContentJSON);
+                byte[] requestBytes = System.Text.Encoding.ASCII.GetBytes("json=" + UrlEncode(wrapper.ContentJSON));
                 webReq.ContentLength = requestBytes.Length;
                 currLog.Request = wrapper.ContentJSON;
                 currLog.Sent = DateTime.Now;
@@ -359,7 +359,7 @@ namespace BridaTix.API
                 webReq.Method = "POST";
                 webReq.ContentType = "application/x-www-form-urlencoded";
                 JSONAPIData wrapper = new JSONAPIData(requestJSON);
-                byte[] requestBytes = System.Text.Encoding.ASCII.GetBytes("json=" + wrapper.ContentJSON);
+                byte[] requestBytes = System.Text.Encoding.ASCII.GetBytes("json=" + UrlEncode(wrapper.ContentJSON));
                 webReq.ContentLength = requestBytes.Length;
                 currLog.Request = wrapper.ContentJSON;
                 currLog.Sent = DateTime.Now;

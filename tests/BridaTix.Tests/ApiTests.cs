@@ -163,11 +163,11 @@ namespace BridaTix.Tests
         public void InsertsAndDeletesAMailToFaxSender()
         {
             _api.SendAuthenticationRequest(APIUserType.CTI, "alice", "al&ce+1 %");
-            _api.MailToFaxInsertSender("201", "alice@example.com");
+            _api.MailToFaxInsertSender("201", "alice+fax@example.com");
             _api.MailToFaxGetSenders();
-            Assert.Equal("alice@example.com", Assert.Single(Last<JSONAPIMailToFaxGetSendersListResponse>().Body.SendersList).Email);
+            Assert.Equal("alice+fax@example.com", Assert.Single(Last<JSONAPIMailToFaxGetSendersListResponse>().Body.SendersList).Email);
 
-            _api.MailToFaxDeleteSender("201", "alice@example.com");
+            _api.MailToFaxDeleteSender("201", "alice+fax@example.com");
             _api.MailToFaxGetSenders();
             Assert.Empty(Last<JSONAPIMailToFaxGetSendersListResponse>().Body.SendersList);
         }
