@@ -262,7 +262,6 @@ namespace BridaTix.API
                     res = new JSONAPIData() { Reply = APIRequestType.Null };
                 }
                 lst.Add(res);
-                break;
             }
 
             return lst;

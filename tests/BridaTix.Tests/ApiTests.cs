@@ -114,6 +114,15 @@ namespace BridaTix.Tests
         }
 
         [Fact]
+        public void RaisesEachOfTwoRepliesInOneAnswer()
+        {
+            MethodInfo manage = typeof(ConnectionApiManager).GetMethod("ManageReceivedJSON", BindingFlags.NonPublic | BindingFlags.Instance);
+            manage.Invoke(_api, new object[] { "{\"reply\":\"AbGetList\",\"returnCode\":200,\"body\":{\"abList\":[]}}\n"
+                + "{\"reply\":\"AbGetEntryDataTypes\",\"returnCode\":200,\"body\":{\"dataTypes\":[]}}", null });
+            Assert.Equal(new[] { APIRequestType.AbGetList, APIRequestType.AbGetEntryDataTypes }, _received.Select(e => e.Command).ToArray());
+        }
+
+        [Fact]
         public void SetsThenGetsCallForwardingAndFollowMe()
         {
             _api.SendAuthenticationRequest(APIUserType.CTI, "alice", "al&ce+1 %");
