@@ -367,7 +367,7 @@ namespace BridaTix.API
                 requestStream.Write(requestBytes, 0, requestBytes.Length);
                 requestStream.Close();
 
-                webReq.BeginGetRequestStream(new AsyncCallback(FinishWebRequestAsync), webReq);
+                webReq.BeginGetResponse(new AsyncCallback(GetResponseAsyncCallback), webReq);
             }
             catch (Exception ex)
             {
