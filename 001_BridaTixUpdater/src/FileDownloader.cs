@@ -86,8 +86,11 @@ namespace BridaTix.Updater
 
                 // get the info
                 FileInfo info = new FileInfo(destinationPath);
-                while (info.Length != totalFileSize)
+                bool busy = true;
+                while (info.Length != totalFileSize && busy)
                 {
+                    // read before the file, so that a download that ends still reports its last length
+                    busy = wc.IsBusy;
                     info = new FileInfo(destinationPath);
 
                     int percent = (int)((info.Length / totalFileSize) * 100);
@@ -101,6 +104,12 @@ namespace BridaTix.Updater
                     {
                         DownloadProgress(progressArg);
                     }
+                }
+
+                // a download that ended short of its size has failed: it is not reported as finished
+                if (info.Length != totalFileSize)
+                {
+                    return;
                 }
             }
 

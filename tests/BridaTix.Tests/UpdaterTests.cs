@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using BridaTix.Common.JSON;
 using BridaTix.Stubs.WebApi;
 using BridaTix.Updater;
@@ -80,6 +81,26 @@ namespace BridaTix.Tests
             _server.Stop();
 
             Assert.Null(FetchLatestVersion());
+        }
+
+        [Fact]
+        public async Task ADownloadThatCannotBeWrittenEndsWithoutFinishing()
+        {
+            string link = FetchLatestVersion().DownloadLink;
+            string destination = Path.Combine(FileDownloader.GetTempPath("CydeNiaTemp"), Path.GetFileName(_installer));
+            bool finished = false;
+            var downloader = new FileDownloader();
+            downloader.DownloadFinished += e => finished = true;
+
+            // the installer of an earlier download still holds its file
+            using (new FileStream(destination, FileMode.Create, FileAccess.Write, FileShare.None))
+            {
+                Task download = Task.Run(() => downloader.DownloadFile(link));
+                Assert.Same(download, await Task.WhenAny(download, Task.Delay(20000)));
+                await download;
+            }
+            Assert.False(finished);
+            File.Delete(destination);
         }
     }
 }
