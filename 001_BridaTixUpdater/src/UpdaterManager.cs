@@ -252,6 +252,8 @@ namespace BridaTix.Updater
                     var resp = (HttpWebResponse)req.GetResponse();
                     var sr = new StreamReader(resp.GetResponseStream());
                     string json = sr.ReadToEnd();
+                    sr.Close();
+                    resp.Close();
 
                     return json;
             }
@@ -308,7 +310,7 @@ namespace BridaTix.Updater
                 os.Write(bytes, 0, bytes.Length); // Push it out there
                 os.Close();
 
-                req.BeginGetRequestStream(new AsyncCallback(FinishWebRequestAsync), req);
+                req.BeginGetResponse(new AsyncCallback(GetResponseAsyncCallback), req);
             }
             catch (Exception ex)
             {
@@ -329,20 +331,27 @@ namespace BridaTix.Updater
 
         private void GetResponseAsyncCallback(IAsyncResult ar)
         {
-            var req = (HttpWebRequest)ar.AsyncState;
-            var httpResponse = (HttpWebResponse)req.EndGetResponse(ar);
-            var responseStream = httpResponse.GetResponseStream();
-            var responseReader = new StreamReader(responseStream);
-            string json = responseReader.ReadToEnd();
-            Console.WriteLine(json);
+            try
+            {
+                var req = (HttpWebRequest)ar.AsyncState;
+                var httpResponse = (HttpWebResponse)req.EndGetResponse(ar);
+                var responseStream = httpResponse.GetResponseStream();
+                var responseReader = new StreamReader(responseStream);
+                string json = responseReader.ReadToEnd();
+                Console.WriteLine(json);
 
-            responseStream.Close();
-            responseReader.Close();
-            httpResponse.Close();
+                responseStream.Close();
+                responseReader.Close();
+                httpResponse.Close();
 
 
-            
-            ManageReceivedJSON(json, null);
+
+                ManageReceivedJSON(json, null);
+            }
+            catch (Exception ex)
+            {
+                Log.DebugFormat("!!! ApiManager Exception: {0} -> {1}", ex.GetType(), ex.Message);
+            }
         }
 
         #region API Methods

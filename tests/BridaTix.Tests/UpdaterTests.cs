@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using System.Threading.Tasks;
+using BridaTix.Common;
 using BridaTix.Common.JSON;
 using BridaTix.Stubs.WebApi;
 using BridaTix.Updater;
@@ -101,6 +105,28 @@ namespace BridaTix.Tests
             }
             Assert.False(finished);
             File.Delete(destination);
+        }
+
+        [Fact]
+        public void AnAsyncRequestIsAnsweredAndOneWhoseConnectionDropsIsOnlyLogged()
+        {
+            var manager = new UpdaterManager { PortSocket = 8081 };
+            var answered = new ManualResetEventSlim();
+            APIMessageReceivedEventArgs received = null;
+            manager.ReceivedMessage += e => { received = e; answered.Set(); };
+            var request = new JSONAPIGetLatestVersionRequest { OSVersion = "Win32NT.10.0" };
+            var dropping = new TcpListener(IPAddress.Loopback, 0);
+            dropping.Start();
+            WebApiFixture.SetAppSetting("ApiUrl", "http://127.0.0.1:" + ((IPEndPoint)dropping.LocalEndpoint).Port + "/api.php");
+            manager.SendRequestAsync(request);
+            dropping.AcceptTcpClient().Close();
+            dropping.Stop();
+            WebApiFixture.SetAppSetting("ApiUrl", _apiUrl);
+
+            manager.SendRequestAsync(request);
+
+            Assert.True(answered.Wait(10000));
+            Assert.Equal("2.0.0.0", ((JSONAPIGetLatestVersionResponse)received.Content).Body.Version);
         }
     }
 }
