@@ -120,6 +120,8 @@ namespace BridaTix.Updater
                 var resp = (HttpWebResponse)req.GetResponse();
                 var sr = new System.IO.StreamReader(resp.GetResponseStream());
                 ipAddress = sr.ReadToEnd();
+                sr.Close();
+                resp.Close();
 
                 if (!string.IsNullOrEmpty(ipAddress) && ipAddress.Contains("YOURIP="))
                 {
@@ -167,6 +169,7 @@ namespace BridaTix.Updater
                     {
                         NetworkAvailable(new NetworkCheckEventArgs() { Skipped = false });
                     }
+                    return;
                 }
                 _mainTimer.Start();
             }
@@ -174,6 +177,7 @@ namespace BridaTix.Updater
             _loops++;
             if (_loops >= MAX_LOOPS_MONITOR)
             {
+                _mainTimer.Stop();
                 if (NetworkAvailable != null)
                 {
                     NetworkAvailable(new NetworkCheckEventArgs() { Skipped = true });

@@ -28,7 +28,7 @@ namespace BridaTix.Updater
 
         private void NetworkMonitor_NetworkAvailable(NetworkCheckEventArgs e)
         {
-            // the monitor keeps firing: only the first event starts the update
+            // only the first event starts the update
             if (_started)
             {
                 return;

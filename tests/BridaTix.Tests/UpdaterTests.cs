@@ -4,8 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Threading;
 using BridaTix.Common;
 using BridaTix.Common.JSON;
 using BridaTix.Stubs.WebApi;
@@ -127,6 +129,32 @@ namespace BridaTix.Tests
 
             Assert.True(answered.Wait(10000));
             Assert.Equal("2.0.0.0", ((JSONAPIGetLatestVersionResponse)received.Content).Body.Version);
+        }
+
+        [Fact]
+        public void TheNetworkMonitorRaisesNetworkAvailableOnceAndStops()
+        {
+            typeof(NetworkMonitor).GetField("NETWORKSEARCH_TIMER_INTERVAL", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, TimeSpan.FromMilliseconds(100));
+            Dispatcher dispatcher = null;
+            var ready = new ManualResetEventSlim();
+            new Thread(() => { dispatcher = Dispatcher.CurrentDispatcher; ready.Set(); Dispatcher.Run(); }) { IsBackground = true }.Start();
+            ready.Wait();
+            Func<string, List<bool>> monitor = ipProviderUrl =>
+            {
+                WebApiFixture.SetAppSetting("IPProviderUrl", ipProviderUrl);
+                var events = new List<bool>();
+                NetworkAvailableHandler record = e => events.Add(e.Skipped);
+                NetworkMonitor.NetworkAvailable += record;
+                dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(NetworkMonitor.StartMonitoring));
+                Thread.Sleep(2000);
+                NetworkMonitor.NetworkAvailable -= record;
+                return events;
+            };
+
+            // no address: the lookup is skipped once; then an address: the network is available once
+            Assert.Equal(new List<bool> { true }, monitor("http://127.0.0.1:" + WebApiFixture.FreePort() + "/myipaddress.php"));
+            Assert.Equal(new List<bool> { false }, monitor(_apiUrl.Replace("api.php", "myipaddress.php")));
+            dispatcher.InvokeShutdown();
         }
     }
 }
