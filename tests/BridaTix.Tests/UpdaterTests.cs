@@ -2,6 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Threading;
+using BridaTix.Common;
 using BridaTix.Common.JSON;
 using BridaTix.Stubs.WebApi;
 using BridaTix.Updater;
@@ -80,6 +87,74 @@ namespace BridaTix.Tests
             _server.Stop();
 
             Assert.Null(FetchLatestVersion());
+        }
+
+        [Fact]
+        public async Task ADownloadThatCannotBeWrittenEndsWithoutFinishing()
+        {
+            string link = FetchLatestVersion().DownloadLink;
+            string destination = Path.Combine(FileDownloader.GetTempPath("CydeNiaTemp"), Path.GetFileName(_installer));
+            bool finished = false;
+            var downloader = new FileDownloader();
+            downloader.DownloadFinished += e => finished = true;
+
+            // the installer of an earlier download still holds its file
+            using (new FileStream(destination, FileMode.Create, FileAccess.Write, FileShare.None))
+            {
+                Task download = Task.Run(() => downloader.DownloadFile(link));
+                Assert.Same(download, await Task.WhenAny(download, Task.Delay(20000)));
+                await download;
+            }
+            Assert.False(finished);
+            File.Delete(destination);
+        }
+
+        [Fact]
+        public void AnAsyncRequestIsAnsweredAndOneWhoseConnectionDropsIsOnlyLogged()
+        {
+            var manager = new UpdaterManager { PortSocket = 8081 };
+            var answered = new ManualResetEventSlim();
+            APIMessageReceivedEventArgs received = null;
+            manager.ReceivedMessage += e => { received = e; answered.Set(); };
+            var request = new JSONAPIGetLatestVersionRequest { OSVersion = "Win32NT.10.0" };
+            var dropping = new TcpListener(IPAddress.Loopback, 0);
+            dropping.Start();
+            WebApiFixture.SetAppSetting("ApiUrl", "http://127.0.0.1:" + ((IPEndPoint)dropping.LocalEndpoint).Port + "/api.php");
+            manager.SendRequestAsync(request);
+            dropping.AcceptTcpClient().Close();
+            dropping.Stop();
+            WebApiFixture.SetAppSetting("ApiUrl", _apiUrl);
+
+            manager.SendRequestAsync(request);
+
+            Assert.True(answered.Wait(10000));
+            Assert.Equal("2.0.0.0", ((JSONAPIGetLatestVersionResponse)received.Content).Body.Version);
+        }
+
+        [Fact]
+        public void TheNetworkMonitorRaisesNetworkAvailableOnceAndStops()
+        {
+            typeof(NetworkMonitor).GetField("NETWORKSEARCH_TIMER_INTERVAL", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, TimeSpan.FromMilliseconds(100));
+            Dispatcher dispatcher = null;
+            var ready = new ManualResetEventSlim();
+            new Thread(() => { dispatcher = Dispatcher.CurrentDispatcher; ready.Set(); Dispatcher.Run(); }) { IsBackground = true }.Start();
+            ready.Wait();
+            Func<string, List<bool>> monitor = ipProviderUrl =>
+            {
+                WebApiFixture.SetAppSetting("IPProviderUrl", ipProviderUrl);
+                var events = new List<bool>();
+                NetworkAvailableHandler record = e => events.Add(e.Skipped);
+                NetworkMonitor.NetworkAvailable += record;
+                dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(NetworkMonitor.StartMonitoring));
+                Thread.Sleep(2000);
+                NetworkMonitor.NetworkAvailable -= record;
+                return events;
+            };
+
+            // no address: the lookup is skipped once; then an address: the network is available once
+            Assert.Equal(new List<bool> { true }, monitor("http://127.0.0.1:" + WebApiFixture.FreePort() + "/myipaddress.php"));
+            Assert.Equal(new List<bool> { false }, monitor(_apiUrl.Replace("api.php", "myipaddress.php")));
+            dispatcher.InvokeShutdown();
         }
     }
 }
