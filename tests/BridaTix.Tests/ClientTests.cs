@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using BridaTix.Client;
 using BridaTix.Client.ViewModels;
+using BridaTix.Common;
 using BridaTix.Common.JSON;
 using BridaTix.Common.Enums;
 using BridaTix.Common.ViewModels;
@@ -35,6 +36,7 @@ namespace BridaTix.Tests
                 new[] { "ChatDateDivisor", "hi", "again", "ChatDateDivisor", "mine" },
                 room.Messages.Select(m => m is ChatDateDivisor ? "ChatDateDivisor" : ((MessageViewModel)m).Text));
             Assert.Equal(monday.Date.AddDays(1), room.Messages[3].SentDate);
+            Assert.Equal(HistoryItems.OneMonthAgo, new ChatViewModel("conference-1", true).MessagesRetrievedDate);
         }
 
         [Fact]
@@ -50,6 +52,28 @@ namespace BridaTix.Tests
             internalCall.Status = CallStatus.Down;
             Assert.Equal("CHIAMATA TERMINATA", internalCall.CallMessage);
             Assert.NotEqual(DateTime.MaxValue, internalCall.ClosedOn);
+        }
+
+        [Fact]
+        public void ViewModelsAnnounceAChangeAfterStoringIt()
+        {
+            var seen = new List<string>();
+            var call = new CallViewModel("1700000000-O-201");
+            call.PropertyChanged += (s, e) => { if (e.PropertyName == "ClosedOn") seen.Add(call.ClosedOn == DateTime.MaxValue ? "open" : "closed"); };
+            call.Status = CallStatus.Down;
+
+            var prefs = new PreferencesViewModel();
+            prefs.Values[PreferencesViewModel.PREFERRED_FAX_NUMBER_KEY] = new SingleValuePreferenceViewModel(PreferencesViewModel.PREFERRED_FAX_NUMBER_KEY) { Value = "0401" };
+            prefs.Values[PreferencesViewModel.PREFERRED_MANAGED_NUMBER_KEY] = new SingleValuePreferenceViewModel(PreferencesViewModel.PREFERRED_MANAGED_NUMBER_KEY) { Value = "201" };
+            prefs.PropertyChanged += (s, e) => seen.Add(e.PropertyName == "PreferredFaxNumber" ? prefs.PreferredFaxNumber : prefs.PreferredManagedNumber);
+            prefs.PreferredFaxNumber = "0402";
+            prefs.PreferredManagedNumber = "202";
+
+            var room = new ChatViewModel("room-2", false);
+            room.PropertyChanged += (s, e) => { if (e.PropertyName == "DateDescription") seen.Add(room.DateDescription); };
+            room.StartedOn = DateTime.Now;
+
+            Assert.Equal(new[] { "closed", "0402", "202", DateUtility.GetDateGroup(HistoryItems.Today) }, seen);
         }
 
         [StoreFact]
@@ -96,6 +120,12 @@ namespace BridaTix.Tests
                 Assert.Equal(new[] { "backgrounds_windows hash", "default_contact_images hash", "emoticons hash", "emoticons list", "faces-1-smile",
                     "PBX", "Preferences", "Contacts", "Fax", "AddressBooks", "Conferences", "ManagedNumber", "FollowMe" }, asked);
                 Assert.Equal("new", store.GetGlobalPreference(DataLoader.EMOTICONS_IMAGES_KEY, false, false).HashKey);
+
+                // A reconnect asks for the owned sections again, the managed number among them.
+                asked.Clear();
+                loader.ClearNotGlobalPreferences();
+                loader.RetrieveNextPreference();
+                Assert.Contains("ManagedNumber", asked);
             }
             try { Directory.Delete(folder, true); } catch (IOException) { }
         }

@@ -109,9 +109,10 @@ namespace BridaTix.Client.ViewModels
         {
             get
             {
-                // The sort key is surname, then name, then ID. The ID keeps entries with the same
-                // name distinct.
-                return (Surname + Name + ID).Trim();
+                // The sort key is the initial letter, then surname, name and ID, so an entry without
+                // a surname sorts under the blank divider. The ID keeps entries with the same name
+                // distinct.
+                return InitialLetter + (Surname + Name + ID).Trim();
             }
         }
 

@@ -212,6 +212,7 @@ namespace BridaTix.Client.ViewModels
                 _callType = value;
                 NotifyPropertyChanged("CallType" );
                 NotifyPropertyChanged( "IsInternal" );
+                NotifyPropertyChanged( "CallMessage" );
             }
         }
 
@@ -310,8 +311,8 @@ namespace BridaTix.Client.ViewModels
             get { return _closedOn; }
             set 
             {
-                NotifyPropertyChanged( "ClosedOn" );
                 _closedOn = value; 
+                NotifyPropertyChanged( "ClosedOn" );
             }
         }
 

@@ -210,9 +210,9 @@ namespace BridaTix.Client.ViewModels
             protected get { return _startDate; }
             set 
             {
+                _startDate = value; 
                 NotifyPropertyChanged( "StartedOn" );
                 NotifyPropertyChanged( "DateDescription" );
-                _startDate = value; 
             }
         }
 
@@ -360,6 +360,7 @@ namespace BridaTix.Client.ViewModels
                 if ( value != null )
                 {
                     _recipients = value;
+                    _recipients.CollectionChanged += new NotifyCollectionChangedEventHandler( ContentCollectionChanged );
                     NotifyPropertyChanged( "Recipients" );
                 }
             }
@@ -559,6 +560,10 @@ namespace BridaTix.Client.ViewModels
         public void AddRecipient(UserViewModel user)
         {
             Recipients.Add(user);
+            // Header, IconFullPath and ChatStatus of a private chat follow the first recipient.
+            NotifyPropertyChanged("Header");
+            NotifyPropertyChanged("IconFullPath");
+            NotifyPropertyChanged("ChatStatus");
         }
 
         private void ExecuteAddMessage( string message )

@@ -148,10 +148,8 @@ namespace BridaTix.Client.ViewModels
             set
             {
                 ISingleValuePreference svp = (ISingleValuePreference)GetServerPreference(PREFERRED_FAX_NUMBER_KEY);
-                // The change is announced before the preference is updated, so a listener reading
-                // the property at once still gets the old value.
-                NotifyPropertyChanged("PreferredFaxNumber");
                 svp.Value = value;
+                NotifyPropertyChanged("PreferredFaxNumber");
             }
         }
         public string PreferredFaxNumberType
@@ -164,10 +162,9 @@ namespace BridaTix.Client.ViewModels
             set
             {
                 ISingleValuePreference svp = (ISingleValuePreference)GetServerPreference(PREFERRED_FAX_NUMBER_KEY);
-                // Only PreferredFaxNumber is announced; no notification carries this property's
-                // own name.
-                NotifyPropertyChanged("PreferredFaxNumber");
                 (svp as IPreference).Type = value;
+                NotifyPropertyChanged("PreferredFaxNumber");
+                NotifyPropertyChanged("PreferredFaxNumberType");
             }
         }
         public string PreferredManagedNumber
@@ -180,8 +177,8 @@ namespace BridaTix.Client.ViewModels
             set
             {
                 ISingleValuePreference svp = (ISingleValuePreference)GetServerPreference(PREFERRED_MANAGED_NUMBER_KEY);
-                NotifyPropertyChanged("PreferredManagedNumber");
                 svp.Value = value;
+                NotifyPropertyChanged("PreferredManagedNumber");
             }
         }
         public string PreferredManagedNumberType
@@ -194,10 +191,9 @@ namespace BridaTix.Client.ViewModels
             set
             {
                 ISingleValuePreference svp = (ISingleValuePreference)GetServerPreference(PREFERRED_MANAGED_NUMBER_KEY);
-                // Only PreferredManagedNumber is announced; no notification carries this
-                // property's own name.
-                NotifyPropertyChanged("PreferredManagedNumber");
                 (svp as IPreference).Type = value;
+                NotifyPropertyChanged("PreferredManagedNumber");
+                NotifyPropertyChanged("PreferredManagedNumberType");
             }
         }
         public Size WindowSize
@@ -222,12 +218,9 @@ namespace BridaTix.Client.ViewModels
             {
                 ISingleValuePreference xsv = (ISingleValuePreference)GetServerPreference(WINDOW_WIDTH_KEY);
                 ISingleValuePreference ysv = (ISingleValuePreference)GetServerPreference(WINDOW_HEIGHT_KEY);
-                // The notification fires before the width and height entries are written.
-                NotifyPropertyChanged("WindowSize");
-                
-
                 xsv.Value = value.Width.ToString();
                 ysv.Value = value.Height.ToString();
+                NotifyPropertyChanged("WindowSize");
 
             }
         }
