@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using BridaTix.Client;
+using BridaTix.Client.Utilities;
 using BridaTix.Client.ViewModels;
 using BridaTix.Common;
 using BridaTix.Common.JSON;
@@ -74,6 +76,20 @@ namespace BridaTix.Tests
             room.StartedOn = DateTime.Now;
 
             Assert.Equal(new[] { "closed", "0402", "202", DateUtility.GetDateGroup(HistoryItems.Today) }, seen);
+        }
+
+        [Fact]
+        public void NetworkMonitorKeepsWaitingWhenTheAddressLookupFails()
+        {
+            // The lookup goes to the default provider URL, which does not resolve here, so it gives no address.
+            const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Static;
+            NetworkMonitor.Mode = NetworkCheckingMode.WaitingNetwork;
+            object timer = typeof(NetworkMonitor).GetField("_mainTimer", hidden).GetValue(null);
+
+            typeof(NetworkMonitor).GetMethod("NetworkMonitorTimer_Tick", hidden).Invoke(null, new object[] { timer, EventArgs.Empty });
+
+            Assert.Equal(NetworkCheckingMode.WaitingNetwork, NetworkMonitor.Mode);
+            Assert.True((bool)timer.GetType().GetProperty("IsEnabled").GetValue(timer));
         }
 
         [StoreFact]

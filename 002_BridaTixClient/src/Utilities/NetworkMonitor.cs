@@ -158,9 +158,9 @@ namespace BridaTix.Client.Utilities
                 os.Write(bytes, 0, bytes.Length);
                 os.Close();
 
-                HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
-                var sr = new System.IO.StreamReader(resp.GetResponseStream());
-                result = sr.ReadToEnd();
+                using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
+                using (var sr = new System.IO.StreamReader(resp.GetResponseStream()))
+                    result = sr.ReadToEnd();
 
                 // The reply is expected as "YOURIP=<address>". Only the prefix is removed, and a
                 // reply without it is returned unchanged.
@@ -326,7 +326,8 @@ namespace BridaTix.Client.Utilities
                     // non viene aggiornata e quindi non ci si puo' basare sull'evento NetworkLost.
                     if (connected)
                     {
-                        // The timer is stopped while the IP lookup runs.
+                        // The timer is stopped while the IP lookup runs, and started again when
+                        // the lookup gives no address.
                         _mainTimer.Stop();
                         string ip = NetworkMonitor.GetIPAddress();
                         if (IsIPAddressValid(ip))
@@ -340,6 +341,8 @@ namespace BridaTix.Client.Utilities
                             if (NetworkAvailable != null)
                                 NetworkAvailable(new EventArgs());
                         }
+                        else
+                            _mainTimer.Start();
                     }
                     break;
             }
