@@ -25,7 +25,8 @@ namespace BridaTix.Client
 				RegistryKey key = Registry.LocalMachine.OpenSubKey(PROGRAM_MAIN_REGISTRY_KEY);
                 if (key != null)
                 {
-					executablePath = key.GetValue("InstallPath").ToString();
+					executablePath = Convert.ToString(key.GetValue("InstallPath"));
+					key.Close();
                 }
 			}
 

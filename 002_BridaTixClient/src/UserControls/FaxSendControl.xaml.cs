@@ -57,9 +57,14 @@ namespace BridaTix.Client.UserControls
                 return;
             }
 
+            if (CmbFaxSenders.SelectedValue == null)
+            {
+                MessageBox.Show("il mittente del fax deve essere selezionato", "Fax non inviabile", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
+
             Mouse.OverrideCursor = Cursors.Wait;
-            // SelectedValue is the selected sender's Email; with no sender selected this line
-            // throws before the event is raised.
+            // SelectedValue is the selected sender's Email, checked above.
             var args = new FaxSendEventArgs(FaxSentEvent)
                            {
                                FromAddress = CmbFaxSenders.SelectedValue.ToString(),

@@ -358,7 +358,7 @@ namespace BridaTix.Client.UserControls
             if (e.Data.GetDataPresent("Call"))
             {
                 CallViewModel call = (CallViewModel)e.Data.GetData("Call");
-                if (call != null)
+                if (call != null && DataContext is UserViewModel)
                 {
                     // The Ctrl state is read again at drop time rather than taken from the last
                     // DragOver.

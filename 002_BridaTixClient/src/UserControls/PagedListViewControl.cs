@@ -175,16 +175,17 @@ namespace BridaTix.Client.UserControls
             if (!int.TryParse(TxtPageNumber.Text, out typedPageNumber)) return;
 
             // Clamps the typed value to the range 1 to NumberOfPages. For example, typing 9 with 5
-            // pages rewrites the box to "5". Rewriting the text raises this handler again.
-            if (Convert.ToInt32(TxtPageNumber.Text) > _pagination.NumberOfPages)
+            // pages rewrites the box to "5"; BindPagination writes the text, so this handler is
+            // not raised again.
+            if (typedPageNumber > _pagination.NumberOfPages)
             {
-                TxtPageNumber.Text = _pagination.NumberOfPages.ToString();
+                typedPageNumber = _pagination.NumberOfPages;
             }
-            if (Convert.ToInt32(TxtPageNumber.Text) < 1)
+            if (typedPageNumber < 1)
             {
-                TxtPageNumber.Text = "1";
+                typedPageNumber = 1;
             }
-            _pagination.PageNumber = Convert.ToInt32(TxtPageNumber.Text);
+            _pagination.PageNumber = typedPageNumber;
             BindPagination();
             UnpdatePagination();
         }

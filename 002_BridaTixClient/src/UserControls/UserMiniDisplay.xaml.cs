@@ -25,7 +25,7 @@ namespace BridaTix.Client.UserControls
             get { return (int)GetValue(ChatStatusMiniProperty); }
             set
             {
-                SetValue(ChatStatusMiniProperty, value);
+                SetValue(ChatStatusMiniProperty, (UserChatStatus)value);
                 // Raised only when assigned through this property; bindings, styles and animations
                 // call SetValue directly and skip this notification.
                 NotifyPropertyChanged("ChatStatusMini");
