@@ -100,9 +100,10 @@ namespace BridaTix.Common
         {
             BitmapImage image = new BitmapImage();
             bool success = false;
-            // Retries without limit or delay until the load succeeds, so a persistent failure
-            // keeps the calling thread here; a locked or corrupt file is retried the same way.
-            while (!success)
+            // At most 6 attempts, 100 ms apart, each on a new image because BeginInit cannot be
+            // repeated; after the last failure an empty, uninitialised BitmapImage is returned.
+            int retries = 0;
+            while (!success && retries < 6)
             {
                 try
                 {
@@ -133,6 +134,9 @@ namespace BridaTix.Common
                 catch (Exception)
                 {
                     success = false;
+                    image = new BitmapImage();
+                    Thread.Sleep(100);
+                    retries++;
                 }
             }
             return image;
@@ -148,7 +152,9 @@ namespace BridaTix.Common
         {
             BitmapImage image = new BitmapImage();
             bool success = false;
-            while (!success)
+            // Attempts as in ReadImageFromRelativePath.
+            int retries = 0;
+            while (!success && retries < 6)
             {
                 try
                 {
@@ -177,6 +183,9 @@ namespace BridaTix.Common
                 catch (Exception)
                 {
                     success = false;
+                    image = new BitmapImage();
+                    Thread.Sleep(100);
+                    retries++;
                 }
             }
             return image;
@@ -225,8 +234,8 @@ namespace BridaTix.Common
         {
             //Convert base64 encoded string to image:
             byte[] bytes = Convert.FromBase64String(imageData);
-            // The stream is left open because System.Drawing.Image requires its source stream to
-            // stay open for the image's lifetime.
+            // The stream stays open until the image is disposed at the end, because
+            // System.Drawing.Image requires its source stream to stay open for the image's lifetime.
             MemoryStream memoryStream = new MemoryStream(bytes);
             var image = System.Drawing.Image.FromStream(memoryStream);
 
@@ -255,6 +264,8 @@ namespace BridaTix.Common
                 }
 
             }
+            image.Dispose();
+            memoryStream.Dispose();
         }
 
         /// <summary>
@@ -280,9 +291,10 @@ namespace BridaTix.Common
             String directoryName = Path.GetDirectoryName(fullName);
             FileUtility.EnsureDirectoryExists(directoryName);
             //Saving binary file 
-            FileStream f = File.Create(fullName);
-            f.Write(data, 0, data.Length);
-            f.Close();
+            using (FileStream f = File.Create(fullName))
+            {
+                f.Write(data, 0, data.Length);
+            }
         }
 
         /// <summary>
