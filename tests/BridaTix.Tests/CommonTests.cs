@@ -49,6 +49,10 @@ namespace BridaTix.Tests
             Assert.Equal("201", response.Body.ExtNum);
             Assert.Equal(1, response.Body.Busy);
 
+            // The call list reply was read as a second envelope inside the body, losing the records.
+            var calls = JSONHelper.JSONToObject<JSONAPIGeCdrListResponse>("{\"reply\":\"CdrDetailsGetList\",\"returnCode\":200,\"body\":{\"numberOfResults\":\"1\",\"callsList\":[{\"callerId\":\"201\",\"calledId\":\"202\",\"callDate\":\"02/03/15 10:04:05\",\"idCdr\":\"7\"}]}}");
+            Assert.Equal("7", Assert.IsType<JSONAPICdrDetailsListResponse>((object)calls.Body).CallList.Single().CdrIDStringed);
+
             // The API callers map an unreadable reply to Null by catching this.
             Assert.ThrowsAny<Exception>(() => new JSONAPIData("{\"reply\":\"NoSuchReply\"}"));
             Assert.ThrowsAny<Exception>(() => new JSONAPIData("not json"));

@@ -12,7 +12,7 @@ namespace BridaTix.Common.JSON
     /// Uses the same CdrDetailsGetList type as JSONAPICdrDetailsGetListRequest; only the payload
     /// type differs.
     /// </summary>
-    public class JSONAPIGeCdrListResponse : JSONAPIRequest<JSONAPIGetCdrDetailsListResponse>
+    public class JSONAPIGeCdrListResponse : JSONAPIRequest<JSONAPICdrDetailsListResponse>
     {
         public JSONAPIGeCdrListResponse()
             : base(APIRequestType.CdrDetailsGetList)
