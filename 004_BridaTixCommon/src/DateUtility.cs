@@ -97,13 +97,13 @@ namespace BridaTix.Common
 
         public static DateTime DateFormatOnlyDate(string date)
         {
-            var dateWithFormat = DateTime.ParseExact(date, FORMAT_VIEW_ONLYDATE, CultureInfo.InvariantCulture);
+            var dateWithFormat = DateTime.ParseExact(date, FORMAT_VIEW_ONLYDATE, CultureInfo.CurrentCulture);
             return dateWithFormat;
         }
 
         public static DateTime DateFormatOnlyDate(string date, string formatString)
         {
-            var dateWithFormat = DateTime.ParseExact(date, formatString, CultureInfo.InvariantCulture);
+            var dateWithFormat = DateTime.ParseExact(date, formatString, CultureInfo.CurrentCulture);
             return dateWithFormat;
         }
 
@@ -127,7 +127,7 @@ namespace BridaTix.Common
 
         public static DateTime DateFormatDateTime(string date)
         {
-            var dateWithFormat = DateTime.ParseExact(date, _formatViewDatetime, CultureInfo.InvariantCulture);
+            var dateWithFormat = DateTime.ParseExact(date, _formatViewDatetime, CultureInfo.CurrentCulture);
             return dateWithFormat;
         }
 

@@ -97,6 +97,12 @@ namespace BridaTix.Tests
             {
                 var date = new DateTime(2015, 3, 2, 10, 4, 5);
                 Assert.Equal(date, DateUtility.DateFormatDateTime(DateUtility.DateFormatDateTime(date)));
+
+                // A month name written in the current culture was read back in the invariant one.
+                CultureInfo.CurrentCulture = new CultureInfo("it-IT");
+                date = new DateTime(2015, 1, 2, 10, 4, 5);
+                Assert.Equal(date.Date, DateUtility.DateFormatOnlyDate(DateUtility.DateFormatOnlyDate(date)));
+                Assert.Equal(date, DateUtility.DateFormatDateTime(DateUtility.DateFormatDateTime(date)));
             }
             finally
             {
