@@ -111,6 +111,12 @@ namespace BridaTix.Tests
 
             // A multiple-value preference called itself single-valued.
             Assert.False(new MultipleValuePreferenceViewModel("k").IsSingleValue);
+
+            // An external Ringing took the place of an internal Busy.
+            var user = new UserViewModel();
+            user.UpdatePhoneStatus("0", UserPhoneStatus.Busy);
+            user.UpdatePhoneStatus("1", UserPhoneStatus.Ringing);
+            Assert.Equal(UserPhoneStatusFinal.Busy, user.GetFinalStatus());
         }
     }
 }

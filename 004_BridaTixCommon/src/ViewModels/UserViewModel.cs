@@ -514,8 +514,9 @@ namespace BridaTix.Common.ViewModels
                     finalStatus = UserPhoneStatusFinal.IdleInternal;
                 else
                 {
-                    // Busy is checked last, so it overrides Ringing.
-                    if (finalStatus == UserPhoneStatusFinal.Ringing || externalStatus == UserPhoneStatusFinal.Ringing)
+                    // Ringing leaves an internal Busy in place and Busy is checked last, so Busy
+                    // overrides Ringing on either line.
+                    if ((finalStatus == UserPhoneStatusFinal.Ringing || externalStatus == UserPhoneStatusFinal.Ringing) && finalStatus != UserPhoneStatusFinal.Busy)
                         finalStatus = UserPhoneStatusFinal.Ringing;
 
                     if (finalStatus == UserPhoneStatusFinal.Busy || externalStatus == UserPhoneStatusFinal.Busy)
