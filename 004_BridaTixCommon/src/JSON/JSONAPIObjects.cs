@@ -374,9 +374,10 @@ namespace BridaTix.Common.JSON
         public string CallType { get; set; }
 
         /// <summary>
-        /// Has no JsonProperty, so serializing this object calls the getter below. A bad callDate
-        /// makes serialization itself throw.
+        /// Left out of serialization, so a missing or bad callDate does not make it throw; the
+        /// text goes out as callDate.
         /// </summary>
+        [JsonIgnore]
         public System.DateTime CallDate
         {
             get

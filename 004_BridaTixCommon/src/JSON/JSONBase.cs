@@ -78,7 +78,7 @@ namespace BridaTix.Common.JSON
         public JSONAPIData(string rawJSON)
         {
             ContentJSON = rawJSON;
-            Reply = JSONHelper.JSONToObject<JSONAPIBase>(rawJSON).RequestReplyType;
+            Reply = JsonConvert.DeserializeObject<JSONAPIBase>(rawJSON).RequestReplyType;
         }
 
         public JSONAPIData(IJSONAPIRequest request)

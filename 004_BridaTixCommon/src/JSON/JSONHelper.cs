@@ -71,7 +71,7 @@ namespace BridaTix.Common.JSON
             _contentJSON = System.Text.Encoding.UTF8.GetString(data);
             try
             {
-                JSONBase js = JSONHelper.JSONToObject<JSONBase>(_contentJSON);
+                JSONBase js = JsonConvert.DeserializeObject<JSONBase>(_contentJSON);
                 _action = js.RequestActionType;
             }
             catch (Exception e)
@@ -85,7 +85,7 @@ namespace BridaTix.Common.JSON
             _contentJSON = rawJSON;
             try
             {
-                JSONBase js = JSONHelper.JSONToObject<JSONBase>(_contentJSON);
+                JSONBase js = JsonConvert.DeserializeObject<JSONBase>(_contentJSON);
                 _action = js.RequestActionType;
             }
             catch (Exception e)

@@ -96,8 +96,9 @@ namespace BridaTix.Common.ViewModels
                 // not the file as stored.
                 byte[] EncryptedBytes = Encryptor.EncryptFile(bytes);
                 SetEncryptedFileSize(EncryptedBytes.Length);
-                MD5CryptoServiceProvider p = new MD5CryptoServiceProvider();
-                byte[] h = p.ComputeHash(EncryptedBytes);
+                byte[] h;
+                using (MD5CryptoServiceProvider p = new MD5CryptoServiceProvider())
+                    h = p.ComputeHash(EncryptedBytes);
                 StringBuilder sBuilder = new StringBuilder();
 
                 // An MD5 hash has 16 bytes, which become 32 lowercase hex characters; a byte 0x0A
