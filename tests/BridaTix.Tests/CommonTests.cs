@@ -49,6 +49,10 @@ namespace BridaTix.Tests
             Assert.Equal("201", response.Body.ExtNum);
             Assert.Equal(1, response.Body.Busy);
 
+            // The call list reply was read as a second envelope inside the body, losing the records.
+            var calls = JSONHelper.JSONToObject<JSONAPIGeCdrListResponse>("{\"reply\":\"CdrDetailsGetList\",\"returnCode\":200,\"body\":{\"numberOfResults\":\"1\",\"callsList\":[{\"callerId\":\"201\",\"calledId\":\"202\",\"callDate\":\"02/03/15 10:04:05\",\"idCdr\":\"7\"}]}}");
+            Assert.Equal("7", Assert.IsType<JSONAPICdrDetailsListResponse>((object)calls.Body).CallList.Single().CdrIDStringed);
+
             // The API callers map an unreadable reply to Null by catching this.
             Assert.ThrowsAny<Exception>(() => new JSONAPIData("{\"reply\":\"NoSuchReply\"}"));
             Assert.ThrowsAny<Exception>(() => new JSONAPIData("not json"));
@@ -93,6 +97,12 @@ namespace BridaTix.Tests
             {
                 var date = new DateTime(2015, 3, 2, 10, 4, 5);
                 Assert.Equal(date, DateUtility.DateFormatDateTime(DateUtility.DateFormatDateTime(date)));
+
+                // A month name written in the current culture was read back in the invariant one.
+                CultureInfo.CurrentCulture = new CultureInfo("it-IT");
+                date = new DateTime(2015, 1, 2, 10, 4, 5);
+                Assert.Equal(date.Date, DateUtility.DateFormatOnlyDate(DateUtility.DateFormatOnlyDate(date)));
+                Assert.Equal(date, DateUtility.DateFormatDateTime(DateUtility.DateFormatDateTime(date)));
             }
             finally
             {
@@ -101,6 +111,12 @@ namespace BridaTix.Tests
 
             // A multiple-value preference called itself single-valued.
             Assert.False(new MultipleValuePreferenceViewModel("k").IsSingleValue);
+
+            // An external Ringing took the place of an internal Busy.
+            var user = new UserViewModel();
+            user.UpdatePhoneStatus("0", UserPhoneStatus.Busy);
+            user.UpdatePhoneStatus("1", UserPhoneStatus.Ringing);
+            Assert.Equal(UserPhoneStatusFinal.Busy, user.GetFinalStatus());
         }
     }
 }
