@@ -219,11 +219,17 @@ namespace BridaTix.Connector
 
                 Socket socket = stateObject.WorkSocket;
 
-                // Reconnect swaps in a new socket, but the local socket still points to the old
-                // one for the rest of this callback. A socket closed by Close is not reopened.
+                // Reconnect swaps in a new socket and reading goes on there once it connected;
+                // the old one is disposed. A socket closed by Close is not reopened.
                 if (!socket.Connected && _online)
                 {
                     Reconnect();
+                    if (IsOpen)
+                    {
+                        _receiveDone.Set();
+                        BeginReceive();
+                    }
+                    return;
                 }
 
                 // A read that completes at once runs here before BeginReceive has stored its result.
@@ -245,11 +251,18 @@ namespace BridaTix.Connector
                         return;
                     }
 
+                    RaiseError(e);
+
                     Reconnect();
 
-                    // Calls EndReceive again on the same result after reconnecting; if that
-                    // throws, the outer handler only logs it.
-                    bytesRead = socket.EndReceive(ar);
+                    // The failed read gave nothing; reading goes on on the new socket once it
+                    // connected.
+                    if (IsOpen)
+                    {
+                        _receiveDone.Set();
+                        BeginReceive();
+                    }
+                    return;
                 }
                 
                 if (ar != _readCurrentAsyncResult)
@@ -290,10 +303,16 @@ namespace BridaTix.Connector
 
                     _receiveDone.Set();
 
-                    // A link the peer closed is reported, so the owner can reconnect.
+                    // A link the peer closed is reported, then opened again and read once it
+                    // connected.
                     if (_online)
                     {
                         RaiseError(new SocketException((int)SocketError.ConnectionReset));
+                        Reconnect();
+                        if (IsOpen)
+                        {
+                            BeginReceive();
+                        }
                     }
                 }
                 
@@ -304,6 +323,8 @@ namespace BridaTix.Connector
             catch (Exception e)
             {
                 Log.DebugFormat("<== SOCKET: ERROR {0} in OnReceive", e.Message);
+
+                RaiseError(e);
             }
         }
 
@@ -311,7 +332,12 @@ namespace BridaTix.Connector
         {
             if (ClientSocket != null)
             {
+               // Close marks the link offline; a reconnect leaves that mark as it was.
+               bool online = _online;
+
                Close(false);
+
+               _online = online;
 
                ClientSocket.Close();
 
@@ -378,8 +404,8 @@ namespace BridaTix.Connector
         public event ReceivedJSONEventHandler ReceivedJSON;
 
         /// <summary>
-        /// Reads the handler before invoking it; a subscriber that throws lands in the caller's
-        /// catch and is only logged.
+        /// Reads the handler before invoking it; a subscriber that throws is reported through
+        /// ErrorThrown, and reading goes on.
         /// </summary>
         private void RaiseReceivedJSON(string rawJSON)
         {
@@ -388,7 +414,14 @@ namespace BridaTix.Connector
 
             if (ReceivedJSON != null)
             {
-                ReceivedJSON(e);
+                try
+                {
+                    ReceivedJSON(e);
+                }
+                catch (Exception ex)
+                {
+                    RaiseError(ex);
+                }
             }
         }
 

@@ -190,6 +190,54 @@ namespace BridaTix.Tests
             listener.Stop();
         }
 
+        [Fact]
+        public void ALostLinkIsOpenedAgainAndReadOn()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var client = new Client(((IPEndPoint)listener.LocalEndpoint).Port);
+            _clients.Add(client);
+            var errors = new BlockingCollection<Exception>();
+            client.Connection.ErrorThrown += e => errors.Add(e.Exception);
+
+            // Closed by the peer, then reset: each time the link is opened again and read.
+            TcpClient server = listener.AcceptTcpClient();
+            server.Close();
+            server = Accept(listener);
+            Send(server, "dopo la chiusura");
+            Assert.Equal("dopo la chiusura", client.Wait<JSONMessageReceivedResponse>(RequestType.Msg_forward).Body.MessageText);
+            server.LingerState = new LingerOption(true, 0);
+            server.Close();
+            server = Accept(listener);
+            Send(server, "dopo il reset");
+            Assert.Equal("dopo il reset", client.Wait<JSONMessageReceivedResponse>(RequestType.Msg_forward).Body.MessageText);
+
+            // A subscriber that throws is reported, and reading goes on.
+            while (errors.TryTake(out _)) { }
+            client.Connection.ReceivedMessage += e => { if (e.Command == RequestType.Msg_forward) throw new InvalidOperationException("subscriber"); };
+            Send(server, "uno");
+            Exception error;
+            Assert.True(errors.TryTake(out error, 5000));
+            Assert.Equal("subscriber", error.Message);
+            Send(server, "due");
+            client.Wait<JSONMessageReceivedResponse>(RequestType.Msg_forward, m => m.Body.MessageText == "due");
+            listener.Stop();
+            server.Close();
+        }
+
+        private static TcpClient Accept(TcpListener listener)
+        {
+            var accept = listener.AcceptTcpClientAsync();
+            Assert.True(accept.Wait(5000), "the link was not opened again");
+            return accept.Result;
+        }
+
+        private static void Send(TcpClient server, string text)
+        {
+            byte[] frame = Frame(text);
+            server.GetStream().Write(frame, 0, frame.Length);
+        }
+
         private static byte[] Frame(string text)
         {
             var message = new JSONMessageReceivedResponse();
