@@ -260,7 +260,9 @@ namespace BridaTix.Stubs
                 Login(session, Read<JSONLoginRequest>(frame));
                 return;
             }
-            if (action == RequestType.Keepalive_ping)
+            // A link that is not logged in (say one the client's connector opened again by itself)
+            // gets no pong, so the client's keep-alive logs in again.
+            if (action == RequestType.Keepalive_ping && session.User != null)
             {
                 var pong = new JSONPongResponse();
                 pong.Body.TimeStamp = Read<JSONPingRequest>(frame).Body.TimeStamp;

@@ -81,7 +81,7 @@ namespace BridaTix.Tests
         [Fact]
         public void NetworkMonitorKeepsWaitingWhenTheAddressLookupFails()
         {
-            // The lookup goes to the default provider URL, which does not resolve here, so it gives no address.
+            // The lookup goes to a provider URL that answers nothing here (the default, or a stopped stand-in that a test left in the config), so it gives no address.
             const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Static;
             NetworkMonitor.Mode = NetworkCheckingMode.WaitingNetwork;
             object timer = typeof(NetworkMonitor).GetField("_mainTimer", hidden).GetValue(null);
