@@ -347,9 +347,7 @@ namespace BridaTix.Connector
             try
             {
                 // Create new endpoint
-                var ipEndpoint = new IPEndPoint(_ipEndPoint.Address, _ipEndPoint.Port);
-
-                _ipEndPoint = ipEndpoint;
+                _ipEndPoint = new IPEndPoint(_ipEndPoint.Address, _ipEndPoint.Port);
 
                 // Create socket
                 _clientSocket = NetworkHelper.CreateSocket();
