@@ -22,10 +22,10 @@ namespace BridaTix.Updater
                 throw new System.ComponentModel.InvalidEnumArgumentException();
             }
 
-            Version a = new Version(Version);
-            Version b = new Version(that.Version);
+            Version thisVersion = new Version(Version);
+            Version thatVersion = new Version(that.Version);
 
-            return a.CompareTo(b);
+            return thisVersion.CompareTo(thatVersion);
         }
         #endregion
     }
