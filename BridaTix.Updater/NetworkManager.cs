@@ -157,8 +157,7 @@ namespace BridaTix.Updater
 
         private static void NetworkMonitorTimer_Tick(object sender, EventArgs e)
 		{
-            bool networkAvailability = NetworkUtility.IsNetworkAvailable();
-            if (networkAvailability)
+            if (NetworkUtility.IsNetworkAvailable())
             {
                 _mainTimer.Stop();
                 string ip = GetIPAddress();

@@ -382,8 +382,7 @@ namespace BridaTix.Updater
 
         private JSONAPIGetLatestVersionResponse ManageLatestVersionResponse(JSONAPIData msgReceived)
         {
-            JSONAPIGetLatestVersionResponse response = JSONHelper.JSONToObject<JSONAPIGetLatestVersionResponse>(msgReceived.ContentJSON);
-            return response;
+            return JSONHelper.JSONToObject<JSONAPIGetLatestVersionResponse>(msgReceived.ContentJSON);
         }
 
         #endregion
