@@ -55,7 +55,7 @@ namespace BridaTix.Notifier
 
             // Each call adds another handler, so calling this twice raises
             // ApplicationFocusRequested twice per click.
-            _icon.TrayLeftMouseDown += IconOnMouseLeftButtonDown;                       
+            _icon.TrayLeftMouseDown += IconOnTrayLeftMouseDown;                       
         }
                 
 
@@ -228,7 +228,7 @@ namespace BridaTix.Notifier
             }
         }
 
-        private static void IconOnMouseLeftButtonDown(object sender, RoutedEventArgs e)
+        private static void IconOnTrayLeftMouseDown(object sender, RoutedEventArgs e)
         {
             if (ApplicationFocusRequested != null)
             {
