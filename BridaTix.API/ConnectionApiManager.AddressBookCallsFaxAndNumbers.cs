@@ -18,8 +18,7 @@ namespace BridaTix.API
             
         private JSONAPIAbGetEntryDataTypesResponse ManageAbGetDataTypesResponse( JSONAPIData msgReceived)
         {
-            JSONAPIAbGetEntryDataTypesResponse result = JSONHelper.JSONToObject<JSONAPIAbGetEntryDataTypesResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIAbGetEntryDataTypesResponse>(msgReceived.ContentJSON);
         }
     }
     #endregion 
@@ -40,8 +39,7 @@ namespace BridaTix.API
 
         private JSONAPIAbGetListResponse ManageAbGetListResponse(JSONAPIData msgReceived)
         {
-            JSONAPIAbGetListResponse result = JSONHelper.JSONToObject<JSONAPIAbGetListResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIAbGetListResponse>(msgReceived.ContentJSON);
         }
 
         public int AbGetEntryList(AbRequestFields param)
@@ -64,8 +62,7 @@ namespace BridaTix.API
 
         private JSONAPIAbGetListEntryResponse ManageAbGetEntryListResponse(JSONAPIData msgReceived)
         {
-            JSONAPIAbGetListEntryResponse result = JSONHelper.JSONToObject<JSONAPIAbGetListEntryResponse>(msgReceived.ContentJSON);            
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIAbGetListEntryResponse>(msgReceived.ContentJSON);
         }
     }
     #endregion
@@ -97,20 +94,17 @@ namespace BridaTix.API
             request.Body.Number = param.Number;
             request.Body.CdrID = param.LastCdrID;
             string rawJSON = SendRequest(request);
-            JSONAPIGetCdrDetailsListResponse result = ManageReceivedJSON(rawJSON) as JSONAPIGetCdrDetailsListResponse;
-            return result;
+            return ManageReceivedJSON(rawJSON) as JSONAPIGetCdrDetailsListResponse;
         }
 
         private JSONAPIGetCdrDetailsListResponse ManageGetCdrDetailsListResponse(JSONAPIData msgReceived)
         {
-            JSONAPIGetCdrDetailsListResponse result = JSONHelper.JSONToObject<JSONAPIGetCdrDetailsListResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIGetCdrDetailsListResponse>(msgReceived.ContentJSON);
         }
 
         private JSONAPIGetCdrDetailsListResponse ManageNumbersGetListCdrIDFromResponse(JSONAPIData msgReceived)
         {
-            JSONAPIGetCdrDetailsListResponse result = JSONHelper.JSONToObject<JSONAPIGetCdrDetailsListResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIGetCdrDetailsListResponse>(msgReceived.ContentJSON);
         }
     }
     #endregion 
@@ -140,8 +134,7 @@ namespace BridaTix.API
 
         public JSONAPIAttachmentResponse ManageChatAttachmentDownloadResponse(JSONAPIData msgReceived)
         {
-            JSONAPIAttachmentResponse result = JSONHelper.JSONToObject<JSONAPIAttachmentResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIAttachmentResponse>(msgReceived.ContentJSON);
         }
     }
     #endregion 
@@ -160,8 +153,7 @@ namespace BridaTix.API
 
         private JSONAPIFaxToMailGetFormatsResponse ManageFaxToMailGetFormatsResponse(JSONAPIData msgReceived)
         {
-            JSONAPIFaxToMailGetFormatsResponse result = JSONHelper.JSONToObject<JSONAPIFaxToMailGetFormatsResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIFaxToMailGetFormatsResponse>(msgReceived.ContentJSON);
         }
 
         public int GetFaxNumbers()
@@ -175,8 +167,7 @@ namespace BridaTix.API
 
         private JSONAPIFaxToMailGetNumbersResponse ManageFaxToMailGetNumbersResponse(JSONAPIData msgReceived)
         {
-            JSONAPIFaxToMailGetNumbersResponse result = JSONHelper.JSONToObject<JSONAPIFaxToMailGetNumbersResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIFaxToMailGetNumbersResponse>(msgReceived.ContentJSON);
         }
 
         public int GetFaxNumbersList()
@@ -190,8 +181,7 @@ namespace BridaTix.API
 
         private JSONAPIFaxToMailGetNumbersListResponse ManageFaxToMailGetNumbersListResponse(JSONAPIData msgReceived)
         {
-            JSONAPIFaxToMailGetNumbersListResponse result = JSONHelper.JSONToObject<JSONAPIFaxToMailGetNumbersListResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIFaxToMailGetNumbersListResponse>(msgReceived.ContentJSON);
         }
 
         public int GetFaxNumberData(string number)
@@ -206,8 +196,7 @@ namespace BridaTix.API
 
         private JSONAPIFaxToMailGetNumberDataResponse ManageFaxToMailGetNumberDataResponse(JSONAPIData msgReceived)
         {
-            JSONAPIFaxToMailGetNumberDataResponse result = JSONHelper.JSONToObject<JSONAPIFaxToMailGetNumberDataResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIFaxToMailGetNumberDataResponse>(msgReceived.ContentJSON);
         }
 
         public int SetFaxNumberData(FaxToMailFields param)
@@ -225,8 +214,7 @@ namespace BridaTix.API
 
         private JSONAPIFaxToMailSetNumberDataResponse ManageFaxToMailSetNumberDataResponse(JSONAPIData msgReceived)
         {
-            JSONAPIFaxToMailSetNumberDataResponse result = JSONHelper.JSONToObject<JSONAPIFaxToMailSetNumberDataResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIFaxToMailSetNumberDataResponse>(msgReceived.ContentJSON);
         }
 
         public int GetFaxesList(FaxToMailRequestFields param)
@@ -247,8 +235,7 @@ namespace BridaTix.API
 
         private JSONAPIFaxToMailGetFaxesListResponse ManageFaxToMailGetFaxesListResponse(JSONAPIData msgReceived)
         {
-            JSONAPIFaxToMailGetFaxesListResponse result = JSONHelper.JSONToObject<JSONAPIFaxToMailGetFaxesListResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIFaxToMailGetFaxesListResponse>(msgReceived.ContentJSON);
         }
 
         public int DeleteFaxDocument(int FaxId)
@@ -263,8 +250,7 @@ namespace BridaTix.API
 
         private JSONAPIDeleteFaxDocumentResponse ManageFaxToMailDeleteFaxDocumentResponse(JSONAPIData msgReceived)
         {
-            JSONAPIDeleteFaxDocumentResponse result = JSONHelper.JSONToObject<JSONAPIDeleteFaxDocumentResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIDeleteFaxDocumentResponse>(msgReceived.ContentJSON);
         }
 
         public int GetFaxDocument(int FaxId, string actionType)
@@ -282,8 +268,7 @@ namespace BridaTix.API
 
         private JSONAPIGetFaxDocumentResponse ManageFaxToMailGetFaxDocumentResponse(JSONAPIData msgReceived)
         {
-            JSONAPIGetFaxDocumentResponse result = JSONHelper.JSONToObject<JSONAPIGetFaxDocumentResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIGetFaxDocumentResponse>(msgReceived.ContentJSON);
         }
     }
     #endregion
@@ -303,8 +288,7 @@ namespace BridaTix.API
 
         private JSONAPIMailToFaxGetSendersListResponse ManageMailToFaxGetSendersResponse(JSONAPIData msgReceived)
         {
-            JSONAPIMailToFaxGetSendersListResponse result = JSONHelper.JSONToObject<JSONAPIMailToFaxGetSendersListResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIMailToFaxGetSendersListResponse>(msgReceived.ContentJSON);
         }
 
         public int MailToFaxInsertSender(string number, string email)
@@ -320,8 +304,7 @@ namespace BridaTix.API
 
         private JSONAPIMailToFaxInsertSenderResponse ManageMailToFaxInsertSenderResponse(JSONAPIData msgReceived)
         {
-            JSONAPIMailToFaxInsertSenderResponse result = JSONHelper.JSONToObject<JSONAPIMailToFaxInsertSenderResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIMailToFaxInsertSenderResponse>(msgReceived.ContentJSON);
         }
 
         public int MailToFaxSetSenderData(string MailToFaxId, string number, string email)
@@ -338,8 +321,7 @@ namespace BridaTix.API
 
         private JSONAPIMailToFaxSetSenderDataResponse ManageMailToFaxSetSenderDataResponse(JSONAPIData msgReceived)
         {
-            JSONAPIMailToFaxSetSenderDataResponse result = JSONHelper.JSONToObject<JSONAPIMailToFaxSetSenderDataResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIMailToFaxSetSenderDataResponse>(msgReceived.ContentJSON);
         }
 
         public int MailToFaxDeleteSender(string number, string email)
@@ -355,8 +337,7 @@ namespace BridaTix.API
 
         private JSONAPIMailToFaxDeleteSenderResponse ManageMailToFaxDeleteSenderResponse(JSONAPIData msgReceived)
         {
-            JSONAPIMailToFaxDeleteSenderResponse result = JSONHelper.JSONToObject<JSONAPIMailToFaxDeleteSenderResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIMailToFaxDeleteSenderResponse>(msgReceived.ContentJSON);
         }
     }
     #endregion
@@ -373,8 +354,7 @@ namespace BridaTix.API
             string rawJSON = SendRequest(request);
             IJSONAPIRequest msgReceived = ManageReceivedJSON(rawJSON);
             JSONAPINumberGetCfResponse received = msgReceived as JSONAPINumberGetCfResponse;
-            CallNumberForwardingFields result = ManageNumberCfGetResponse(received);
-            return result;
+            return ManageNumberCfGetResponse(received);
         }
 
         public int SetCallForwarding4Number(CallNumberForwardingFields param)
@@ -428,20 +408,17 @@ namespace BridaTix.API
 
         private JSONAPIGetListForCfResponse ManageGetListForCfResponse(JSONAPIData msgReceived)
         {
-            JSONAPIGetListForCfResponse result = JSONHelper.JSONToObject<JSONAPIGetListForCfResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIGetListForCfResponse>(msgReceived.ContentJSON);
         }
 
         private JSONAPINumbersGetListResponse ManageNumbersGetListResponse(JSONAPIData msgReceived)
         {
-            JSONAPINumbersGetListResponse result = JSONHelper.JSONToObject<JSONAPINumbersGetListResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPINumbersGetListResponse>(msgReceived.ContentJSON);
         }
 
         private JSONAPINumberGetCfResponse ManageGetCfForNumberResponse(JSONAPIData msgReceived)
         {
-            JSONAPINumberGetCfResponse result = JSONHelper.JSONToObject<JSONAPINumberGetCfResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPINumberGetCfResponse>(msgReceived.ContentJSON);
         }
 
         private JSONAPINumberSetCfResponse ManageSetCfForNumberResponse(JSONAPIData msgReceived)

@@ -19,8 +19,7 @@ namespace BridaTix.API
 
         private JSONAPIPbxExtGetListResponse ManageGetPbxExtListResponse(JSONAPIData msgReceived)
         {
-            JSONAPIPbxExtGetListResponse result = JSONHelper.JSONToObject<JSONAPIPbxExtGetListResponse>(msgReceived.ContentJSON);            
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIPbxExtGetListResponse>(msgReceived.ContentJSON);
         }
 
         public CallPbxForwardingFields GetPbxExtCallForwarding(string idPbx, string extNum)
@@ -68,14 +67,12 @@ namespace BridaTix.API
             string res = SendRequest(req);
             IJSONAPIRequest msgReceived = ManageReceivedJSON(res);
             JSONAPIPbxExtVoiceMailGetDataResponse resp = msgReceived as JSONAPIPbxExtVoiceMailGetDataResponse;
-            JSONAPIVoiceMailData result = ManagePbxExtGetVoiceMailDataResponse(resp);
-            return result;
+            return ManagePbxExtGetVoiceMailDataResponse(resp);
         }
 
         private JSONAPIPbxExtGetCfResponse ManageGetPbxExtCfResponse(JSONAPIData msgReceived)
         {
-            JSONAPIPbxExtGetCfResponse result = JSONHelper.JSONToObject<JSONAPIPbxExtGetCfResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIPbxExtGetCfResponse>(msgReceived.ContentJSON);
         }
 
         #region FollowMe
@@ -96,8 +93,7 @@ namespace BridaTix.API
 
         private JSONAPIPbxExtGetCfFollowMeResponse ManageGetPbxExtCfFollowMeResponse(JSONAPIData msgReceived)
         {
-            JSONAPIPbxExtGetCfFollowMeResponse result = JSONHelper.JSONToObject<JSONAPIPbxExtGetCfFollowMeResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIPbxExtGetCfFollowMeResponse>(msgReceived.ContentJSON);
         }
         #endregion
 
@@ -115,8 +111,7 @@ namespace BridaTix.API
 
         private JSONAPIPbxExtGetCfUnconditionalResponse ManageGetPbxExtCfUnconditionalResponse(JSONAPIData msgReceived)
         {
-            JSONAPIPbxExtGetCfUnconditionalResponse result = JSONHelper.JSONToObject<JSONAPIPbxExtGetCfUnconditionalResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIPbxExtGetCfUnconditionalResponse>(msgReceived.ContentJSON);
         }
         #endregion
 
@@ -134,8 +129,7 @@ namespace BridaTix.API
 
         private JSONAPIPbxExtGetCfBusyResponse ManageGetPbxExtCfBusyResponse(JSONAPIData msgReceived)
         {
-            JSONAPIPbxExtGetCfBusyResponse result = JSONHelper.JSONToObject<JSONAPIPbxExtGetCfBusyResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIPbxExtGetCfBusyResponse>(msgReceived.ContentJSON);
         }
         #endregion
 
@@ -153,8 +147,7 @@ namespace BridaTix.API
 
         private JSONAPIPbxExtGetCfNoAnswerResponse ManageGetPbxExtCfNoAnswerResponse(JSONAPIData msgReceived)
         {
-            JSONAPIPbxExtGetCfNoAnswerResponse result = JSONHelper.JSONToObject<JSONAPIPbxExtGetCfNoAnswerResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIPbxExtGetCfNoAnswerResponse>(msgReceived.ContentJSON);
         }
         #endregion
 
@@ -172,8 +165,7 @@ namespace BridaTix.API
 
         private JSONAPIPbxExtGetCfBackupResponse ManageGetPbxExtCfBackupResponse(JSONAPIData msgReceived)
         {
-            JSONAPIPbxExtGetCfBackupResponse result = JSONHelper.JSONToObject<JSONAPIPbxExtGetCfBackupResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIPbxExtGetCfBackupResponse>(msgReceived.ContentJSON);
         }
         #endregion 
             
@@ -298,21 +290,18 @@ namespace BridaTix.API
 
         private JSONAPIPbxGetPbxExtensionsGetDataResponse ManageGetPbxExtensionsDataResponse(JSONAPIData msgReceived)
         {
-            JSONAPIPbxGetPbxExtensionsGetDataResponse result = JSONHelper.JSONToObject<JSONAPIPbxGetPbxExtensionsGetDataResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIPbxGetPbxExtensionsGetDataResponse>(msgReceived.ContentJSON);
         }
         
         private JSONAPIPbxExtVoiceMailGetDataResponse ManageGetVoiceMailDataResponse(JSONAPIData msgReceived)
         {
           
-            JSONAPIPbxExtVoiceMailGetDataResponse result = JSONHelper.JSONToObject<JSONAPIPbxExtVoiceMailGetDataResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIPbxExtVoiceMailGetDataResponse>(msgReceived.ContentJSON);
         }
 
         private JSONAPIPbxGetPbxExtGetDataResponse ManageGetPbxExtDataResponse(JSONAPIData msgReceived)
         {
-            JSONAPIPbxGetPbxExtGetDataResponse result = JSONHelper.JSONToObject<JSONAPIPbxGetPbxExtGetDataResponse>(msgReceived.ContentJSON);
-            return result;
+            return JSONHelper.JSONToObject<JSONAPIPbxGetPbxExtGetDataResponse>(msgReceived.ContentJSON);
         }
 
         public int SetPbxExtData(JSONAPIPbxExtGetData param)
