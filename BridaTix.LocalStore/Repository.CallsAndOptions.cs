@@ -84,7 +84,7 @@ namespace BridaTix.LocalStore
         {
             // Empty paging fields fall back to 200 results per page and page 1; a non-numeric
             // value makes Convert.ToInt32 throw.
-            var pg = string.IsNullOrEmpty(p.ResultsPerPage) ? 200 : Convert.ToInt32(p.ResultsPerPage);
+            var pageSize = string.IsNullOrEmpty(p.ResultsPerPage) ? 200 : Convert.ToInt32(p.ResultsPerPage);
             var page = string.IsNullOrEmpty(p.StartFromPage) ? 1 : Convert.ToInt32(p.StartFromPage);
             
             DateTime? dateFrom = string.IsNullOrEmpty(p.DateFrom) ? new DateTime?() : DateUtility.DateFormatNumbersOnlyDate(p.DateFrom);
@@ -99,8 +99,8 @@ namespace BridaTix.LocalStore
                 case "missed":
                     // Missed calls are fetched with false for the second argument, the same value
                     // GetCallsCount passes, so list and count select the same set.
-                    var misscalls = GetMissedCallsEntries(osUser, false, pg, page);
-                    foreach (MissedCall item in misscalls)
+                    var missedCalls = GetMissedCallsEntries(osUser, false, pageSize, page);
+                    foreach (MissedCall item in missedCalls)
                     {
                         CallHistoryItemViewModel callhistory = new CallHistoryItemViewModel(item);
                         list.Add(callhistory);
@@ -109,7 +109,7 @@ namespace BridaTix.LocalStore
                     break;
                 case "in":
                 case "out":
-                    var terminatedCalls = GetTerminatedCallsEntries(osUser, p.CallType, pg, page, dateFrom, dateTo);
+                    var terminatedCalls = GetTerminatedCallsEntries(osUser, p.CallType, pageSize, page, dateFrom, dateTo);
                     foreach (TerminatedCall item in terminatedCalls)
                     {
                         CallHistoryItemViewModel callhistory = new CallHistoryItemViewModel(item);
@@ -129,8 +129,8 @@ namespace BridaTix.LocalStore
             switch (callType)
             {
                 case "missed":
-                    var misscalls = GetMissedCallsQueryable(osUser, false);
-                    count = misscalls.Count();
+                    var missedCalls = GetMissedCallsQueryable(osUser, false);
+                    count = missedCalls.Count();
 
                     break;
                 case "in":
@@ -264,20 +264,20 @@ namespace BridaTix.LocalStore
         {
             EnsureDBConnected();
 
-            var cm = from o in _db.AdminOptions
+            var query = from o in _db.AdminOptions
                      where o.Grp == adminGroup
                      select new { Code = o.Name, Value = o.Value };
 
-            var list = cm.ToList();
+            var list = query.ToList();
 
-            Dictionary<string, string> v = new Dictionary<string, string>();
+            Dictionary<string, string> options = new Dictionary<string, string>();
             foreach (var item in list)
             {
                 // Dictionary.Add throws if the group holds two options with the same name.
-                v.Add(item.Code, item.Value);
+                options.Add(item.Code, item.Value);
             }
 
-            return v;
+            return options;
         }
 
         public void SaveOptions(string adminGroup, Dictionary<string, string> options)
@@ -285,10 +285,10 @@ namespace BridaTix.LocalStore
             EnsureDBConnected();
             // Only options already stored for the group are updated; keys with no row are never
             // inserted.
-            var cm = _db.AdminOptions
+            var query = _db.AdminOptions
             .Where(o => o.Grp == adminGroup && options.Keys.Contains(o.Name));
 
-            var selectedOptions = cm.ToList<AdminOption>();
+            var selectedOptions = query.ToList<AdminOption>();
 
             foreach (AdminOption dbopt in selectedOptions)
             {
@@ -300,20 +300,20 @@ namespace BridaTix.LocalStore
 
         public void UpdateClientToken(string token)
         {
-            Dictionary<string, string> list = GetOptions("Connection");
+            Dictionary<string, string> options = GetOptions("Connection");
 
             // The whole Connection group is written back, but only the Token value has changed.
-            list["Token"] = token;
+            options["Token"] = token;
 
-            SaveOptions("Connection", list);
+            SaveOptions("Connection", options);
         }
 
         public string GetClientToken()
         {
-            Dictionary<string, string> list = GetOptions("Connection");
+            Dictionary<string, string> options = GetOptions("Connection");
 
             // Throws KeyNotFoundException when the Connection group holds no Token option.
-            return list["Token"];
+            return options["Token"];
         }
 
         public bool SaveFollowMeNumber(string osUser, string followMe)
@@ -353,12 +353,12 @@ namespace BridaTix.LocalStore
 
         private LocalPreference FindLocalPreference(string osUser, string code)
         {
-            var cm = from c in _db.LocalPreferences
+            var query = from c in _db.LocalPreferences
                      join u in _db.ChatUsers on c.UserId equals u.Id
                      where u.SOUser == osUser && c.PrefCode == code
                      select c;
 
-            LocalPreference pref = cm.FirstOrDefault();
+            LocalPreference pref = query.FirstOrDefault();
 
 
             return pref;
@@ -367,12 +367,12 @@ namespace BridaTix.LocalStore
 
         public LocalPreference SaveLocalPreference(string osUser, string key, string value)
         {
-            var cm = from u in _db.ChatUsers
+            var query = from u in _db.ChatUsers
                      where u.SOUser == osUser
                      select u;
 
             // When no chat user matches, the new preference is added with a null owner.
-            ChatUser user = cm.FirstOrDefault();
+            ChatUser user = query.FirstOrDefault();
 
             LocalPreference pref = FindLocalPreference(osUser, key);
 
@@ -398,22 +398,22 @@ namespace BridaTix.LocalStore
 
         public GlobalPreferenceViewModel GetGlobalPreference(string prefKey, bool isChild, bool onlyNotChecked, string prefValue = "")
         {
-            var cm = from p in _db.GlobalPreferences
+            var query = from p in _db.GlobalPreferences
                      where p.PrefKey == prefKey && (isChild && p.IsGroup == 0 || !isChild && p.IsGroup == 1) && (!onlyNotChecked || p.IsChecked == 0)
                      && (string.IsNullOrEmpty(prefValue) || p.PrefValue == prefValue)
                      select p;
 
             GlobalPreferenceViewModel item = null;
-            var list = cm.FirstOrDefault();
+            var preference = query.FirstOrDefault();
             // Returns null when no row matches; with several matches, only the first row the query
             // returns is used.
-            if (list != null)
+            if (preference != null)
             {
                 item = new GlobalPreferenceViewModel();
-                item.PrefKey = list.PrefKey;
-                item.HashKey = list.HashKey;
-                item.PrefValue = list.PrefValue;
-                item.IsChecked = list.IsChecked == 1;
+                item.PrefKey = preference.PrefKey;
+                item.HashKey = preference.HashKey;
+                item.PrefValue = preference.PrefValue;
+                item.IsChecked = preference.IsChecked == 1;
             }
 
             return item;

@@ -64,24 +64,24 @@ namespace BridaTix.LocalStore
             }
 
             // Not foud, insert a new address book
-            var na = new AddressBook();
+            var newAddressBook = new AddressBook();
             // Attached to the context before its fields are set. Nothing is written until
             // SaveChanges.
-            this._db.AddToAddressBooks(na);
-            na.AbID = addressBook.AbId;
+            this._db.AddToAddressBooks(newAddressBook);
+            newAddressBook.AbID = addressBook.AbId;
             // A null or empty name is stored as "".
-            na.AbName = !String.IsNullOrEmpty(addressBook.AbName) ? addressBook.AbName : "";
-            na.Hash = addressBook.Hash;
-            na.Owner = currentChatUser;
+            newAddressBook.AbName = !String.IsNullOrEmpty(addressBook.AbName) ? addressBook.AbName : "";
+            newAddressBook.Hash = addressBook.Hash;
+            newAddressBook.Owner = currentChatUser;
             // Copies the owner's CTIUserID so the join in the lookup above finds this row next
             // time. This throws if GetCurrentChatUser returned null.
-            na.CTIUserID = currentChatUser.CTIUserID; // ANOMALIA C
+            newAddressBook.CTIUserID = currentChatUser.CTIUserID; // ANOMALIA C
             // A new book always counts as changed.
-            na.IsChanged = true;
+            newAddressBook.IsChanged = true;
 
             this.SaveChanges();
 
-            return na;
+            return newAddressBook;
         }
 
         /// <summary>

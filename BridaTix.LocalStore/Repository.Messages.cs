@@ -156,13 +156,13 @@ namespace BridaTix.LocalStore
 
         private IQueryable<MissedCall> GetMissedCallsQueryable(string osUser, bool onlyNotShown)
         {
-            var stuff = from e in _db.MissedCalls
+            var missedCalls = from e in _db.MissedCalls
                         join u in _db.ChatUsers
                             on new { e.UserId, e.CTIUserID } equals new { UserId = u.Id, CTIUserID = u.CTIUserID }
                         where u.SOUser == osUser && (!onlyNotShown || !e.IsShown)
                         orderby e.CallDate descending
                         select e;
-            return stuff;
+            return missedCalls;
         }
 
         /// <summary>
@@ -172,23 +172,23 @@ namespace BridaTix.LocalStore
         {
             EnsureDBConnected();
 
-            var stuff = GetMissedCallsQueryable(osUser, onlyNotShown);
+            var missedCalls = GetMissedCallsQueryable(osUser, onlyNotShown);
             if (maxResults > 0)
             {
                 // Paging
                 if (page <= 0)
                 {
-                    stuff = stuff.Take(maxResults);
+                    missedCalls = missedCalls.Take(maxResults);
                 }
                 else
                 {
                     // Page is 1-based here. Example: maxResults 20, page 3 skips 40 rows and
                     // returns rows 41 to 60. Page 1 and any page of 0 or less both return the
                     // first 20.
-                    stuff = stuff.Skip((page - 1)*maxResults).Take(maxResults);
+                    missedCalls = missedCalls.Skip((page - 1)*maxResults).Take(maxResults);
                 }
             }
-            return stuff.ToList();
+            return missedCalls.ToList();
         }
         #endregion
     }

@@ -26,42 +26,42 @@ namespace BridaTix.LocalStore
 
 			// An empty prefValue marks a group entry, which is matched by key on the group row.
 			// Any other entry must match key and value on a non-group row.
-			GlobalPreference existingUser = (from p in _db.GlobalPreferences
+			GlobalPreference existingPreference = (from p in _db.GlobalPreferences
 											 where p.PrefKey == prefKey && p.IsGroup == isGroup
 											 && (isGroup == 1 || p.PrefValue == prefValue)
 											 select p).FirstOrDefault();
 
-			if (existingUser == null)
+			if (existingPreference == null)
 			{
 
-				existingUser = new GlobalPreference();
-				_db.AddToGlobalPreferences(existingUser);	
-				existingUser.PrefKey = prefKey;
+				existingPreference = new GlobalPreference();
+				_db.AddToGlobalPreferences(existingPreference);	
+				existingPreference.PrefKey = prefKey;
 				if (isGroup == 0)
 				{
-					existingUser.PrefValue = prefValue;
-					existingUser.Shortcut = !string.IsNullOrEmpty(shortcut) ? shortcut : "";
+					existingPreference.PrefValue = prefValue;
+					existingPreference.Shortcut = !string.IsNullOrEmpty(shortcut) ? shortcut : "";
 				}
-				existingUser.HashKey = hash;
-				existingUser.IsGroup = isGroup;
-				existingUser.IsChecked = isChecked;
+				existingPreference.HashKey = hash;
+				existingPreference.IsGroup = isGroup;
+				existingPreference.IsChecked = isChecked;
 			}
 			else
 			{
 				// An unchanged hash always marks the entry checked; a changed hash takes the
 				// caller's flag.
-				if (existingUser.HashKey == hash)
+				if (existingPreference.HashKey == hash)
 				{
-					existingUser.IsChecked = 1;
+					existingPreference.IsChecked = 1;
 				}
 				else
 				{
-					existingUser.IsChecked = isChecked;
+					existingPreference.IsChecked = isChecked;
 				}
 				
-				existingUser.HashKey = hash;
+				existingPreference.HashKey = hash;
 				// Passing an empty shortcut clears any stored shortcut.
-				existingUser.Shortcut = !string.IsNullOrEmpty(shortcut) ? shortcut : "";
+				existingPreference.Shortcut = !string.IsNullOrEmpty(shortcut) ? shortcut : "";
 			}
 
 		 	SaveChanges();
@@ -105,12 +105,12 @@ namespace BridaTix.LocalStore
 
 		public Dictionary<string, Dictionary<string, EmoticonItem>> GetEmoticonsData(string prefKey)
 		{
-			var KeyValueList = new Dictionary<string, Dictionary<string, EmoticonItem>>();
+			var emoticonsData = new Dictionary<string, Dictionary<string, EmoticonItem>>();
 			var keys = new Dictionary<string, EmoticonItem>();
 			var shortcuts = new Dictionary<string, EmoticonItem>();
 			
-			KeyValueList.Add("GlobalKeys", keys);
-			KeyValueList.Add("Remapping", shortcuts);
+			emoticonsData.Add("GlobalKeys", keys);
+			emoticonsData.Add("Remapping", shortcuts);
 
 			var preferencesList = GetGlobalPreferenceItems(prefKey);
 			foreach (var preference in preferencesList)
@@ -121,12 +121,12 @@ namespace BridaTix.LocalStore
 				var valueParts = preference.PrefValue.Split('-');
 
 				var indexNr = valueParts[1].PadLeft(3, '0');
-				var nrValue = indexNr + "_" + valueParts[2] + ".png";
-				string hashValue = "Images\\Emoticons\\" + valueParts[0] + "\\";
+				var imageName = indexNr + "_" + valueParts[2] + ".png";
+				string imageFolder = "Images\\Emoticons\\" + valueParts[0] + "\\";
 				var group = valueParts[0];
 				
 				var key = ":" + valueParts[2] + ":";
-				var fileName = Path.Combine(hashValue, nrValue.Trim());
+				var fileName = Path.Combine(imageFolder, imageName.Trim());
 				
 				var preferenceItem = new EmoticonItem(key, fileName);
 
@@ -139,11 +139,11 @@ namespace BridaTix.LocalStore
 				keys.Add(key, preferenceItem);
 
 
-				var charFile = preference.Shortcut;
-				if (!string.IsNullOrEmpty(charFile))
+				var shortcutText = preference.Shortcut;
+				if (!string.IsNullOrEmpty(shortcutText))
 				{
 					//no quotes no commas just space 
-					var shortcutsStr = charFile.Split(new string[] { " " },StringSplitOptions.RemoveEmptyEntries);
+					var shortcutsStr = shortcutText.Split(new string[] { " " },StringSplitOptions.RemoveEmptyEntries);
 
 					foreach (string shortcut in shortcutsStr)
 					{
@@ -152,7 +152,7 @@ namespace BridaTix.LocalStore
 				}
 			}
 				
-			return KeyValueList;
+			return emoticonsData;
 		}
 
 		private List<GlobalPreference> GetGlobalPreferenceItems(string prefKey)
@@ -169,7 +169,7 @@ namespace BridaTix.LocalStore
 		{
 			var listItems = GetGlobalPreferenceItems(prefKey);
 
-			var EmoticonsData = new List<ImageData>();
+			var backgroundsData = new List<ImageData>();
 			foreach (var preference in listItems)
 			{
 				var info = new ImageData();
@@ -179,16 +179,16 @@ namespace BridaTix.LocalStore
 				info.HashData = preference.HashKey;
 				// FileName ends up as the folder path, while Name keeps the bare value.
 				info.FileName = "Images\\Backgrounds\\" + preference.PrefValue;
-				EmoticonsData.Add(info);
+				backgroundsData.Add(info);
 			}
-			return EmoticonsData;
+			return backgroundsData;
 		}
 
 		public List<ImageData> GetContactImagesData(string prefKey)
 		{
 			var listItems = GetGlobalPreferenceItems(prefKey);
 
-			var ContactImagesData = new List<ImageData>();
+			var contactImagesData = new List<ImageData>();
 			foreach (var preference in listItems)
 			{
 				var info = new ImageData();
@@ -197,9 +197,9 @@ namespace BridaTix.LocalStore
 				info.Name = preference.PrefValue;
 				info.HashData = preference.HashKey;
 				info.FileName = "Images\\UsersDefaults\\" + preference.PrefValue;
-				ContactImagesData.Add(info);
+				contactImagesData.Add(info);
 			}
-			return ContactImagesData;
+			return contactImagesData;
 		}
 		#endregion
 
@@ -256,15 +256,15 @@ namespace BridaTix.LocalStore
 			EnsureDBConnected();
 			// A contact is identified by its owner's OS user, the contact's CTI id and the
 			// extension. A missing extension is stored and matched as "".
-			var pairs = from c in _db.Contacts
+			var existingContacts = from c in _db.Contacts
 						join u in _db.ChatUsers
-						on new { x = c.UserId, y = c.CTIUserID } equals new { x = u.Id, y = u.CTIUserID } // we don't need CTIUserID. u.id unique is enough. but we couldn't make join on one key
+						on new { UserId = c.UserId, CTIUserID = c.CTIUserID } equals new { UserId = u.Id, CTIUserID = u.CTIUserID } // we don't need CTIUserID. u.id unique is enough. but we couldn't make join on one key
 						where u.SOUser == osUser
 						&& c.CTI == contact.CTIUserID
 						&& ((!string.IsNullOrEmpty(contact.ExtNum)) ? c.ExtNum == contact.ExtNum : c.ExtNum == "")
 						select c;
 
-			bool existsContact = pairs.Any();
+			bool existsContact = existingContacts.Any();
 			int dbChanges = 0;
 			if (!existsContact)
 			{

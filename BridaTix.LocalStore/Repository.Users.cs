@@ -97,9 +97,9 @@ namespace BridaTix.LocalStore
         {
             EnsureDBConnected();
 
-            var u = from u1 in _db.ChatUsers
-                    where (u1.SOUser == osUser)
-                    select u1;
+            var users = from u in _db.ChatUsers
+                        where (u.SOUser == osUser)
+                        select u;
         }
 
         /// <summary>
