@@ -247,8 +247,7 @@ namespace BridaTix.LocalStore
             {
                 EnsureDBConnected();
 
-                int ret = _db.SaveChanges();
-                return ret;
+                return _db.SaveChanges();
 
             }
             catch (Exception)
@@ -358,10 +357,7 @@ namespace BridaTix.LocalStore
                      where u.SOUser == osUser && c.PrefCode == code
                      select c;
 
-            LocalPreference pref = query.FirstOrDefault();
-
-
-            return pref;
+            return query.FirstOrDefault();
         }
 
 

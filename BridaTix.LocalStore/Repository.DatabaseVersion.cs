@@ -266,9 +266,7 @@ namespace BridaTix.LocalStore
             // copies into rows still holding the '' default, so running it again changes nothing.
             this.ExecuteCommand("UPDATE IM_Messages SET RealFileSize = FileSize WHERE RealFileSize = '' AND FileSize <> '';");
 
-            currentVersion = this.SaveDatabaseVersion("0002") ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion("0002") ?? currentVersion;
         }
 
         /// <summary>
@@ -284,9 +282,7 @@ namespace BridaTix.LocalStore
                 this.ExecuteCommand("CREATE TABLE IF NOT EXISTS pippo (nome VARCHAR(10) NOT NULL DEFAULT (''));");
             }
 
-            currentVersion = this.SaveDatabaseVersion("0003") ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion("0003") ?? currentVersion;
         }
 
         /// <summary>
@@ -302,9 +298,7 @@ namespace BridaTix.LocalStore
                 this.ExecuteCommand("DROP TABLE IF EXISTS pippo;");
             }
 
-            currentVersion = this.SaveDatabaseVersion("0004") ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion("0004") ?? currentVersion;
         }
 
         /// <summary>
@@ -321,9 +315,7 @@ namespace BridaTix.LocalStore
                 this.ExecuteCommand(command);
             }
 
-            currentVersion = this.SaveDatabaseVersion("0005") ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion("0005") ?? currentVersion;
         }
 
         /// <summary>
@@ -346,9 +338,7 @@ namespace BridaTix.LocalStore
                 this.ExecuteCommand(command);
             }
 
-            currentVersion = this.SaveDatabaseVersion("0006") ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion("0006") ?? currentVersion;
         }
 
         /// <summary>
@@ -367,9 +357,7 @@ namespace BridaTix.LocalStore
                 this.ExecuteCommand(command);
             }
 
-            currentVersion = this.SaveDatabaseVersion("0007") ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion("0007") ?? currentVersion;
         }
 
         /// <summary>
@@ -388,9 +376,7 @@ namespace BridaTix.LocalStore
                 this.ExecuteCommand(command);
             }
 
-            currentVersion = this.SaveDatabaseVersion("0008") ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion("0008") ?? currentVersion;
         }
 
         /// <summary>
@@ -410,9 +396,7 @@ namespace BridaTix.LocalStore
 
             // Saves the target constant, not the literal "0009". Raising LOCALDB_TARGET_VERSION
             // without adding a new step makes this step jump straight to the new target.
-            currentVersion = this.SaveDatabaseVersion(Repository.LOCALDB_TARGET_VERSION) ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion(Repository.LOCALDB_TARGET_VERSION) ?? currentVersion;
         }
 
         /// <summary>
@@ -591,11 +575,10 @@ namespace BridaTix.LocalStore
             this.EnsureDBConnected();
 
             // Problema S: Appuntamento Personale. Qui cerco le ChatRoom in base all'owner e non all'osUser
-            var rr = (_db.ChatRooms
+            return (_db.ChatRooms
                 .Join(_db.ChatUsers, r => r.UserId, u => u.Id, (r, u) => new { r, u })
                 .Where(h => h.r.Id == roomID && h.u.CTIUserID == ownerCTI)
                 .Select(h => h.r)).FirstOrDefault();
-            return rr;
         }
 
     }

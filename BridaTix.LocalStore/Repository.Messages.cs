@@ -156,13 +156,12 @@ namespace BridaTix.LocalStore
 
         private IQueryable<MissedCall> GetMissedCallsQueryable(string osUser, bool onlyNotShown)
         {
-            var missedCalls = from e in _db.MissedCalls
+            return from e in _db.MissedCalls
                         join u in _db.ChatUsers
                             on new { e.UserId, e.CTIUserID } equals new { UserId = u.Id, CTIUserID = u.CTIUserID }
                         where u.SOUser == osUser && (!onlyNotShown || !e.IsShown)
                         orderby e.CallDate descending
                         select e;
-            return missedCalls;
         }
 
         /// <summary>

@@ -19,11 +19,10 @@ namespace BridaTix.LocalStore {
 
             // The anonymous-type join matches on both UserId and CTIUserID, so the property names
             // and types must agree on both sides.
-            var missedCall = (from e in _db.MissedCalls
+            return (from e in _db.MissedCalls
                               join u in _db.ChatUsers on new { UserId = e.UserId, CTIUserID = e.CTIUserID } equals new { UserId = u.Id, CTIUserID = u.CTIUserID }
                               where u.SOUser == osUser && e.CdrID == cdrID && e.CdrID != 0
                               select e).FirstOrDefault();
-            return missedCall;
         }
 
         private MissedCall GetMissedCallUnfetchedBestMatch(string osUser, CallHistoryItemViewModel callInfo) {
@@ -31,22 +30,20 @@ namespace BridaTix.LocalStore {
 
             // Takes the earliest CallDate among this caller's calls with CdrID 0, or null if there
             // are none.
-            var missedCall = (from e in _db.MissedCalls
+            return (from e in _db.MissedCalls
                               join u in _db.ChatUsers on new { UserId = e.UserId, CTIUserID = e.CTIUserID } equals new { UserId = u.Id, CTIUserID = u.CTIUserID }
                               where u.SOUser == osUser && e.CdrID == 0 && e.CallerID == callInfo.CallerID
                               orderby e.CallDate
                               select e ).FirstOrDefault();
-            return missedCall;
         }
 
         private IHistoryCall GetLastMissedCall(string osUser) {
             // Orders by CdrID rather than CallDate, so calls still at CdrID 0 come last.
-            var missedCall = (from e in _db.MissedCalls
+            return (from e in _db.MissedCalls
                               join u in _db.ChatUsers on new { UserId = e.UserId, CTIUserID = e.CTIUserID } equals new { UserId = u.Id, CTIUserID = u.CTIUserID }
                               where u.SOUser == osUser
                               orderby e.CdrID descending
                               select e).FirstOrDefault();
-            return missedCall;
         }
     }
 }

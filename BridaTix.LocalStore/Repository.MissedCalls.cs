@@ -39,8 +39,7 @@ namespace BridaTix.LocalStore
                          where ((u.SOUser == osUser) && (e.CallType == callType))
                          orderby e.CdrID descending
                          select e);
-            IHistoryCall result = query.FirstOrDefault();
-            return result;
+            return query.FirstOrDefault();
         }
 
         public string GetLastKnownCdr(string osUser, string callType)

@@ -157,12 +157,10 @@ namespace BridaTix.LocalStore
 
 		private List<GlobalPreference> GetGlobalPreferenceItems(string prefKey)
 		{
-			var listItems = (from p in _db.GlobalPreferences
+			return (from p in _db.GlobalPreferences
 					   where p.PrefKey == prefKey
 					   && p.IsGroup == 0
 					   select p).OrderBy(p => p.PrefKey).ToList();
-
-			return listItems;
 		}
 
 		public List<ImageData> GetBackgroundsData(string prefKey)

@@ -18,15 +18,12 @@ namespace BridaTix.LocalStore
         /// </summary>
         private IQueryable<TerminatedCall> GetTerminatedCallsQueryable(string osUser, string callType, DateTime? fromDate = null, DateTime? toDate = null)
         {
-            IQueryable<TerminatedCall> entries = _db.TerminatedCalls
+            return _db.TerminatedCalls
                 .Join(_db.ChatUsers, e => new { e.UserId, e.CTIUserID }, u => new { UserId = u.Id, u.CTIUserID }, (e, u) => new { e, u })
                 .Where(n => n.u.SOUser == osUser && n.e.CallType == callType
                 && (!fromDate.HasValue || n.e.CallDate >= fromDate) && (!toDate.HasValue || n.e.CallDate <= toDate))
                 .OrderByDescending(m => m.e.CallDate)
                 .Select(xm => xm.e);
-
-
-            return entries;
         }
 
         private List<TerminatedCall> GetTerminatedCallsEntries(string osUser,string callType,int maxResults=0,int page=0, DateTime? fromDate = null, DateTime? toDate = null)

@@ -187,7 +187,6 @@ namespace BridaTix.LocalStore
 
         private ChatUser GetChatUserFromCTI(String ownerCTI)
         {
-            ChatUser user;
             try
             {
                 EnsureDBConnected();
@@ -195,8 +194,7 @@ namespace BridaTix.LocalStore
                 var users = from u in _db.ChatUsers
                             where (u.CTIUserID == ownerCTI)
                             select u;
-                user = users.FirstOrDefault();
-                return user;
+                return users.FirstOrDefault();
             }
             catch (Exception)
             {
