@@ -80,21 +80,21 @@ namespace BridaTix.LocalStore
         /// <summary>
         /// Gets calls by CallType
         /// </summary>
-        public List<CallHistoryItemViewModel> GetCalls(string osUser, CallListRequestFields p)
+        public List<CallHistoryItemViewModel> GetCalls(string osUser, CallListRequestFields request)
         {
             // Empty paging fields fall back to 200 results per page and page 1; a non-numeric
             // value makes Convert.ToInt32 throw.
-            var pageSize = string.IsNullOrEmpty(p.ResultsPerPage) ? 200 : Convert.ToInt32(p.ResultsPerPage);
-            var page = string.IsNullOrEmpty(p.StartFromPage) ? 1 : Convert.ToInt32(p.StartFromPage);
+            var pageSize = string.IsNullOrEmpty(request.ResultsPerPage) ? 200 : Convert.ToInt32(request.ResultsPerPage);
+            var page = string.IsNullOrEmpty(request.StartFromPage) ? 1 : Convert.ToInt32(request.StartFromPage);
             
-            DateTime? dateFrom = string.IsNullOrEmpty(p.DateFrom) ? new DateTime?() : DateUtility.DateFormatNumbersOnlyDate(p.DateFrom);
-            DateTime? dateTo = string.IsNullOrEmpty(p.DateTo) ? new DateTime?() : DateUtility.DateFormatNumbersOnlyDate(p.DateTo);
+            DateTime? dateFrom = string.IsNullOrEmpty(request.DateFrom) ? new DateTime?() : DateUtility.DateFormatNumbersOnlyDate(request.DateFrom);
+            DateTime? dateTo = string.IsNullOrEmpty(request.DateTo) ? new DateTime?() : DateUtility.DateFormatNumbersOnlyDate(request.DateTo);
 
             var list = new List<CallHistoryItemViewModel>();
 
             // Unknown call types give an empty list. The date range is applied only to "in" and
             // "out"; missed calls ignore it.
-            switch (p.CallType)
+            switch (request.CallType)
             {
                 case "missed":
                     // Missed calls are fetched with false for the second argument, the same value
@@ -109,7 +109,7 @@ namespace BridaTix.LocalStore
                     break;
                 case "in":
                 case "out":
-                    var terminatedCalls = GetTerminatedCallsEntries(osUser, p.CallType, pageSize, page, dateFrom, dateTo);
+                    var terminatedCalls = GetTerminatedCallsEntries(osUser, request.CallType, pageSize, page, dateFrom, dateTo);
                     foreach (TerminatedCall item in terminatedCalls)
                     {
                         CallHistoryItemViewModel callhistory = new CallHistoryItemViewModel(item);

@@ -446,10 +446,10 @@ namespace BridaTix.LocalStore
                 db_cmd.CommandText = "SELECT count(*) as tot FROM sqlite_master WHERE type='table' AND name=@name;";
                 db_cmd.Parameters.AddWithValue("@name", tableName ?? "");
 
-                var reader = db_cmd.ExecuteScalar();
+                var count = db_cmd.ExecuteScalar();
 
                 // sqlite_master holds one row per name and type, so the count is 0 or 1.
-                return (Convert.ToInt64(reader) == 1);
+                return (Convert.ToInt64(count) == 1);
             }
 
             // Not found
@@ -515,9 +515,9 @@ namespace BridaTix.LocalStore
                 db_cmd.CommandText = "SELECT count(*) as tot FROM sqlite_master WHERE type='index' AND name=@name;";
                 db_cmd.Parameters.AddWithValue("@name", indexName ?? "");
 
-                var reader = db_cmd.ExecuteScalar();
+                var count = db_cmd.ExecuteScalar();
 
-                return (Convert.ToInt64(reader) == 1);
+                return (Convert.ToInt64(count) == 1);
             }
 
             // Not found
