@@ -64,24 +64,24 @@ namespace BridaTix.LocalStore
             }
 
             // Not foud, insert a new address book
-            var na = new AddressBook();
+            var newAddressBook = new AddressBook();
             // Attached to the context before its fields are set. Nothing is written until
             // SaveChanges.
-            this._db.AddToAddressBooks(na);
-            na.AbID = addressBook.AbId;
+            this._db.AddToAddressBooks(newAddressBook);
+            newAddressBook.AbID = addressBook.AbId;
             // A null or empty name is stored as "".
-            na.AbName = !String.IsNullOrEmpty(addressBook.AbName) ? addressBook.AbName : "";
-            na.Hash = addressBook.Hash;
-            na.Owner = currentChatUser;
+            newAddressBook.AbName = !String.IsNullOrEmpty(addressBook.AbName) ? addressBook.AbName : "";
+            newAddressBook.Hash = addressBook.Hash;
+            newAddressBook.Owner = currentChatUser;
             // Copies the owner's CTIUserID so the join in the lookup above finds this row next
             // time. This throws if GetCurrentChatUser returned null.
-            na.CTIUserID = currentChatUser.CTIUserID; // ANOMALIA C
+            newAddressBook.CTIUserID = currentChatUser.CTIUserID; // ANOMALIA C
             // A new book always counts as changed.
-            na.IsChanged = true;
+            newAddressBook.IsChanged = true;
 
             this.SaveChanges();
 
-            return na;
+            return newAddressBook;
         }
 
         /// <summary>
@@ -266,9 +266,7 @@ namespace BridaTix.LocalStore
             // copies into rows still holding the '' default, so running it again changes nothing.
             this.ExecuteCommand("UPDATE IM_Messages SET RealFileSize = FileSize WHERE RealFileSize = '' AND FileSize <> '';");
 
-            currentVersion = this.SaveDatabaseVersion("0002") ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion("0002") ?? currentVersion;
         }
 
         /// <summary>
@@ -284,9 +282,7 @@ namespace BridaTix.LocalStore
                 this.ExecuteCommand("CREATE TABLE IF NOT EXISTS pippo (nome VARCHAR(10) NOT NULL DEFAULT (''));");
             }
 
-            currentVersion = this.SaveDatabaseVersion("0003") ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion("0003") ?? currentVersion;
         }
 
         /// <summary>
@@ -302,9 +298,7 @@ namespace BridaTix.LocalStore
                 this.ExecuteCommand("DROP TABLE IF EXISTS pippo;");
             }
 
-            currentVersion = this.SaveDatabaseVersion("0004") ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion("0004") ?? currentVersion;
         }
 
         /// <summary>
@@ -321,9 +315,7 @@ namespace BridaTix.LocalStore
                 this.ExecuteCommand(command);
             }
 
-            currentVersion = this.SaveDatabaseVersion("0005") ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion("0005") ?? currentVersion;
         }
 
         /// <summary>
@@ -346,9 +338,7 @@ namespace BridaTix.LocalStore
                 this.ExecuteCommand(command);
             }
 
-            currentVersion = this.SaveDatabaseVersion("0006") ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion("0006") ?? currentVersion;
         }
 
         /// <summary>
@@ -367,9 +357,7 @@ namespace BridaTix.LocalStore
                 this.ExecuteCommand(command);
             }
 
-            currentVersion = this.SaveDatabaseVersion("0007") ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion("0007") ?? currentVersion;
         }
 
         /// <summary>
@@ -388,9 +376,7 @@ namespace BridaTix.LocalStore
                 this.ExecuteCommand(command);
             }
 
-            currentVersion = this.SaveDatabaseVersion("0008") ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion("0008") ?? currentVersion;
         }
 
         /// <summary>
@@ -410,9 +396,7 @@ namespace BridaTix.LocalStore
 
             // Saves the target constant, not the literal "0009". Raising LOCALDB_TARGET_VERSION
             // without adding a new step makes this step jump straight to the new target.
-            currentVersion = this.SaveDatabaseVersion(Repository.LOCALDB_TARGET_VERSION) ?? currentVersion;
-
-            return currentVersion;
+            return this.SaveDatabaseVersion(Repository.LOCALDB_TARGET_VERSION) ?? currentVersion;
         }
 
         /// <summary>
@@ -462,10 +446,10 @@ namespace BridaTix.LocalStore
                 db_cmd.CommandText = "SELECT count(*) as tot FROM sqlite_master WHERE type='table' AND name=@name;";
                 db_cmd.Parameters.AddWithValue("@name", tableName ?? "");
 
-                var reader = db_cmd.ExecuteScalar();
+                var count = db_cmd.ExecuteScalar();
 
                 // sqlite_master holds one row per name and type, so the count is 0 or 1.
-                return (Convert.ToInt64(reader) == 1);
+                return (Convert.ToInt64(count) == 1);
             }
 
             // Not found
@@ -531,9 +515,9 @@ namespace BridaTix.LocalStore
                 db_cmd.CommandText = "SELECT count(*) as tot FROM sqlite_master WHERE type='index' AND name=@name;";
                 db_cmd.Parameters.AddWithValue("@name", indexName ?? "");
 
-                var reader = db_cmd.ExecuteScalar();
+                var count = db_cmd.ExecuteScalar();
 
-                return (Convert.ToInt64(reader) == 1);
+                return (Convert.ToInt64(count) == 1);
             }
 
             // Not found
@@ -591,11 +575,10 @@ namespace BridaTix.LocalStore
             this.EnsureDBConnected();
 
             // Problema S: Appuntamento Personale. Qui cerco le ChatRoom in base all'owner e non all'osUser
-            var rr = (_db.ChatRooms
+            return (_db.ChatRooms
                 .Join(_db.ChatUsers, r => r.UserId, u => u.Id, (r, u) => new { r, u })
                 .Where(h => h.r.Id == roomID && h.u.CTIUserID == ownerCTI)
                 .Select(h => h.r)).FirstOrDefault();
-            return rr;
         }
 
     }
