@@ -1,261 +1,76 @@
 using System;
+using System.Collections;
+using System.Web.Script.Serialization;
 using Newtonsoft.Json;
 
 namespace BridaTix.Common.JSON
 {
-    public class JSONLastConferencesListResponse : JSONRequest<System.Collections.Generic.List<JSONRoomInfo>>
-    {
-        public JSONLastConferencesListResponse()
-            : base(RequestType.Msg_conference_latest_list)
-        {
-        }
-    }
-
-    public class JSONContactBlacklistedResponse : JSONRequest<JSONInvitation>
-    {
-        public JSONContactBlacklistedResponse()
-            : base(RequestType.Contact_blacklisted)
-        {
-        }
-    }
-
-    public class JSONStartConferenceRequest : JSONRequest<JSONRoomInfo>
-    {
-        public JSONStartConferenceRequest()
-            : base(RequestType.Msg_conference_add)
-        {
-        }
-    }
-
-    public class JSONGlobalPreferenceGetListRequest : JSONRequest<JSONGlobalPreferenceBase>
-    {
-        public JSONGlobalPreferenceGetListRequest()
-            : base(RequestType.Preferences_global_request)
-        {
-        }
-    }
-
-    public class JSONContactDeleteRequest : JSONRequest<JSONInvitation>
-    {
-        public JSONContactDeleteRequest()
-            : base(RequestType.Contact_delete)
-        {
-        }
-    }
-
-
     /// <summary>
-    /// One message on the wire: the action type plus the raw JSON text, which is sent as UTF-8
-    /// bytes.
+    /// Serialization helpers. Paging uses JavaScriptSerializer; the other methods use
+    /// Newtonsoft.Json.
     /// </summary>
-    public class JSONData
+    public static class JSONHelper
     {
-        private RequestType _action;
+        #region JSON Manipulation
 
         /// <summary>
-        /// The default message has the Null action and empty content.
+        /// Convert a list of items to JSON format with additional page info
         /// </summary>
-        public JSONData()
-            : this(RequestType.Null, String.Empty, String.Empty)
+        /// <param name="sourceList"></param>
+        /// <param name="totalRecords"></param>
+        /// <param name="pageNumber"></param>
+        /// <returns></returns>
+        public static string ListToJSONPaged(IList sourceList, int totalRecords, int pageNumber)
         {
+            // totalPages is filled from totalRecords as passed in, so it holds whatever count the
+            // caller supplies.
+            var temp = new
+            {
+                totalPages = totalRecords,
+                pageIndex = pageNumber,
+                data = sourceList
+            };
+
+            var converter = new JavaScriptSerializer();
+
+            // JavaScriptSerializer ignores Newtonsoft JsonProperty names and order, so item names
+            // here are the CLR property names.
+            return converter.Serialize(temp);
         }
 
-        private string _contentJSON = String.Empty;
+        /// <summary>
+        /// Convert an item to JSON format
+        /// </summary>
+        /// <param name="jsonObject"></param>
+        /// <returns></returns>
+        public static string ItemToJSON(object jsonObject)
+        {
+            // Default settings: nulls are written and the property attributes decide the names.
+            var settings = new JsonSerializerSettings();
+            return JsonConvert.SerializeObject(jsonObject, Formatting.None, settings);
+        }
 
         /// <summary>
-        /// Only the action type is read from the parsed JSON; the content is kept exactly as
-        /// received. A parse failure reaches the caller.
+        /// Convert a JSON formatted string in object
         /// </summary>
-        public JSONData(byte[] data)
+        /// <typeparam name="T"></typeparam>
+        /// <param name="json"></param>
+        /// <returns></returns>
+        public static T JSONToObject<T>(string json) where T: class
         {
-            _contentJSON = System.Text.Encoding.UTF8.GetString(data);
+            // Malformed JSON and a wrong target type both give null, so callers cannot tell a
+            // parse error from a null result.
             try
             {
-                JSONBase js = JsonConvert.DeserializeObject<JSONBase>(_contentJSON);
-                _action = js.RequestActionType;
+                // DeserializeObject (newtonsoft) is NOT case sensitive
+                var res = JsonConvert.DeserializeObject(json, typeof (T)) as T;
+                // The "as" cast gives null if the result is not a T.
+                return res;
             }
-            catch (Exception e)
-            {
-                throw;
-            }
+            catch (Exception) { }
+            return null;
         }
 
-        public JSONData(string rawJSON)
-        {
-            _contentJSON = rawJSON;
-            try
-            {
-                JSONBase js = JsonConvert.DeserializeObject<JSONBase>(_contentJSON);
-                _action = js.RequestActionType;
-            }
-            catch (Exception e)
-            {
-                throw;
-            }
-        }
-
-        /// <summary>
-        /// The sender and message are joined with no separator: "ab" and "cd" become "abcd".
-        /// </summary>
-        public JSONData(RequestType request, String sender = "", String message = "")
-        {
-            this._action = request;
-            WriteContent(sender, message);
-        }
-
-        /// <summary>
-        /// Crea un oggetto di tipo JSONData a partire dalla richiesta
-        /// </summary>
-        /// <param name="request">la richiesta</param>
-        public JSONData(IJSONRequest request)
-        {
-            _action = request.RequestActionType;
-            try
-            {
-                _contentJSON = JSONHelper.ItemToJSON(request);
-            }
-            catch (Exception e)
-            {
-            }
-        }
-
-        public RequestType Action
-        {
-            get
-            {
-                return _action;
-            }
-
-            set
-            {
-                _action = value;
-            }
-        }
-
-        public String ContentJSON
-        {
-            get
-            {
-                return _contentJSON;
-            }
-
-            set
-            {
-                _contentJSON = value;
-            }
-        }
-
-        private void WriteContent(string sender, string message)
-        {
-            _contentJSON = sender + message;
-        }
-
-        /// <summary>
-        /// Appends the fixed trailer -*-!-?- and a newline, eight bytes in all, after the content.
-        /// The trailer is written even when the content is null, so the output is never empty.
-        /// </summary>
-        public byte[] ToByte()
-        {
-            System.Collections.Generic.List<byte> res = new System.Collections.Generic.List<byte>();
-
-            if (_contentJSON != null)
-            {
-                res.AddRange(System.Text.Encoding.UTF8.GetBytes(_contentJSON));
-            }
-            res.Add(System.Convert.ToByte('-'));
-            res.Add(System.Convert.ToByte('*'));
-            res.Add(System.Convert.ToByte('-'));
-            res.Add(System.Convert.ToByte('!'));
-            res.Add(System.Convert.ToByte('-'));
-            res.Add(System.Convert.ToByte('?'));
-            res.Add(System.Convert.ToByte('-'));
-            res.Add(System.Convert.ToByte('\n'));
-
-            return res.ToArray();
-        }
-    }
-
-    /// <summary>
-    /// Describes one preference key moving from one type to another.
-    /// </summary>
-    public class JSONPreferenceChange
-    {
-        [JsonProperty(Order = 1, PropertyName = "pref_key")]
-        public string PreferenceKey { get; set; }
-
-        /// <summary>
-        /// The type fields are left out of the JSON when they are null or empty.
-        /// </summary>
-        [JsonProperty(Order = 2, PropertyName = "from_type", NullValueHandling = NullValueHandling.Ignore, DefaultValueHandling = DefaultValueHandling.Ignore)]
-        [System.ComponentModel.DefaultValue("")]
-        public string FromType { get; set; }
-
-        [JsonProperty(Order = 3, PropertyName = "to_type", NullValueHandling = NullValueHandling.Ignore, DefaultValueHandling = DefaultValueHandling.Ignore)]
-        [System.ComponentModel.DefaultValue("")]
-        public string ToType { get; set; }
-    }
-
-    public class JSONAPIPbxSetCfResponse : JSONAPIRequest<JSONAPINumberCf>
-    {
-        public JSONAPIPbxSetCfResponse()
-            : base(APIRequestType.PbxExtSetCf)
-        {
-        }
-    }
-
-    public class JSONAPIMailToFaxInsertSenderResponse : JSONAPIRequest<JSONBase>
-    {
-        public JSONAPIMailToFaxInsertSenderResponse()
-            : base(APIRequestType.MailToFaxInsertSender)
-        {
-        }
-    }
-
-    public class JSONAPIMailToFaxDeleteSenderResponse : JSONAPIRequest<JSONBase>
-    {
-        public JSONAPIMailToFaxDeleteSenderResponse()
-            : base(APIRequestType.MailToFaxDeleteSender)
-        {
-        }
-    }
-
-    public class JSONAPIAbGetEntryDataTypesResponse : JSONAPIRequest<JSONAPIAbGetEntryDataTypes>
-    {
-        public JSONAPIAbGetEntryDataTypesResponse()
-            : base(APIRequestType.AbGetEntryDataTypes)
-        {
-        }
-    }
-
-    public class JSONAPINumbersGetListResponse : JSONAPIRequest<JSONAPINumberList>
-    {
-        public JSONAPINumbersGetListResponse()
-            : base(APIRequestType.NumbersGetList)
-        {
-        }
-    }
-
-    public class JSONAPIPbxExtSetCfBusyRequest : JSONAPIRequest<JSONAPIPbxCf>
-    {
-        public JSONAPIPbxExtSetCfBusyRequest()
-            : base(APIRequestType.PbxExtSetCfBusy)
-        {
-        }
-    }
-
-    public class JSONAPIFaxToMailGetFaxesListRequest : JSONAPIRequest<JSONAPIGetFaxesListReq>
-    {
-        public JSONAPIFaxToMailGetFaxesListRequest()
-            : base(APIRequestType.FaxToMailGetFaxesList)
-        {
-        }
-    }
-
-    public class JSONAPICdrDetailsGetListRequest : JSONAPIRequest<JSONAPIGetCdrDetailsListReq>
-    {
-        public JSONAPICdrDetailsGetListRequest()
-            : base(APIRequestType.CdrDetailsGetList)
-        {
-        }
+        #endregion
     }
 }
