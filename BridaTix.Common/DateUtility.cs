@@ -41,8 +41,7 @@ namespace BridaTix.Common
 
         public static string DateFormatNumbers(DateTime date)
         {
-            var dateWithFormat = date.ToString(FORMAT_ALL_NUMBERS);
-            return dateWithFormat;
+            return date.ToString(FORMAT_ALL_NUMBERS);
         }
 
         public static DateTime DateFormatNumbers(string date)
@@ -55,86 +54,72 @@ namespace BridaTix.Common
             {
                 date = date.PadRight(FORMAT_ALL_NUMBERS.Length, '0');
             }
-            var dateWithFormat = DateTime.ParseExact(date, FORMAT_ALL_NUMBERS, CultureInfo.InvariantCulture);
-            return dateWithFormat;
+            return DateTime.ParseExact(date, FORMAT_ALL_NUMBERS, CultureInfo.InvariantCulture);
         }
 
         public static DateTime DateOpriskFormat(string date)
         {
-            var dateWithFormat = DateTime.ParseExact(date, FORMAT_OPRISK_DATE, CultureInfo.InvariantCulture);
-            return dateWithFormat;
+            return DateTime.ParseExact(date, FORMAT_OPRISK_DATE, CultureInfo.InvariantCulture);
         }
 
         public static string DateFormatNumbersOnlyDate(DateTime date)
         {
-            var dateWithFormat = date.ToString(FORMAT_ALL_NUMBERS_ONLYDATE);
-            return dateWithFormat;
+            return date.ToString(FORMAT_ALL_NUMBERS_ONLYDATE);
         }
 
         public static string DateFormatNumbersOnlyHour(DateTime date)
         {
-            var dateWithFormat = date.ToString(FORMAT_ALL_NUMBERS_ONLYHOUR);
-            return dateWithFormat;
+            return date.ToString(FORMAT_ALL_NUMBERS_ONLYHOUR);
         }
 
         public static DateTime DateFormatNumbersOnlyDate(string date)
         {
-            var dateWithFormat = DateTime.ParseExact(date, FORMAT_ALL_NUMBERS_ONLYDATE, CultureInfo.InvariantCulture);
-            return dateWithFormat;
+            return DateTime.ParseExact(date, FORMAT_ALL_NUMBERS_ONLYDATE, CultureInfo.InvariantCulture);
         }
 
         public static string DateFormatOnlyDate(DateTime date)
         {
-            var dateWithFormat = date.ToString(FORMAT_VIEW_ONLYDATE);
-            return dateWithFormat;
+            return date.ToString(FORMAT_VIEW_ONLYDATE);
         }
 
         public static string DateFormatOnlyDate(DateTime date, string formatString)
         {
-            var dateWithFormat = date.ToString(formatString);
-            return dateWithFormat;
+            return date.ToString(formatString);
         }
 
         public static DateTime DateFormatOnlyDate(string date)
         {
-            var dateWithFormat = DateTime.ParseExact(date, FORMAT_VIEW_ONLYDATE, CultureInfo.CurrentCulture);
-            return dateWithFormat;
+            return DateTime.ParseExact(date, FORMAT_VIEW_ONLYDATE, CultureInfo.CurrentCulture);
         }
 
         public static DateTime DateFormatOnlyDate(string date, string formatString)
         {
-            var dateWithFormat = DateTime.ParseExact(date, formatString, CultureInfo.CurrentCulture);
-            return dateWithFormat;
+            return DateTime.ParseExact(date, formatString, CultureInfo.CurrentCulture);
         }
 
         public static string DateFormatDateTime(DateTime date)
         {
-            var dateWithFormat = date.ToString(_formatViewDatetime);
-            return dateWithFormat;
+            return date.ToString(_formatViewDatetime);
         }
 
         public static string DateFormatDateTime(DateTime date, string format)
         {
-            var dateWithFormat = date.ToString(format,CultureInfo.InvariantCulture);
-            return dateWithFormat;
+            return date.ToString(format,CultureInfo.InvariantCulture);
         }
 
         public static string DateFormatDate(DateTime date)
         {
-            var dateWithFormat = date.ToString(_formatViewDate);
-            return dateWithFormat;
+            return date.ToString(_formatViewDate);
         }
 
         public static DateTime DateFormatDateTime(string date)
         {
-            var dateWithFormat = DateTime.ParseExact(date, _formatViewDatetime, CultureInfo.CurrentCulture);
-            return dateWithFormat;
+            return DateTime.ParseExact(date, _formatViewDatetime, CultureInfo.CurrentCulture);
         }
 
         public static DateTime DateFormatDateTime(string date, string format)
         {
-            var dateWithFormat = DateTime.ParseExact(date, format, CultureInfo.InvariantCulture);
-            return dateWithFormat;
+            return DateTime.ParseExact(date, format, CultureInfo.InvariantCulture);
         }
 
         public static long GetOpRiskDate(DateTime date)

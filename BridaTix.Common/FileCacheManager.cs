@@ -40,8 +40,7 @@ namespace BridaTix.Common
 
 		public static bool ExistsCachedFile(string hash)
 		{
-			bool ret = FileUtility.ExistsFile(BaseFolder, CachedFileName(hash));
-			return ret;
+			return FileUtility.ExistsFile(BaseFolder, CachedFileName(hash));
 		}
 
 		/// <summary>
@@ -66,8 +65,7 @@ namespace BridaTix.Common
 		public static byte[] ReadCachedFile(string hash)
 		{
 			string fileName = FileUtility.GetUrlFromRelativePath(BaseFolder, CachedFileName(hash));
-			byte[] bytes = FileUtility.LoadBinaryFile(fileName);
-			return bytes;
+			return FileUtility.LoadBinaryFile(fileName);
 		}
 
 		public static bool CanWriteCachedFile(string hash)

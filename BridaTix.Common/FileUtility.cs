@@ -201,8 +201,7 @@ namespace BridaTix.Common
         public static bool ExistsFile(String appFolder, String filePath)
         {
             String fileUri = FileUtility.GetUrlFromRelativePath(appFolder, filePath);
-            bool exists = File.Exists(fileUri);
-            return exists;
+            return File.Exists(fileUri);
         }
 
         /// <summary>

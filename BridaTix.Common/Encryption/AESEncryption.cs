@@ -29,8 +29,7 @@ namespace BridaTix.Common.Encryption
                 }
                 xBuff = ms.ToArray();
             }
-            var Output = Convert.ToBase64String(xBuff);
-            return Output;
+            return Convert.ToBase64String(xBuff);
         }
 
         public String AES_decrypt(String Input, string key)
@@ -54,8 +53,7 @@ namespace BridaTix.Common.Encryption
 
                 xBuff = ms.ToArray();
             }
-            var Output = Encoding.UTF8.GetString(xBuff);
-            return Output;
+            return Encoding.UTF8.GetString(xBuff);
         }
 
         public Byte[] AES_encrypt(Byte[] Input, string key)

@@ -386,8 +386,7 @@ namespace BridaTix.Common.JSON
                 // 09:07:30" gives 5 March, 09:07:30. The century comes from the calendar's
                 // two-digit-year rule. A null input throws ArgumentNullException, and any other
                 // layout throws FormatException.
-                System.DateTime d = System.DateTime.ParseExact(this.CallDateFlat, "dd/MM/yy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
-                return d;
+                return System.DateTime.ParseExact(this.CallDateFlat, "dd/MM/yy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
             }
             set
             {

@@ -63,9 +63,8 @@ namespace BridaTix.Common.JSON
             try
             {
                 // DeserializeObject (newtonsoft) is NOT case sensitive
-                var res = JsonConvert.DeserializeObject(json, typeof (T)) as T;
                 // The "as" cast gives null if the result is not a T.
-                return res;
+                return JsonConvert.DeserializeObject(json, typeof (T)) as T;
             }
             catch (Exception) { }
             return null;
