@@ -15,9 +15,7 @@ namespace BridaTix.Common.Helpers
                 g = Guid.NewGuid();
             }
 
-            string guid = g.ToString("N");
-
-            return guid;
+            return g.ToString("N");
         } 
 	}
 }
