@@ -11,16 +11,16 @@ namespace BridaTix.Common.ViewModels
         /// Copies the history fields. IsInternal, RecipientName and Notes are not set here and keep
         /// their defaults. A null argument throws.
         /// </summary>
-        public CallHistoryItemViewModel(IHistoryCall jsonSender)
+        public CallHistoryItemViewModel(IHistoryCall historyCall)
         {          
-            CalledID = jsonSender.CalledID;
-            CallerID = jsonSender.CallerID;
-            CallDate = jsonSender.CallDate;
-            CallType = jsonSender.CallType;
-            CallDuration = jsonSender.Duration;
-            IsForwarded = jsonSender.IsForwarded;
-            IsBusy = jsonSender.IsBusy;
-            CdrID = jsonSender.CdrID;
+            CalledID = historyCall.CalledID;
+            CallerID = historyCall.CallerID;
+            CallDate = historyCall.CallDate;
+            CallType = historyCall.CallType;
+            CallDuration = historyCall.Duration;
+            IsForwarded = historyCall.IsForwarded;
+            IsBusy = historyCall.IsBusy;
+            CdrID = historyCall.CdrID;
         }
 
         public CallHistoryItemViewModel()
