@@ -49,17 +49,17 @@ namespace BridaTix.Common
 		/// </summary>
 		public static bool CanReadCachedFile(string hash)
 		{
-			bool ret = ExistsCachedFile(hash);
-			bool ret2 = ret;
+			bool exists = ExistsCachedFile(hash);
+			bool canRead = exists;
 			if (_fileRequests.ContainsKey(hash))
 			{
-				ret2 = _fileRequests[hash].ReadReady;
+				canRead = _fileRequests[hash].ReadReady;
 			}
 			else
 			{
-				_fileRequests.TryAdd(hash, new FileRequestedStatus() { Hash = hash, ReadReady = ret, WriteReady = !ret });
+				_fileRequests.TryAdd(hash, new FileRequestedStatus() { Hash = hash, ReadReady = exists, WriteReady = !exists });
 			}
-			return ret2;
+			return canRead;
 		}
 
 		public static byte[] ReadCachedFile(string hash)
@@ -70,17 +70,17 @@ namespace BridaTix.Common
 
 		public static bool CanWriteCachedFile(string hash)
 		{
-			bool ret = ExistsCachedFile(hash);
-			bool ret2 = !ret;
+			bool exists = ExistsCachedFile(hash);
+			bool canWrite = !exists;
 			if (_fileRequests.ContainsKey(hash))
 			{
-				ret2 = _fileRequests[hash].WriteReady;
+				canWrite = _fileRequests[hash].WriteReady;
 			}
 			else
 			{
-				_fileRequests.TryAdd(hash, new FileRequestedStatus() { Hash = hash, ReadReady = ret, WriteReady = !ret });
+				_fileRequests.TryAdd(hash, new FileRequestedStatus() { Hash = hash, ReadReady = exists, WriteReady = !exists });
 			}
-			return ret2;
+			return canWrite;
 		}
 
 		/// <summary>

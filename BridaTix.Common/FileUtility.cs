@@ -312,9 +312,9 @@ namespace BridaTix.Common
             {
                 // Convert.ToInt32 throws OverflowException for files of 2 GB or more. A single
                 // Read may return fewer bytes than requested; its return value is not checked.
-                int mb = Convert.ToInt32(f.Length);
-                data = new byte[mb];
-                f.Read(data, 0, mb);
+                int length = Convert.ToInt32(f.Length);
+                data = new byte[length];
+                f.Read(data, 0, length);
             }
 
             return data;
