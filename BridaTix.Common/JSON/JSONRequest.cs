@@ -122,7 +122,7 @@ namespace BridaTix.Common.JSON
         /// (object, array) - Array di oggetti
         /// </summary>
         [JsonProperty(Order = 1, PropertyName = "faxFormats")]
-        public System.Collections.Generic.List<JSONAPIFaxFormat> FormatId { get; set; }
+        public System.Collections.Generic.List<JSONAPIFaxFormat> FaxFormats { get; set; }
     }
 
     /// <summary>
@@ -279,13 +279,13 @@ namespace BridaTix.Common.JSON
         /// (string) - Id del cliente
         /// </summary>
         [JsonProperty(Order = 1, PropertyName = "idCliente", NullValueHandling = NullValueHandling.Ignore, DefaultValueHandling = DefaultValueHandling.Ignore)]
-        public string TypeId { get; set; }
+        public string IdCliente { get; set; }
 
         /// <summary>
         /// (string, optional) - Id della categoria numeri da filtrare
         /// </summary>
         [JsonProperty(Order = 2, PropertyName = "numberTypeId", NullValueHandling = NullValueHandling.Ignore, DefaultValueHandling = DefaultValueHandling.Ignore)]
-        public string TypeLabel { get; set; }
+        public string NumberTypeId { get; set; }
     }
 
     /// <summary>
