@@ -69,7 +69,7 @@ namespace BridaTix.Common
         int AbGetEntryList(AbRequestFields param);
         event APIReceiveHandler ReceivedMessage;
         event ExceptionHandler ErrorThrown;
-        int GetCallListAsync(CallListRequestFields p);
+        int GetCallListAsync(CallListRequestFields param);
         /// <summary>
         /// Takes both a real and an encrypted size, matching the two size fields carried by
         /// JSONAPIFileMetadata.

@@ -15,7 +15,7 @@ namespace BridaTix.Common
 
         void BeginReceive();
 
-        void Send(byte[] b);
+        void Send(byte[] data);
 
         event ExceptionHandler ErrorThrown;
 
