@@ -473,15 +473,15 @@ namespace BridaTix.Common.ViewModels
         /// <summary>
         /// Adds or replaces the status of one line; it does not recompute PhoneStatus.
         /// </summary>
-        public void UpdatePhoneStatus(string mixPhone, UserPhoneStatus phoneStatus)
+        public void UpdatePhoneStatus(string line, UserPhoneStatus phoneStatus)
         {
-            if (_phoneStatuses.ContainsKey(mixPhone))
+            if (_phoneStatuses.ContainsKey(line))
             {
-                _phoneStatuses[mixPhone] = phoneStatus;
+                _phoneStatuses[line] = phoneStatus;
             }
             else
             {
-                _phoneStatuses.Add(mixPhone, phoneStatus);
+                _phoneStatuses.Add(line, phoneStatus);
             }
         }
 
