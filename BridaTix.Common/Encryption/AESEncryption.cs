@@ -71,8 +71,7 @@ namespace BridaTix.Common.Encryption
             {
                 using (var cs = new CryptoStream(ms, encrypt, CryptoStreamMode.Write))
                 {
-                    var xXml = Input;
-                    cs.Write(xXml, 0, xXml.Length);
+                    cs.Write(Input, 0, Input.Length);
                 }
                 xBuff = ms.ToArray();
             }
@@ -94,8 +93,7 @@ namespace BridaTix.Common.Encryption
             {
                 using (var cs = new CryptoStream(ms, decrypt, CryptoStreamMode.Write))
                 {
-                    var xXml = Input;
-                    cs.Write(xXml, 0, xXml.Length);
+                    cs.Write(Input, 0, Input.Length);
                 }
 
                 xBuff = ms.ToArray();
