@@ -24,8 +24,8 @@ namespace BridaTix.Common.Encryption
             {
                 using (var cs = new CryptoStream(ms, encrypt, CryptoStreamMode.Write))
                 {
-                    var xXml = Encoding.UTF8.GetBytes(Input);
-                    cs.Write(xXml, 0, xXml.Length);
+                    var inputBytes = Encoding.UTF8.GetBytes(Input);
+                    cs.Write(inputBytes, 0, inputBytes.Length);
                 }
                 xBuff = ms.ToArray();
             }
@@ -47,8 +47,8 @@ namespace BridaTix.Common.Encryption
             {
                 using (var cs = new CryptoStream(ms, decrypt, CryptoStreamMode.Write))
                 {
-                    var xXml = Convert.FromBase64String(Input);
-                    cs.Write(xXml, 0, xXml.Length);
+                    var inputBytes = Convert.FromBase64String(Input);
+                    cs.Write(inputBytes, 0, inputBytes.Length);
                 }
 
                 xBuff = ms.ToArray();
