@@ -24,13 +24,12 @@ namespace BridaTix.Common.Encryption
             {
                 using (var cs = new CryptoStream(ms, encrypt, CryptoStreamMode.Write))
                 {
-                    var xXml = Encoding.UTF8.GetBytes(Input);
-                    cs.Write(xXml, 0, xXml.Length);
+                    var inputBytes = Encoding.UTF8.GetBytes(Input);
+                    cs.Write(inputBytes, 0, inputBytes.Length);
                 }
                 xBuff = ms.ToArray();
             }
-            var Output = Convert.ToBase64String(xBuff);
-            return Output;
+            return Convert.ToBase64String(xBuff);
         }
 
         public String AES_decrypt(String Input, string key)
@@ -48,14 +47,13 @@ namespace BridaTix.Common.Encryption
             {
                 using (var cs = new CryptoStream(ms, decrypt, CryptoStreamMode.Write))
                 {
-                    var xXml = Convert.FromBase64String(Input);
-                    cs.Write(xXml, 0, xXml.Length);
+                    var inputBytes = Convert.FromBase64String(Input);
+                    cs.Write(inputBytes, 0, inputBytes.Length);
                 }
 
                 xBuff = ms.ToArray();
             }
-            var Output = Encoding.UTF8.GetString(xBuff);
-            return Output;
+            return Encoding.UTF8.GetString(xBuff);
         }
 
         public Byte[] AES_encrypt(Byte[] Input, string key)
@@ -73,8 +71,7 @@ namespace BridaTix.Common.Encryption
             {
                 using (var cs = new CryptoStream(ms, encrypt, CryptoStreamMode.Write))
                 {
-                    var xXml = Input;
-                    cs.Write(xXml, 0, xXml.Length);
+                    cs.Write(Input, 0, Input.Length);
                 }
                 xBuff = ms.ToArray();
             }
@@ -96,8 +93,7 @@ namespace BridaTix.Common.Encryption
             {
                 using (var cs = new CryptoStream(ms, decrypt, CryptoStreamMode.Write))
                 {
-                    var xXml = Input;
-                    cs.Write(xXml, 0, xXml.Length);
+                    cs.Write(Input, 0, Input.Length);
                 }
 
                 xBuff = ms.ToArray();
