@@ -165,7 +165,7 @@ namespace BridaTix.Connector
 
         #region Methods
 
-        public void Send(byte[] b)
+        public void Send(byte[] data)
         {
             if (IsOpen)
             {
@@ -179,7 +179,7 @@ namespace BridaTix.Connector
 
                 // Only the latest send is tracked; OnSend ends only the operation whose result
                 // matches this field.
-                _writeCurrentAsyncResult = ClientSocket.BeginSend(b, 0x00, b.Length, SocketFlags.None, OnSend, stateObject);
+                _writeCurrentAsyncResult = ClientSocket.BeginSend(data, 0x00, data.Length, SocketFlags.None, OnSend, stateObject);
             }
         }
 
