@@ -4,7 +4,7 @@ using BridaTix.Client.ViewModels;
 namespace BridaTix.Client
 {
     /// <summary>
-    /// Payloads of the client's own delegates (Certificates.cs).
+    /// Payloads of the client's own delegates (DelegatesAndEnums.cs).
     /// </summary>
     public class ChatRoomEventArgs
     {

@@ -7,7 +7,7 @@ using BridaTix.Common.ViewModels;
 namespace BridaTix.Client.UserControls
 {
 	/// <summary>
-	/// Interaction logic for RecipientListTabControl.xaml
+	/// Interaction logic for RecipientListControl.xaml
 	/// </summary>
 	public partial class RecipientListControl : UserControl
 	{
