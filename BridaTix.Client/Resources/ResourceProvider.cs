@@ -31,9 +31,7 @@ namespace BridaTix.Client.Resources
             string siglaLingua = this.GetLanguage();
             // The resource name is a fixed prefix plus the language code.
             // GetManifestResourceStream returns null when no such embedded resource exists.
-            Stream streamConfiguration = this.GetType().Assembly.GetManifestResourceStream("GymTrainer.Resources.Default." + siglaLingua);
-
-            return streamConfiguration;
+            return this.GetType().Assembly.GetManifestResourceStream("GymTrainer.Resources.Default." + siglaLingua);
         }
 
         /// <summary>

@@ -60,8 +60,7 @@ namespace BridaTix.Client.ViewModels
             get
             {
                 // Recipient must be set before this or Header is read.
-                string header = Recipient.FullName;
-                return header;
+                return Recipient.FullName;
             }
         }
 

@@ -76,8 +76,7 @@ namespace BridaTix.Client.ViewModels
                 {
                     // Path.GetExtension keeps the leading dot, as in ".pdf". It returns an empty
                     // string when the name has no extension.
-                    string text = Path.GetExtension(FileInfo.FileName);
-                    return text;
+                    return Path.GetExtension(FileInfo.FileName);
                 }
                 // The fallback has no dot. Extension strips dots anyway, so this still maps to
                 // "BIN".
