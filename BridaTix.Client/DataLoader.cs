@@ -120,13 +120,13 @@ namespace BridaTix.Client
         {
             GlobalPreferenceViewModel gpvm = GetGlobalPreferenceViewModel(prefKey, isChild: false, onlyNotChecked: false);
 
-            bool isNull = (gpvm != null);
+            bool exists = (gpvm != null);
 
-            bool hash = true;
-            if(isNull)
-                hash = string.IsNullOrEmpty(gpvm.HashKey);
+            bool hashEmpty = true;
+            if(exists)
+                hashEmpty = string.IsNullOrEmpty(gpvm.HashKey);
 
-            return (isNull && !hash);
+            return (exists && !hashEmpty);
         }
 
         public void RetrieveNextPreference()
@@ -325,7 +325,7 @@ namespace BridaTix.Client
   
         public void NotifyServerPreferenceReceived(string prefKey)
         {
-            int readys = 0;
+            int notReady = 0;
             foreach (IPreference pref in _serverPreferences)
             {
                 if (pref.Key == prefKey)
@@ -334,10 +334,10 @@ namespace BridaTix.Client
                 }
 
                 if (pref.Status != "Ready")
-                    readys++;
+                    notReady++;
             }
 
-            if (readys == 0)
+            if (notReady == 0)
             {
                 _sections[PREFERENCES_KEY].IsLoaded = true;
                 NotifyOwnedPreferenceLoaded(PREFERENCES_KEY);
@@ -427,13 +427,13 @@ namespace BridaTix.Client
         {
             string fileName = "";
             string folder = "";
-            string temp = "";
+            string fileNamePart = "";
 
             switch (currentPrefValue.PreferenceKey)
             {
                 case BACKGROUNDS_IMAGES_KEY:
                     folder = BACKGROUNDS_IMAGES_FOLDER;
-                    temp = currentPrefValue.Code;
+                    fileNamePart = currentPrefValue.Code;
                     break;
 
                 case EMOTICONS_IMAGES_KEY:
@@ -441,19 +441,19 @@ namespace BridaTix.Client
                     folder = "Emoticons\\" + codeFamAndKey[0];
 
                     string order = codeFamAndKey[1].PadLeft(3, '0');
-                    temp = order + "_" + codeFamAndKey[2] + ".png";
+                    fileNamePart = order + "_" + codeFamAndKey[2] + ".png";
                     break;
 
                 case CONTACTS_IMAGES_KEY:
                     folder = CONTACTS_IMAGES_FOLDER;
-                    temp = currentPrefValue.Code;
+                    fileNamePart = currentPrefValue.Code;
                     break;
             }
 
             if (!string.IsNullOrEmpty(folder))
             {
                 string fileLocation = "Images\\" + folder + "\\";
-                fileName = fileLocation + temp;
+                fileName = fileLocation + fileNamePart;
             }
 
             return fileName;
