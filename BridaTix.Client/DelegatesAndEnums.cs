@@ -37,7 +37,7 @@ namespace BridaTix.Client
     /// Takes the sender first, like the standard event pattern, while most handlers in this
     /// namespace take only the event data.
     /// </summary>
-    public delegate void ImageReceivedHandler(object sendr, ImageReceivedEventArgs e);
+    public delegate void ImageReceivedHandler(object sender, ImageReceivedEventArgs e);
     public delegate void InvitationReceivedHandler(InvitationEventArgs e);
     public delegate void LoadingMessageEventHandler(LoadingMessageEventArgs args);
     public delegate void LoginHandler(LoginEventArgs e);
