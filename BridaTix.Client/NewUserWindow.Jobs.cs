@@ -49,7 +49,7 @@ namespace BridaTix.Client
             {
                 if (e.OriginalSource == TabMain && TabCalls.IsSelected)
                 {
-                    Core.CoLocalStore.ResetMissedCalls(Core.OSUser);
+                    Core.LocalStore.ResetMissedCalls(Core.OSUser);
                     MessageNotifier.ResetMissedCalls();
                 }
             };

@@ -40,7 +40,7 @@ namespace BridaTix.Core
                 return;
             foreach (JSONAPIAbName ab in response.Body.AbList)
             {
-                IAddressBook stored = CoLocalStore.SaveAddressBook(OSUser, ab);
+                IAddressBook stored = LocalStore.SaveAddressBook(OSUser, ab);
                 AddressBookViewModel vm = _addressBooks.FirstOrDefault(b => b.ID == ab.AbId);
                 if (vm == null)
                     _addressBooks.Add(vm = new AddressBookViewModel(ab));
@@ -53,7 +53,7 @@ namespace BridaTix.Core
         {
             if (response.Body == null || response.Body.EntryList == null)
                 return;
-            CoLocalStore.StoreAddressBookContacts(OSUser, response.Body.EntryList);
+            LocalStore.StoreAddressBookContacts(OSUser, response.Body.EntryList);
             foreach (AddressBookViewModel vm in _addressBooks.Where(b => response.Body.EntryList.Any(e => e.abId == b.ID)))
                 vm.Loaded = true;
             SearchAddressBook("");
@@ -65,10 +65,10 @@ namespace BridaTix.Core
         public List<IAddressBookItem> SearchAddressBook(string searchText)
         {
             var items = new List<IAddressBookItem>();
-            foreach (AddressBookEntry entry in CoLocalStore.GetAddressBookEntries(OSUser))
+            foreach (AddressBookEntry entry in LocalStore.GetAddressBookEntries(OSUser))
             {
                 var vm = new AddressBookEntryViewModel(entry);
-                foreach (AddressBookEntryDetail detail in CoLocalStore.GetAddressBookEntryDetails(OSUser, entry.AbEntryID))
+                foreach (AddressBookEntryDetail detail in LocalStore.GetAddressBookEntryDetails(OSUser, entry.AbEntryID))
                     vm.AddNumber(new AddressBookEntryNumberViewModel(detail));
                 if (string.IsNullOrEmpty(searchText) || Matches(vm, searchText))
                     items.Add(vm);

@@ -29,7 +29,7 @@ namespace BridaTix.Core
         {
             foreach (string type in string.IsNullOrEmpty(callType) ? CALL_TYPES : new[] { callType })
             {
-                var fields = new CallListRequestFields { CallType = type, Number = ConnectedUser.ExtNum, LastCdrID = CoLocalStore.GetLastKnownCdr(OSUser, type) };
+                var fields = new CallListRequestFields { CallType = type, Number = ConnectedUser.ExtNum, LastCdrID = LocalStore.GetLastKnownCdr(OSUser, type) };
                 JSONAPIGetCdrDetailsListResponse response = _api.GetLastCallsHistory(fields);
                 if (response == null || response.Body == null || response.Body.CallList == null)
                     continue;
@@ -38,13 +38,13 @@ namespace BridaTix.Core
                     cdr.CallType = type;
                     var item = new CallHistoryItemViewModel(cdr);
                     if (type == "missed")
-                        CoLocalStore.RegisterMissedCall(OSUser, item, false);
+                        LocalStore.RegisterMissedCall(OSUser, item, false);
                     else
-                        CoLocalStore.RegisterTerminatedCall(OSUser, item, false);
+                        LocalStore.RegisterTerminatedCall(OSUser, item, false);
                 }
             }
             SearchCalls(null, callType, null, null);
-            MissedCallsNotification?.Invoke(this, new MissedCallsNotificationEventArgs { MissedCalls = CoLocalStore.GetMissedCallsCount(OSUser) });
+            MissedCallsNotification?.Invoke(this, new MissedCallsNotificationEventArgs { MissedCalls = LocalStore.GetMissedCallsCount(OSUser) });
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace BridaTix.Core
             foreach (string type in string.IsNullOrEmpty(callType) ? CALL_TYPES : new[] { callType })
             {
                 fields.CallType = type;
-                calls.AddRange(CoLocalStore.GetCalls(OSUser, fields));
+                calls.AddRange(LocalStore.GetCalls(OSUser, fields));
             }
             ShowCalls(calls.OrderByDescending(c => c.CallDate));
         }

@@ -82,7 +82,7 @@ namespace BridaTix.Core
             if (_api.SetPbxExtCfFollowMe(fields) != 1)
                 return false;
             _home.FollowMeNum = number;
-            CoLocalStore.SaveFollowMeNumber(OSUser, number);
+            LocalStore.SaveFollowMeNumber(OSUser, number);
             return true;
         }
 

@@ -56,8 +56,8 @@ namespace BridaTix.Core
         /// </summary>
         public string ChatBackgroundImage
         {
-            get { return CoLocalStore.GetLocalPreference(OSUser, CHAT_BACKGROUND_KEY).PrefValue; }
-            set { CoLocalStore.SaveLocalPreference(OSUser, CHAT_BACKGROUND_KEY, value); }
+            get { return LocalStore.GetLocalPreference(OSUser, CHAT_BACKGROUND_KEY).PrefValue; }
+            set { LocalStore.SaveLocalPreference(OSUser, CHAT_BACKGROUND_KEY, value); }
         }
 
         /// <summary>

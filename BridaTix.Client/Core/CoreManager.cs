@@ -80,7 +80,7 @@ namespace BridaTix.Core
         public SessionInfo Session { get { return _session; } }
         public IConnectionManager Connection { get { return _connection; } }
         public IConnectionApiManager Api { get { return _api; } }
-        public Repository CoLocalStore { get { return _store; } }
+        public Repository LocalStore { get { return _store; } }
         public DataLoader Loader { get { return _loader; } }
         public PreferencesViewModel Preferences { get { return _preferences; } }
         public IBridaTixUser ConnectedUser { get { return _session.ConnectedUser; } }

@@ -38,7 +38,7 @@ namespace BridaTix.Client.UserControls
                 {
                     // The local record is deleted before the refresh request, so a reloaded list
                     // no longer holds this call.
-                    core.CoLocalStore.DeleteCallById(theCall.ID);
+                    core.LocalStore.DeleteCallById(theCall.ID);
                     OnCallListRefreshRequested?.Invoke(this, new CallListSearchEventArgs());
                 }
             }

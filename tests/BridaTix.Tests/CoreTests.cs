@@ -249,7 +249,7 @@ namespace BridaTix.Tests
             bob.MessageReceived += e => received++;
             bob.Login("bob", Passwords["bob"], "1", false);
             Until(() => received == 2);
-            Assert.Equal(2, bob.CoLocalStore.GetMessages(bob.OSUser, "bob", room.RoomID).Count);
+            Assert.Equal(2, bob.LocalStore.GetMessages(bob.OSUser, "bob", room.RoomID).Count);
         }
 
         [StoreFact]
@@ -320,7 +320,7 @@ namespace BridaTix.Tests
 
             alice.SendExtensionSelectionRequest("1", "211", false);
             Until(() => alice.ConnectedUser.ExtNum == "211");
-            Assert.Equal("211", alice.CoLocalStore.GetUserFromOSUser(alice.OSUser).ExtNum);
+            Assert.Equal("211", alice.LocalStore.GetUserFromOSUser(alice.OSUser).ExtNum);
         }
 
         [StoreFact]

@@ -122,7 +122,7 @@ namespace BridaTix.Tests
             CallListItem newest = alice.CallsHistory.First();
 
             // As the window does: CallList deletes from the store, its refresh reads the store.
-            alice.CoLocalStore.DeleteCallById(newest.ID);
+            alice.LocalStore.DeleteCallById(newest.ID);
             alice.SearchCalls(null, "in", null, null);
             Assert.Equal(2, alice.CallsHistory.Count);
             Assert.DoesNotContain(alice.CallsHistory, c => c.ID == newest.ID);
