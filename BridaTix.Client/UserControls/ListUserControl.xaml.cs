@@ -312,7 +312,7 @@ namespace BridaTix.Client.UserControls
         {
             base.OnDragOver(e);
 
-            ((DragEventArgs)e).Effects = DragDropEffects.None;
+            e.Effects = DragDropEffects.None;
             if (e.Data.GetDataPresent("Call"))
             {
                 CallViewModel call = (CallViewModel)e.Data.GetData("Call");

@@ -157,12 +157,12 @@ namespace BridaTix.Client.ViewModels
            get
             {
                 ISingleValuePreference svp = (ISingleValuePreference)GetServerPreference(PREFERRED_FAX_NUMBER_KEY);
-                return (svp as IPreference).Type;
+                return svp.Type;
             }
             set
             {
                 ISingleValuePreference svp = (ISingleValuePreference)GetServerPreference(PREFERRED_FAX_NUMBER_KEY);
-                (svp as IPreference).Type = value;
+                svp.Type = value;
                 NotifyPropertyChanged("PreferredFaxNumber");
                 NotifyPropertyChanged("PreferredFaxNumberType");
             }
@@ -186,12 +186,12 @@ namespace BridaTix.Client.ViewModels
             get
             {
                 ISingleValuePreference svp = (ISingleValuePreference)GetServerPreference(PREFERRED_MANAGED_NUMBER_KEY);
-                return (svp as IPreference).Type;
+                return svp.Type;
             }
             set
             {
                 ISingleValuePreference svp = (ISingleValuePreference)GetServerPreference(PREFERRED_MANAGED_NUMBER_KEY);
-                (svp as IPreference).Type = value;
+                svp.Type = value;
                 NotifyPropertyChanged("PreferredManagedNumber");
                 NotifyPropertyChanged("PreferredManagedNumberType");
             }
