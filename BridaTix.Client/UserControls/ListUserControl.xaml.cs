@@ -175,21 +175,21 @@ namespace BridaTix.Client.UserControls
         {
             if (user == null) 
                 return;
-            ChatEventArgs chatEventKeypad = new ChatEventArgs(ChatStartedEvent);
-            chatEventKeypad.Recipient = user;
-            RaiseEvent(chatEventKeypad);
+            ChatEventArgs chatEvent = new ChatEventArgs(ChatStartedEvent);
+            chatEvent.Recipient = user;
+            RaiseEvent(chatEvent);
         }
 
         private void StartCall(UserViewModel user)
         {
             if (user == null)
                 return;
-            CallEventArgs callEventKeypad = new CallEventArgs(CallStartedEvent);
-            callEventKeypad.Recipient = user;
+            CallEventArgs callEvent = new CallEventArgs(CallStartedEvent);
+            callEvent.Recipient = user;
             // Call stays null because this starts a new call to Recipient; the transfer event
             // instead carries the existing call.
-            callEventKeypad.Call = null;
-            RaiseEvent(callEventKeypad);
+            callEvent.Call = null;
+            RaiseEvent(callEvent);
         }
 
         /// <summary>
@@ -198,13 +198,13 @@ namespace BridaTix.Client.UserControls
         /// </summary>
         private void RaiseTrasferEvent(CallViewModel call, string number, bool activeCtrl)
         {
-            CallEventArgs transfertKeypad = new CallEventArgs(CallTransferEvent);
-            transfertKeypad.Call = call;
-            transfertKeypad.ExternalNumber = number;
-            transfertKeypad.CallingMode = CallingMode.Other;
-            transfertKeypad.ActiveCtrl = activeCtrl;
+            CallEventArgs transferEvent = new CallEventArgs(CallTransferEvent);
+            transferEvent.Call = call;
+            transferEvent.ExternalNumber = number;
+            transferEvent.CallingMode = CallingMode.Other;
+            transferEvent.ActiveCtrl = activeCtrl;
 
-            RaiseEvent(transfertKeypad);
+            RaiseEvent(transferEvent);
         }
 
         private void RaiseClickedEvent(UserViewModel user)
