@@ -135,12 +135,11 @@ namespace BridaTix.Client.Utilities
         /// <returns>l'indirizzo IP, o "0.0.0.0" in caso di errori.</returns>
         private static string GetIPAddress()
         {
-            String strIPAddress = IP_PROVIDER_URL;
             string result = "0.0.0.0";
 
             try
             {
-                HttpWebRequest req = (HttpWebRequest)WebRequest.Create(strIPAddress);
+                HttpWebRequest req = (HttpWebRequest)WebRequest.Create(IP_PROVIDER_URL);
 
                 req.KeepAlive = false;
                 // Sends a one-shot HTTP/1.0 POST with no keep-alive and no proxy.
