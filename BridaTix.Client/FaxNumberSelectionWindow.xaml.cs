@@ -55,16 +55,16 @@ namespace BridaTix.Client
             ManageSelectionConfirmed();
         }
 
-        public void SetData(List<FaxNumbersViewModel> availableExtensions)
+        public void SetData(List<FaxNumbersViewModel> availableFaxNumbers)
         {
 
             CmbUserName.DisplayMemberPath = "Number";
             CmbUserName.SelectedValuePath = "Number";
-            CmbUserName.ItemsSource = availableExtensions;
+            CmbUserName.ItemsSource = availableFaxNumbers;
 
             // Throws if the list is empty; callers must pass at least one number. The first entry
             // is preselected so Enter or OK confirms it without the user opening the list.
-            CmbUserName.SelectedItem = availableExtensions[0];
+            CmbUserName.SelectedItem = availableFaxNumbers[0];
         }
 
         private void Border_MouseDown(object sender, MouseButtonEventArgs e)

@@ -7,7 +7,7 @@ using BridaTix.Common.ViewModels;
 
 namespace BridaTix.Client.UserControls
 {
-    public delegate void FaxOpenedHandler(object sender, EventArgs a);
+    public delegate void FaxOpenedHandler(object sender, EventArgs e);
 
     /// <summary>
     /// Interaction logic for CallHistoryItemView.xaml
