@@ -438,7 +438,7 @@ namespace BridaTix.Client
 
                 case EMOTICONS_IMAGES_KEY:
                     string[] codeFamAndKey = currentPrefValue.Code.Split(new char[] { '-' });
-                    folder = "Emoticons\\" + codeFamAndKey[0];
+                    folder = EMOTICONS_IMAGES_FOLDER + "\\" + codeFamAndKey[0];
 
                     string order = codeFamAndKey[1].PadLeft(3, '0');
                     fileNamePart = order + "_" + codeFamAndKey[2] + ".png";
