@@ -393,13 +393,13 @@ namespace BridaTix.Client.ViewModels
         {
             if ( e.Action == NotifyCollectionChangedAction.Remove )
             {
-                foreach ( UserViewModel newEntity in e.OldItems )
-                    newEntity.PropertyChanged -= new PropertyChangedEventHandler( EntityViewModelPropertyChanged );
+                foreach ( UserViewModel oldEntity in e.OldItems )
+                    oldEntity.PropertyChanged -= new PropertyChangedEventHandler( EntityViewModelPropertyChanged );
             }
             else if ( e.Action == NotifyCollectionChangedAction.Add )
             {
-                foreach ( UserViewModel oldEntity in e.NewItems )
-                    oldEntity.PropertyChanged += new PropertyChangedEventHandler( EntityViewModelPropertyChanged );
+                foreach ( UserViewModel newEntity in e.NewItems )
+                    newEntity.PropertyChanged += new PropertyChangedEventHandler( EntityViewModelPropertyChanged );
             }
         }
 
