@@ -91,7 +91,7 @@ namespace BridaTix.Client.ViewModels
                 {
                     // Background
                     BitmapImage bitmap = FileUtility.ReadImageFromRelativePath(App.AppFolder, ChatBackgroundImage);
-                    ImageBrush brush = new ImageBrush((ImageSource)bitmap);
+                    ImageBrush brush = new ImageBrush(bitmap);
                     if (ChatImageFillType == "Tile")
                     {
                         brush.ViewportUnits = BrushMappingMode.Absolute;
