@@ -43,14 +43,14 @@ namespace BridaTix.Client
             NetworkMonitor.NetworkLost += e => MessageNotifier.NotifyDisconnectedNetwork("BridaTix", "Rete non disponibile", this);
             NetworkMonitor.NetworkAvailable += e => MessageNotifier.NotifyConnectedNetwork("BridaTix", this);
             MessageNotifier.ApplicationFocusRequested += (s, e) => ActionOpen(false);
-            AttachJobHandlers();
+            AttachPanelHandlers();
         }
 
         public override void AssigneCore(CoreManager coreMgr)
         {
             base.AssigneCore(coreMgr);
             DataContext = coreMgr;
-            AssigneJobsCore(coreMgr);
+            AssignePanelsCore(coreMgr);
 
             coreMgr.LoggedOn += e => OnUI(() =>
             {

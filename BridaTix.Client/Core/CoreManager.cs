@@ -22,7 +22,7 @@ namespace BridaTix.Core
     /// The client's core: owns the session, the socket session, the web API, the local store, the
     /// data loader and the view models the windows show. It uses no WPF type: windows call its
     /// methods and listen to its events. Incoming socket and API messages are dispatched through
-    /// the handler tables below; each part of the core (one partial file per job family) registers
+    /// the handler tables below; each part of the core (one partial file per feature) registers
     /// its handlers in its own Register... method.
     /// </summary>
     public partial class CoreManager

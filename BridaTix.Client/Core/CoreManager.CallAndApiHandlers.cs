@@ -8,7 +8,7 @@ namespace BridaTix.Core
 {
     /// <summary>
     /// Hands the PBX's call updates and the web API's answers on to the call, history, address book, fax
-    /// and number jobs, and loads the data loader's web-API sections.
+    /// and number parts, and loads the data loader's web-API sections.
     /// </summary>
     public partial class CoreManager
     {

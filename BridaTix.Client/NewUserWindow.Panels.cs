@@ -12,14 +12,14 @@ using BridaTix.Notifier;
 namespace BridaTix.Client
 {
     /// <summary>
-    /// The main window's call, history, address book, fax, home-panel and preference jobs: the controls'
+    /// The main window's call, history, address book, fax, home-panel and preference panels: the controls'
     /// events go to the core, the core's answers back to the controls and dialogs.
     /// </summary>
     public partial class NewUserWindow
     {
         private bool _numberChoiceAsked;
 
-        private void AttachJobHandlers()
+        private void AttachPanelHandlers()
         {
             AddHandler(DialPad.CallStartedEvent, new CallStartedHandler(OnCallStarted));
             AddHandler(ListUserControl.CallStartedEvent, new CallStartedHandler(OnCallStarted));
@@ -72,7 +72,7 @@ namespace BridaTix.Client
             AddHandler(HomeControl.VoiceMailSavedEvent, new RoutedEventHandler((s, e) => Core.SaveVoiceMail(Home.VMpassword.Text, Home.VMemail.Text)));
         }
 
-        private void AssigneJobsCore(CoreManager coreMgr)
+        private void AssignePanelsCore(CoreManager coreMgr)
         {
             Home.DataContext = coreMgr.Home;
             LstCalls.ItemsSource = coreMgr.Calls;
