@@ -22,7 +22,7 @@ namespace BridaTix.Core
     /// The client's core: owns the session, the socket session, the web API, the local store, the
     /// data loader and the view models the windows show. It uses no WPF type: windows call its
     /// methods and listen to its events. Incoming socket and API messages are dispatched through
-    /// the handler tables below; each part of the core (one partial file per job family) registers
+    /// the handler tables below; each part of the core (one partial file per feature) registers
     /// its handlers in its own Register... method.
     /// </summary>
     public partial class CoreManager
@@ -80,7 +80,7 @@ namespace BridaTix.Core
         public SessionInfo Session { get { return _session; } }
         public IConnectionManager Connection { get { return _connection; } }
         public IConnectionApiManager Api { get { return _api; } }
-        public Repository CoLocalStore { get { return _store; } }
+        public Repository LocalStore { get { return _store; } }
         public DataLoader Loader { get { return _loader; } }
         public PreferencesViewModel Preferences { get { return _preferences; } }
         public IBridaTixUser ConnectedUser { get { return _session.ConnectedUser; } }
