@@ -17,17 +17,17 @@ using Xunit;
 namespace BridaTix.Tests
 {
     /// <summary>
-    /// The call, history, address book, fax, home-panel and preference jobs, driven through CoreManager as
+    /// The call, history, address book, fax, home-panel and preference panels, driven through CoreManager as
     /// the main window drives them, against the CTI and web-API stand-ins.
     /// </summary>
-    public class JobsTests : IDisposable
+    public class PanelsTests : IDisposable
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "BridaTixJobs" + Guid.NewGuid().ToString("N"));
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "BridaTixPanels" + Guid.NewGuid().ToString("N"));
         private readonly CtiServer _cti;
         private readonly WebApiServer _webApi;
         private readonly List<CoreManager> _cores = new List<CoreManager>();
 
-        public JobsTests()
+        public PanelsTests()
         {
             LocalStoreHost.LoadEdmSchemas();
             Directory.CreateDirectory(_folder);
